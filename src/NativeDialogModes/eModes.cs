@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace NativeDialogModes {
+	/// <summary>
+	/// How the native share dialog is shown.
+	/// </summary>
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE,
+		FAST_APP_SWITCH_SHARE_DIALOG
+	};
+}
