@@ -349,7 +349,7 @@ public class GUIMainMenu : GUIBase {
                 // Centres a 64-pixel icon horizontally (half width minus 32) and sets it 134
                 // pixels above the popup bottom.
                 Vector2 itemPos = new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * GUIConst.MF_POPUP_BIG_RECT.width - 32f, GUIConst.MF_POPUP_BIG_RECT.yMax - 30 - 40 - 64);
-                container.Add(new GUIMyItemIcon(itemPos, shopOfferCopy.Item.ID, shopOfferCopy.Item.ShortDescription));
+                container.Add(new GUIMyItemIcon(itemPos, shopOfferCopy.Item.ID, shopOfferCopy.Item.ShortDescription, null));
 
                 Rect prizeRect = new Rect(new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * (GUIConst.MF_POPUP_BIG_RECT.width - 10) - 70.2f, GUIConst.MF_POPUP_BIG_RECT.yMax - 10 - 30 - 0.4f), new Vector2(135, 40));
                 GUIMyText prize = new GUIMyText(prizeRect, shopOfferCopy.Item.Prize.ToString(), "label");

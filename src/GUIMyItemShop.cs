@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class GUIMyItemShop : GUIMyElement
 {
+    public enum Tab { TAB_TOP, TAB_PANTS, TAB_SHOES }
+
     public delegate void BuyCallback(int tabIndex, int arrayIndex);
 
     public GUIMyTabBox mTabBox;

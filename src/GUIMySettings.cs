@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class GUIMySettings
 {
+    public const int QUALITY_LOW = 0;
+    public const int QUALITY_MEDIUM = 1;
+    public const int QUALITY_HIGH = 2;
+
+    public const int SCREEN_LOW = 0;
+    public const int SCREEN_MED = 1;
+    public const int SCREEN_HIGH = 2;
+
     public static int ScreenResolution
     {
         set

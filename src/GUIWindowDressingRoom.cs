@@ -214,7 +214,7 @@ class GUIWindowDressingRoom : GUIWindowBase
             else
             {
                 new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, "You have no items",
-                    new GUIMyText(GUIConst.MF_POPUP_BIG_RECT, "You can buy some in the shop!", "PopupTextBigFail"), "Ok");
+                    new GUIMyText(GUIConst.MF_POPUP_BIG_RECT, "You can buy some in the shop!", "PopupTextBigFail"), new string[] { "Ok" });
             }
         };
         itemIconGUI.AddTooltip();

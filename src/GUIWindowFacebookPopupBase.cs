@@ -18,7 +18,7 @@ public class GUIWindowFacebookPopupBase : GUIWindowPopupBtnActionBase
 
     public GUIWindowFacebookPopupBase(GUIBase parent, string pBackBtnName, string pHeader,
         Rect p_likeRect, Rect p_inviteRect)
-        : base(parent, GUIConst.Rects.POPUP_FACEBOOK_SHARE_RECT, pBackBtnName)
+        : base(parent, GUIConst.Rects.POPUP_FACEBOOK_SHARE_RECT, new string[] { pBackBtnName })
     {
         Rect backgroundRect = GUIConst.Rects.POPUP_FACEBOOK_SHARE_RECT;
 

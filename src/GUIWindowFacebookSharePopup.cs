@@ -23,7 +23,7 @@ public class GUIWindowFacebookSharePopup : GUIWindowFacebookPopupBase
         contentPos.x += 10;
         contentPos.y += 140;
 
-        GUIElement shareBtn = new GUIMyFacebookButton(contentPos, popupRect.width - 20, "share", "playing together is more fun\n"+" share this game on your wall!", false, OnShareOnWall);
+        GUIMyElement shareBtn = new GUIMyFacebookButton(contentPos, popupRect.width - 20, "share", "playing together is more fun\n"+" share this game on your wall!", false, OnShareOnWall);
         AddElement(shareBtn);
 
         if (!(DatabaseDeprecated.IsLocalProfile || WebDatabase.IsFacebookLogin) && WebDatabase.IsNamePassLogin)

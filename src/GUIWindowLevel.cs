@@ -1,4 +1,3 @@
-using Glyph.Tools;
 using UnityEngine;
 
 /// <summary>

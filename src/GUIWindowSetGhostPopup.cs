@@ -85,7 +85,7 @@ public class GUIWindowSetGhostPopup : GUIWindowPopupBtnActionBase
                 {
                     string ghostLabel = ghosts[i].Name + " - " + ghosts[i].Score;
                     ghostContainer.Add(new GUIMyBox(ghostLabelRect, ghostLabel, "TextMiddleLeft23Green"));
-                    ghostContainer.Add(new GUIMyIcon(platformRect, GUIConst.GetPlatformIcon(ghosts[i].Platform)));
+                    ghostContainer.Add(new GUIMyIcon(platformRect, GUIConst.GetPlatformIcon(ghosts[i].Platform), false));
 
                     // Per-iteration copy so each delegate captures its own ghost index instead of
                     // the shared loop variable, which would equal ghosts.Length once the loop

@@ -1,0 +1,12 @@
+/// <summary>
+/// A message from the game's server, shown after login, with its offer.
+/// </summary>
+public class ServerMessage
+{
+    public int OfferID;
+    public string LanguageID;
+    public bool IsEmailRequiredForOffer;
+    public string AfterLoginHeader;
+    public string AfterLoginMessage;
+    public string OnNoEmailPermissionMessage;
+}
