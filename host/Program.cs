@@ -9,7 +9,7 @@ public static class Program
 {
     public static void Main()
     {
-        string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-host");
+        string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "game-host");
         Directory.CreateDirectory(dataDir);
         PlayerPrefs.FilePath = Path.Combine(dataDir, "PlayerPrefs.json");
         using (GameServer.Server server = GameServer.Server.Start(Path.Combine(Resources.Root, "Missions", "MissionInfo.asset"), Path.Combine(dataDir, "server.json")))

@@ -1,5 +1,5 @@
 /// <summary>
-/// A message from the game's server, shown after login, with its offer.
+/// A message from the game's server, shown after a Facebook login, with the offer it makes.
 /// </summary>
 public class ServerMessage
 {

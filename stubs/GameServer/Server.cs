@@ -1,6 +1,7 @@
 // Stand-in for the game's web server: an HTTP server on the loopback address of the asset
 // Missions/MissionInfo that answers the actions of WebDatabase at the paths of the same asset (whose
 // salt checks each request's token), from its own store, and serves the music playlist and clips.
+// Facebook access tokens are turned into their user by Facebook's sign-in service (its stand-in).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,10 +44,17 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         /// <summary>
-        /// The Facebook user (its name) of an access token, or null when the token is not valid.
-        /// While this is null, the token itself is the user.
+        /// The Facebook user (its name) of an access token, or null when the token is not valid:
+        /// Facebook's sign-in service (its stand-in) by default. While this is null, the token
+        /// itself is the user.
         /// </summary>
-        public static Func<string, string> FacebookUserOfToken;
+        public static Func<string, string> FacebookUserOfToken = FacebookService.UserOfToken;
+
+        /// <summary>
+        /// The e-mail address that Facebook gives for an access token, or null (no e-mail
+        /// permission, or no address): Facebook's sign-in service (its stand-in) by default.
+        /// </summary>
+        public static Func<string, string> FacebookEmailOfToken = FacebookService.EmailOfToken;
 
         private const string FB_LOAD = "#LOAD FACEBOOK#";
         private const string FB_SAVE = "#SAVE FACEBOOK#";
@@ -441,6 +449,12 @@ namespace GameServer
                 return "ERROR: ACCOUNT NOT FOUND!";
             }
             string email = Field(pForm, "email");
+            Func<string, string> emailOfToken = FacebookEmailOfToken;
+            if (string.IsNullOrEmpty(email) && emailOfToken != null)
+            {
+                // the game sends no address when it has the e-mail permission: it is asked of Facebook
+                email = emailOfToken(Field(pForm, "access_token"));
+            }
             if (offer.IsEmailRequired && string.IsNullOrEmpty(email))
             {
                 return "ERROR: NO EMAIL PERMISSION!";

@@ -14,6 +14,12 @@ namespace UnityEngine
         ClampForever = 8
     }
 
+    public enum AnimationBlendMode
+    {
+        Blend = 0,
+        Additive = 1
+    }
+
     public class AnimationClip : Object
     {
         public WrapMode wrapMode { get; set; }
@@ -27,6 +33,17 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public WrapMode wrapMode { get; set; }
         public int layer { get; set; }
+        public AnimationBlendMode blendMode { get; set; }
+
+        // The transforms the state is limited to (none: the whole model); replaced on each add.
+        public Transform[] MixingTransforms { get; private set; } = new Transform[0];
+
+        public void AddMixingTransform(Transform pMix)
+        {
+            List<Transform> mix = new List<Transform>(MixingTransforms);
+            mix.Add(pMix);
+            MixingTransforms = mix.ToArray();
+        }
 
         internal AnimationState Copy()
         {

@@ -1,0 +1,266 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ReplayTests : AccountTest
+{
+    // The built-in ghost of a mission (index), as the mission hands it to UtilityGhost at the
+    // level start; the menu clears the forced ghost again.
+    private static string BuiltInGhost(int pMissionIndex)
+    {
+        GUIMissionDatabase.Instance.GetMissions()[pMissionIndex].StartLevel();
+        return UtilityGhost.SelectedGhostData;
+    }
+
+    private static GameObject Model()
+    {
+        GameObject model = new GameObject("Model");
+        Animation animation = model.AddComponent<Animation>();
+        foreach (string pose in System.Enum.GetNames(typeof(EAnimationPose)))
+        {
+            animation.AddClip(new AnimationClip(), pose);
+        }
+        return model;
+    }
+
+    /// <summary>The character set and the first missions done.</summary>
+    private static DatabaseDeprecated.Variable[] MissionsDone(int pCount)
+    {
+        return new[] { DatabaseDeprecated.Variable.IS_CHARACTER_SET }.Concat(
+            Enumerable.Range(0, pCount).Select(i => DatabaseHelper.GetMissionVar(i))).ToArray();
+    }
+
+    /// <summary>Logged in with a profile of the cloud that has the first missions done, then Play.</summary>
+    private static void PlayOnline(string pName, int pMissionsDone)
+    {
+        CloudProfile(pName, "pw", MissionsDone(pMissionsDone));
+        LogIn(pName, "pw");
+        Click("Play");
+    }
+
+    /// <summary>Flacht in free play from the Play window's first button, ridden to the finish.</summary>
+    private static void RideFlachtToTheFinish()
+    {
+        Engine.Click(250, 118);
+        Click("Continue");
+        Engine.Wait(2f);
+        Engine.Touch("Player", "Finish");
+        Engine.Wait(0.5f);
+    }
+
+    /// <summary>A player "rival" with a score and a replay of it in Flacht's trick table; then logged out.</summary>
+    private static void RivalReplayOnTheServer(string pReplay)
+    {
+        SignUp("rival", "pw");
+        UtilityWorkerBehaviour worker = UtilityWorkerBehaviour.GetWorker();
+        WebDatabase.SubmitScore(worker, 2500, "FlachtTrick", delegate(string answer) { });
+        WebDatabase.SubmitReplay(worker, "FlachtTrick", pReplay, 2500, delegate(string answer) { Assert.Equal("OK", answer); });
+        Engine.Wait(0.5f);
+        LogOut();
+    }
+
+    private static GameObject ReplayModel()
+    {
+        return GameObject.Find("PlayerReplayWorker").transform.GetChild(0).gameObject;
+    }
+
+    [Fact]
+    public void WatchYourOwnReplayFromTheLevelEndPopup()
+    {
+        StartGame();
+        Click("I do not want to use Facebook Login!");
+        Click("Play offline");
+        Click("Yes play offline");
+        Click("Play");
+        Click("Continue"); // the control mode: mission 1 starts
+        Engine.Wait(4f);
+        Click("Continue");
+        Engine.Wait(2f);
+        Engine.Touch("Player", "Finish");
+        Engine.Wait(0.5f);
+
+        Click("Watch Replay");
+        Assert.True(IsDrawn("Exit Replay"), GUI.Describe());
+        Engine.Wait(0.3f);
+        Click("Pause");
+        Vector3 paused = ReplayModel().transform.position;
+        Engine.Wait(0.5f);
+        Assert.Equal(paused, ReplayModel().transform.position);
+        Click("Play");
+        Engine.Wait(0.3f);
+        Assert.NotEqual(paused, ReplayModel().transform.position);
+        Click("Exit Replay");
+        Assert.False(PlayerReplay.IsPlaying);
+        Assert.True(IsDrawn("Watch Replay"));
+        Assert.Null(GameObject.Find("PlayerReplayWorker"));
+    }
+
+    [Fact]
+    public void ANewRaceRecordUploadsItsReplay()
+    {
+        StartGame();
+        PlayOnline("rider", 1);
+        Engine.Click(390, 118); // Lausanne, mission 2
+        Click("Continue");
+        Engine.Wait(4f);
+        Click("Continue");
+        Engine.Wait(3f);
+        Engine.Touch("Player", "Finish");
+        Engine.Wait(1f);
+        Assert.True(IsDrawnContaining("NEW RECORD"), GUI.Describe());
+
+        // the upload cleared the downloaded list: the next request brings the new replay
+        GUILevelBase level = (GUILevelBase)Object.FindObjectOfType(typeof(GUILevelBase));
+        UtilityGhost.RequestGhostData(level, null);
+        Engine.Wait(0.3f);
+        GhostData mine = UtilityGhost.AvailableGhosts.Single(g => g.Name == "rider");
+        Assert.True(mine.Score > 0);
+        mine.Download(level);
+        Engine.Wait(0.3f);
+        PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
+        worker.Init(mine.ReplayData);
+        Assert.Equal(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + new PlayerInventory().EquipedItemsString, worker.ModelString);
+    }
+
+    [Fact]
+    public void RaceTheLocalBestThenSetAServerGhost()
+    {
+        string ramp = BuiltInGhost(2);
+        StartGame();
+        RivalReplayOnTheServer(ramp);
+        PlayOnline("rider", 1);
+        RideFlachtToTheFinish();
+        Click("Continue");
+        Engine.Wait(0.5f);
+        Click("Restart Level");
+        Engine.Wait(1f);
+        Assert.True(IsDrawn("you\n0"), GUI.Describe());
+
+        Click("Set Ghost");
+        Engine.Wait(0.3f);
+        Assert.True(IsDrawn("you - 0") && IsDrawn("rival - 2500"), GUI.Describe());
+        Click("Select");
+        Assert.True(IsDrawn("Downloading"));
+        Engine.Wait(0.3f);
+        Click("Continue");
+        Engine.Wait(0.5f);
+        Assert.True(IsDrawn("rival\n2500"), GUI.Describe());
+        Assert.False(IsDrawn("you\n0"));
+    }
+
+    [Fact]
+    public void MissionThreeRacesItsBuiltInGhost()
+    {
+        foreach (DatabaseDeprecated.Variable done in MissionsDone(2))
+        {
+            DatabaseDeprecated.Instance.SetBool(done, true);
+        }
+        StartGame();
+        Click("I do not want to use Facebook Login!");
+        Click("Play offline");
+        Click("Yes play offline");
+        Click("Play");
+        Engine.Click(530, 118); // Flacht, mission 3
+        Click("Continue");
+        Engine.Wait(4f);
+        Click("Continue");
+        Engine.Wait(0.5f);
+
+        Assert.True(IsDrawn("jump on ramp\n2500"), GUI.Describe());
+        Assert.False(IsDrawn("Set Ghost"));
+        Transform ghost = GameObject.Find("GhostReplay").transform.GetChild(0);
+        Vector3 start = ghost.position;
+        Engine.Wait(1f);
+        Assert.NotEqual(start, ghost.position);
+    }
+
+    [Fact]
+    public void WatchAnotherPlayersReplayFromTheHighscores()
+    {
+        string ramp = BuiltInGhost(2);
+        StartGame();
+        RivalReplayOnTheServer(ramp);
+        PlayOnline("rider", 1);
+        RideFlachtToTheFinish();
+        Click("Continue");
+        Engine.Wait(0.5f);
+        Click("24h");
+
+        Click("Replay");
+        Assert.True(IsDrawn("Loading..."), GUI.Describe());
+        Engine.Wait(0.3f);
+        Assert.True(PlayerReplay.IsPlaying);
+        Assert.True(IsDrawn("Exit Replay"), GUI.Describe());
+        Assert.StartsWith("female|", GameObject.Find("PlayerReplayWorker").GetComponent<PlayerReplayWorker>().ModelString);
+        Click("Exit Replay");
+        Assert.True(IsDrawn("Replay"));
+    }
+
+    [Fact]
+    public void TheBuiltInGhostsOfMissions3_6_8_9PlayToTheirEnd()
+    {
+        Engine.AddScene("Test", delegate { SceneTable.MainCamera(); });
+        Engine.Start("Test");
+        foreach (int mission in new[] { 2, 5, 7, 8 })
+        {
+            PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
+            worker.Init(BuiltInGhost(mission));
+            Assert.StartsWith("female|eyes|female_eyes_brown|", worker.ModelString);
+            Assert.EndsWith("|shoes|female_shoes-1_blue", worker.ModelString);
+
+            GameObject model = Model();
+            worker.Play(model);
+            Vector3 start = model.transform.position;
+            Assert.True(model.animation.IsPlaying("LAND"));
+            Engine.Wait(1f);
+            Assert.NotEqual(start, model.transform.position);
+            Assert.True(model.animation.IsPlaying("BOMB") || model.animation.IsPlaying("RIDE"));
+
+            Engine.Wait(50f);
+            Assert.True(worker == null, "the worker is gone after the recording's end");
+        }
+    }
+
+    [Fact]
+    public void ARecordingOfTheRiderPlaysBackTheSameWay()
+    {
+        GameObject rider = null;
+        Engine.AddScene("Test", delegate
+        {
+            SceneTable.MainCamera();
+            rider = Model();
+            rider.tag = "Player";
+        });
+        Engine.Start("Test");
+        DatabaseDeprecated.Instance.CharacterGeneratorConfigString = "male|eyes|male_eyes_brown";
+        PlayerReplay.Reset();
+        rider.animation.Play("RIDE");
+        for (int i = 0; i < 100; i++)
+        {
+            rider.transform.position = new Vector3(i, 0, 2 * i);
+            rider.transform.rotation = Quaternion.Euler(0, i, 0);
+            if (i == 50)
+            {
+                rider.animation.CrossFade("AIR", 0.25f);
+            }
+            Engine.Step();
+        }
+        string recording = PlayerReplay.SaveToString();
+
+        PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
+        worker.DontDestroyAfterFinish = true;
+        worker.Init(recording);
+        Assert.StartsWith("male|eyes|male_eyes_brown|top|", worker.ModelString);
+        GameObject model = Model();
+        worker.Play(model);
+        Assert.True(model.animation.IsPlaying("RIDE"));
+        worker.SetTime(0.5f);
+        Assert.True((model.transform.position - new Vector3(25, 0, 50)).magnitude < 1.5f, model.transform.position.ToString());
+        Assert.True(Mathf.Abs(model.transform.eulerAngles.y - 25) < 1.5f);
+        worker.SetTime(1.5f);
+        Assert.True(model.animation.IsPlaying("AIR"));
+        Engine.Wait(3f);
+        Assert.True(worker != null);
+        Assert.InRange(model.transform.position.x, 85f, 99f);
+    }
+}
