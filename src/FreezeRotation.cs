@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the object's rotation as it was at start.
+/// Keeps the object's rotation as it was at start, whatever its parent does (the blob shadow under
+/// the rider does not spin with it).
 /// </summary>
 public class FreezeRotation : MonoBehaviour
 {

@@ -61,6 +61,7 @@ public class PlayerController : MonoBehaviour
 
     private GameObject m_model;
     private Rigidbody m_body;
+    private SkidMarkManager m_skidMarks;
     private float m_groundHeight;
     /// <summary>
     /// The direction of travel (degrees about the up axis); the rider's own rotation adds the
@@ -178,6 +179,10 @@ public class PlayerController : MonoBehaviour
         m_groundHeight = transform.position.y;
         m_heading = transform.eulerAngles.y;
 
+        if (GameObject.FindWithTag("SkidMarkManager") != null)
+        {
+            m_skidMarks = SkidMarkManager.Instance;
+        }
         if (CameraFollow.Instance != null)
         {
             CameraFollow.Instance.target = transform;
@@ -260,10 +265,7 @@ public class PlayerController : MonoBehaviour
         }
 
         transform.position += Quaternion.Euler(0, m_heading, 0) * Vector3.forward * (m_speed * deltaTime);
-        if (m_body != null)
-        {
-            m_body.velocity = velocity;
-        }
+        m_body.velocity = velocity;
 
         updateTricks();
     }
@@ -409,9 +411,9 @@ public class PlayerController : MonoBehaviour
             {
                 m_slideTimer = 0;
             }
-            if (SkidMarkManager.Instance != null)
+            if (m_skidMarks != null)
             {
-                m_lastSkidMarkIndex = SkidMarkManager.Instance.AddSkidMark(transform.position, Vector3.up, m_speed / m_maxSpeed, m_lastSkidMarkIndex);
+                m_lastSkidMarkIndex = m_skidMarks.AddSkidMark(transform.position, Vector3.up, m_speed / m_maxSpeed, m_lastSkidMarkIndex);
             }
         }
         else
@@ -515,27 +517,11 @@ public class PlayerController : MonoBehaviour
 
         // The rider's own body goes; the hips carry the dead body's rigidbody from now on.
         gameObject.tag = DEAD_PLAYER_TAG;
-        if (m_body != null)
-        {
-            Destroy(m_body);
-        }
-        m_body = null;
-        if (m_model != null)
-        {
-            Transform hips = PlayerAnimationHelper.GetHipsBone(m_model);
-            GameObject bodyObject = hips != null ? hips.gameObject : m_model;
-            m_body = bodyObject.GetComponent<Rigidbody>();
-            if (m_body == null)
-            {
-                m_body = bodyObject.AddComponent<Rigidbody>();
-            }
-            m_body.isKinematic = true;
-            m_body.velocity = velocity;
-            if (m_model.animation != null)
-            {
-                m_model.animation.Stop();
-            }
-        }
+        Destroy(m_body);
+        m_body = PlayerAnimationHelper.GetHipsBone(m_model).gameObject.AddComponent<Rigidbody>();
+        m_body.isKinematic = true;
+        m_body.velocity = velocity;
+        m_model.animation.Stop();
 
         if (!m_isDeathMessageSuppressed && !wasLevelEnded && !GUILevelBase.IsLevelFinished)
         {
@@ -545,7 +531,7 @@ public class PlayerController : MonoBehaviour
 
     private void setPose(EAnimationPose pPose)
     {
-        if (m_pose != pPose && m_model != null && m_model.animation != null)
+        if (m_pose != pPose)
         {
             m_pose = pPose;
             m_model.animation.CrossFade(pPose.ToString(), 0.1f);

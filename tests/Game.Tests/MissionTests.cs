@@ -114,7 +114,7 @@ public class MissionTests : GameTest
         Assert.True(IsDrawn("+225XP"));
         Click("Continue");
         Assert.True(IsDrawn("Feature Unlocked!"));
-        Assert.True(IsDrawn("Skill & Style"));
+        Assert.Contains(GUI.Drawn, d => d.Kind == "Label" && d.Text == "Skill & Style");
         Click("Continue");
         Engine.Step();
         Assert.True(IsDrawn("LEVEL UP"), GUI.Describe());
