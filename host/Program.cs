@@ -12,7 +12,17 @@ public static class Program
         string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "game-host");
         Directory.CreateDirectory(dataDir);
         PlayerPrefs.FilePath = Path.Combine(dataDir, "PlayerPrefs.json");
-        using (GameServer.Server server = GameServer.Server.Start(Path.Combine(Resources.Root, "Missions", "MissionInfo.asset"), Path.Combine(dataDir, "server.json")))
+        GameServer.Server server = null;
+        try
+        {
+            server = GameServer.Server.Start(Path.Combine(Resources.Root, "Missions", "MissionInfo.asset"), Path.Combine(dataDir, "server.json"));
+        }
+        catch (System.Net.HttpListenerException e)
+        {
+            // Another start already serves the address: the game talks to that one while it runs.
+            Console.Error.WriteLine("The game server's stand-in did not start here (" + e.Message + ").");
+        }
+        using (server)
         {
             SceneTable.Register();
             Engine.Start("_Start");
