@@ -35,4 +35,16 @@ public abstract class IPlayerScoreTrick
 	/// The string that prefixes the name for a graball
 	/// </summary>
 	public const string GRAB_PREFIX = "Grabbed ";
+
+	/// <summary>
+	/// Adds the style that a level's score of a trick earns to the profile's style bar (at most 1).
+	/// </summary>
+	protected static void AddStyle(DatabaseDeprecated.Variable pStyle, int pLevelScore)
+	{
+		if (pLevelScore > 0)
+		{
+			float style = DatabaseDeprecated.Instance.GetFloat(pStyle, 0f) + UtilityRPG.ScoreToStyle(pLevelScore);
+			DatabaseDeprecated.Instance.SetFloat(pStyle, UnityEngine.Mathf.Min(1.0f, style));
+		}
+	}
 }

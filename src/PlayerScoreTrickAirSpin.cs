@@ -49,7 +49,7 @@ public class PlayerScoreTrickAirSpin : IPlayerScoreTrick
 
 	public override void EndLevel()
 	{
-		addStyle(DatabaseDeprecated.Variable.AIR_STYLE, m_levelScore);
+		AddStyle(DatabaseDeprecated.Variable.AIR_STYLE, m_levelScore);
 		m_levelScore = 0;
 	}
 
@@ -66,16 +66,5 @@ public class PlayerScoreTrickAirSpin : IPlayerScoreTrick
 	public override string Connective
 	{
 		get { return " + "; }
-	}
-
-	// Adds the style that the level's score of this trick earns to the profile's style bar (at
-	// most 1).
-	private static void addStyle(DatabaseDeprecated.Variable pStyle, int pLevelScore)
-	{
-		if (pLevelScore > 0)
-		{
-			float style = DatabaseDeprecated.Instance.GetFloat(pStyle, 0f) + UtilityRPG.ScoreToStyle(pLevelScore);
-			DatabaseDeprecated.Instance.SetFloat(pStyle, Mathf.Min(1.0f, style));
-		}
 	}
 }
