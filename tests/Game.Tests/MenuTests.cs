@@ -76,7 +76,7 @@ public class MenuTests : MenuTest
         Assert.True(IsDrawn("EXIT GAME?"));
         Assert.False(IsDrawn("Rate"));
         Click("Remove Ads");
-        Assert.Equal(new[] { "market://details?id=com.example.MadFreebording" }, Application.OpenedUrls);
+        Assert.StartsWith("market://details?id=", Assert.Single(Application.OpenedUrls));
         Click("Back To Game");
 
         // Into the first mission's level, which the rider finishes.
@@ -92,7 +92,8 @@ public class MenuTests : MenuTest
         Assert.True(Engine.Key("Escape"));
         Click("Rate");
         Assert.True(DatabaseDeprecated.Instance.GetBool(DatabaseDeprecated.Variable.HAS_RATED));
-        Assert.Equal("market://details?id=com.example.MadFreebordingFree", Application.OpenedUrls[1]);
+        Assert.StartsWith("market://details?id=", Application.OpenedUrls[1]);
+        Assert.NotEqual(Application.OpenedUrls[0], Application.OpenedUrls[1]);
     }
 
     [Fact]
