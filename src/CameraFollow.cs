@@ -13,15 +13,19 @@ public class CameraFollow : MonoBehaviour
     private const float CINEMATIC_MAX_DISTANCE = 25.0f;
     private const float CINEMATIC_LEAD = 15.0f;
     private const float CINEMATIC_SIDE = 5.0f;
+    private const float DISTANCE = 6.0f;
+    private const float HEIGHT = 2.5f;
+    private const float SMOOTH_TIME = 0.2f;
     #endregion
 
-    public static CameraFollow Instance;
+    private static CameraFollow s_instance = null;
+    public static CameraFollow Instance
+    {
+        get { return s_instance; }
+    }
 
     public Transform target;
     public State cameraState = State.Follow;
-    public float distance = 6.0f;
-    public float height = 2.5f;
-    public float smoothTime = 0.2f;
 
     private Vector3 m_velocity = Vector3.zero;
     private Transform m_lastTarget;
@@ -30,7 +34,7 @@ public class CameraFollow : MonoBehaviour
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
     }
 
     void LateUpdate()
@@ -57,15 +61,15 @@ public class CameraFollow : MonoBehaviour
         switch (cameraState)
         {
             case State.Follow:
-                Vector3 behind = target.position - m_direction * distance + Vector3.up * height;
-                transform.position = Vector3.SmoothDamp(transform.position, behind, ref m_velocity, smoothTime);
+                Vector3 behind = target.position - m_direction * DISTANCE + Vector3.up * HEIGHT;
+                transform.position = Vector3.SmoothDamp(transform.position, behind, ref m_velocity, SMOOTH_TIME);
                 break;
             case State.ReplayCinematic:
                 // A new spot ahead of the target and to its side once it has passed the last one.
                 if ((transform.position - target.position).magnitude > CINEMATIC_MAX_DISTANCE)
                 {
                     transform.position = target.position + m_direction * CINEMATIC_LEAD +
-                        Vector3.Cross(Vector3.up, m_direction) * CINEMATIC_SIDE + Vector3.up * height;
+                        Vector3.Cross(Vector3.up, m_direction) * CINEMATIC_SIDE + Vector3.up * HEIGHT;
                 }
                 break;
         }

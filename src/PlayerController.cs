@@ -12,7 +12,6 @@ public class PlayerController : MonoBehaviour
     #region Const
     public const string FINISH_TAG = "Finish";
     private const string DEAD_PLAYER_TAG = "DeadPlayer";
-    private const string DEFAULT_GAME_OVER_MESSAGE = "You crashed!";
 
     private const float GRAVITY = 9.81f;
     // Ground speed: the slope pulls with ACCELERATION up to MAX_SPEED, each plus its share of the
@@ -47,8 +46,8 @@ public class PlayerController : MonoBehaviour
 
     #region Statics
     /// <summary>
-    /// The message of the game-over popup when the rider dies; null gives the default one. The
-    /// menu clears it.
+    /// The message of the game-over popup when the rider dies (none while it is null). The menu
+    /// clears it.
     /// </summary>
     public static string GameOverMessage = null;
     #endregion
@@ -164,16 +163,9 @@ public class PlayerController : MonoBehaviour
 
         m_model = UtilityPlayer.InstantiatePlayerModel(
             DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString, GUIMySettings.Quality);
-        m_model.transform.parent = transform;
-        m_model.transform.localPosition = Vector3.zero;
-        m_model.transform.localRotation = Quaternion.identity;
+        UtilityGameObject.ChangeParent(m_model.transform, transform);
 
         m_body = rigidbody;
-        if (m_body == null)
-        {
-            m_body = gameObject.AddComponent<Rigidbody>();
-        }
-        m_body.isKinematic = true;
 
         // The start pose is set by the level creator and the mission before Start.
         m_groundHeight = transform.position.y;
@@ -274,7 +266,6 @@ public class PlayerController : MonoBehaviour
     {
         if (pOther.tag == FINISH_TAG && isRiding && !GUILevelBase.IsLevelFinished && !GUILevelBase.IsLevelFailed)
         {
-            m_state = PlayerState.LevelEnd;
             GUILevelBase.EndLevel();
         }
     }
@@ -525,7 +516,7 @@ public class PlayerController : MonoBehaviour
 
         if (!m_isDeathMessageSuppressed && !wasLevelEnded && !GUILevelBase.IsLevelFinished)
         {
-            GUILevelBase.SetLevelFailed(GameOverMessage != null ? GameOverMessage : DEFAULT_GAME_OVER_MESSAGE);
+            GUILevelBase.SetLevelFailed(GameOverMessage);
         }
     }
 
@@ -534,7 +525,7 @@ public class PlayerController : MonoBehaviour
         if (m_pose != pPose)
         {
             m_pose = pPose;
-            m_model.animation.CrossFade(pPose.ToString(), 0.1f);
+            m_model.animation.CrossFade(pPose.ToString());
         }
     }
     #endregion

@@ -31,7 +31,7 @@ public class PlayerScoreTrickSlide : IPlayerScoreTrick
 		}
 		else if (m_isRunning)
 		{
-			// The slide ended on the ground: on a jump or a death it is lost.
+			// The slide ended on the ground or in a jump: on a death or at the level end it is lost.
 			m_isRunning = false;
 			if ((m_player.State == PlayerState.Ground || m_player.State == PlayerState.TakeOff) && Score > 0)
 			{

@@ -141,6 +141,11 @@ namespace UnityEngine
             return true;
         }
 
+        public void CrossFade(string pName)
+        {
+            Play(pName);
+        }
+
         public void CrossFade(string pName, float pFadeLength)
         {
             Play(pName);

@@ -92,7 +92,6 @@ public class LevelTests : GameTest
         Engine.Touch("Player", "Abyss");
         Engine.Step();
         Assert.True(IsDrawn("GAME OVER"));
-        Assert.True(IsDrawn("You crashed!"));
         Assert.NotNull(GameObject.FindWithTag("DeadPlayer"));
         Assert.Null(GameObject.FindWithTag("Player"));
         Engine.Touch("Player", "Finish");
