@@ -49,11 +49,9 @@ public sealed class FB
     /// <summary>The SDK's object, made by Init: while it lives the SDK is started.</summary>
     private static Sdk s_sdk;
 
-    public static bool IsInitialized { get { return s_sdk != null; } }
     public static bool IsLoggedIn { get { return s_sdk != null && s_sdk.m_accessToken != null; } }
     public static string AccessToken { get { return IsLoggedIn ? s_sdk.m_accessToken : string.Empty; } }
     public static string UserId { get { return IsLoggedIn ? FacebookService.UserIdOfToken(s_sdk.m_accessToken) : string.Empty; } }
-    public static string AppId { get { return FacebookService.AppId; } }
 
     /// <summary>
     /// Starts the SDK: the stand-in reads its settings afresh, and a session kept from an earlier
@@ -98,16 +96,6 @@ public sealed class FB
             { "granted_permissions", FacebookService.PermissionsOfToken(s_sdk.m_accessToken) },
         });
         Answer(callback, answer, null);
-    }
-
-    public static void Logout()
-    {
-        if (s_sdk != null)
-        {
-            s_sdk.m_accessToken = null;
-        }
-        PlayerPrefs.DeleteKey(SESSION_KEY);
-        PlayerPrefs.Save();
     }
 
     /// <summary>A graph query of the signed-in user, e.g. "/me?fields=name", "/me/permissions", "/me/friends", "/me/likes/PAGE".</summary>

@@ -24,7 +24,6 @@ public static class FacebookService
 
     private sealed class Settings
     {
-        public string AppId { get; set; }
         /// <summary>Signs the access tokens.</summary>
         public string AppSecret { get; set; }
         public Person User { get; set; }
@@ -50,8 +49,6 @@ public static class FacebookService
             }
         }
     }
-
-    public static string AppId { get { return Current.AppId; } }
 
     /// <summary>Whether the user likes the page (a test's own choice; the settings give the start).</summary>
     public static void SetPageLiked(string pPageId, bool pIsLiked)

@@ -28,11 +28,6 @@ namespace Facebook.MiniJSON
             }
         }
 
-        public static string Serialize(object obj)
-        {
-            return JsonSerializer.Serialize(obj);
-        }
-
         private static object Read(JsonElement pElement)
         {
             switch (pElement.ValueKind)

@@ -43,19 +43,6 @@ namespace GameServer
 
     public sealed class Server : IDisposable
     {
-        /// <summary>
-        /// The Facebook user (its name) of an access token, or null when the token is not valid:
-        /// Facebook's sign-in service (its stand-in) by default. While this is null, the token
-        /// itself is the user.
-        /// </summary>
-        public static Func<string, string> FacebookUserOfToken = FacebookService.UserOfToken;
-
-        /// <summary>
-        /// The e-mail address that Facebook gives for an access token, or null (no e-mail
-        /// permission, or no address): Facebook's sign-in service (its stand-in) by default.
-        /// </summary>
-        public static Func<string, string> FacebookEmailOfToken = FacebookService.EmailOfToken;
-
         private const string FB_LOAD = "#LOAD FACEBOOK#";
         private const string FB_SAVE = "#SAVE FACEBOOK#";
         private const string FB_CREATE = "#CREATE FACEBOOK#";
@@ -95,7 +82,7 @@ namespace GameServer
             m_store = new Store(pStorePath);
         }
 
-        /// <summary>Listens on the address of content[0] of the MissionInfo asset; the store is kept in pStorePath (null: memory only).</summary>
+        /// <summary>Listens on the address of content[0] of the MissionInfo asset; the store is kept in pStorePath.</summary>
         public static Server Start(string pMissionInfoPath, string pStorePath)
         {
             Server server = new Server(pMissionInfoPath, pStorePath);
@@ -234,15 +221,14 @@ namespace GameServer
             return Field(pForm, "token") == Sha1(text);
         }
 
-        /// <summary>The Facebook user of an access token, or null.</summary>
+        /// <summary>The Facebook user (its name) of an access token, or null when the token is not valid.</summary>
         private static string FacebookUser(string pAccessToken)
         {
             if (string.IsNullOrEmpty(pAccessToken))
             {
                 return null;
             }
-            Func<string, string> ofToken = FacebookUserOfToken;
-            return ofToken == null ? pAccessToken : ofToken(pAccessToken);
+            return FacebookService.UserOfToken(pAccessToken);
         }
 
         /// <summary>The account of the credentials: Facebook (name "#LOAD FACEBOOK#" or "#SAVE FACEBOOK#" and access_token) or name and pass_hash.</summary>
@@ -449,11 +435,10 @@ namespace GameServer
                 return "ERROR: ACCOUNT NOT FOUND!";
             }
             string email = Field(pForm, "email");
-            Func<string, string> emailOfToken = FacebookEmailOfToken;
-            if (string.IsNullOrEmpty(email) && emailOfToken != null)
+            if (string.IsNullOrEmpty(email))
             {
                 // the game sends no address when it has the e-mail permission: it is asked of Facebook
-                email = emailOfToken(Field(pForm, "access_token"));
+                email = FacebookService.EmailOfToken(Field(pForm, "access_token"));
             }
             if (offer.IsEmailRequired && string.IsNullOrEmpty(email))
             {

@@ -1,5 +1,5 @@
 // Stand-in for the game's web server: its store (accounts, saved games, scores, friends, replays,
-// taken offers), kept in a JSON file across runs or in memory only, and the answers computed from it.
+// taken offers), kept in a JSON file across runs, and the answers computed from it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,6 +69,8 @@ namespace GameServer
         private const int REPLAY_COUNT = 10;
         private static readonly TimeSpan s_keptHistory = TimeSpan.FromDays(31);
         private static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { WriteIndented = true };
+        /// <summary>The separators of the answers' formats, which no name may hold.</summary>
+        private static readonly char[] s_separators = { '#', ';', '?', '|' };
 
         private readonly string m_path;
         private readonly StoreData m_data;
@@ -76,17 +78,13 @@ namespace GameServer
         public Store(string pPath)
         {
             m_path = pPath;
-            m_data = pPath != null && File.Exists(pPath) && new FileInfo(pPath).Length > 0
+            m_data = File.Exists(pPath) && new FileInfo(pPath).Length > 0
                 ? JsonSerializer.Deserialize<StoreData>(File.ReadAllText(pPath), s_json)
                 : new StoreData();
         }
 
         public void Save()
         {
-            if (m_path == null)
-            {
-                return;
-            }
             string directory = Path.GetDirectoryName(Path.GetFullPath(m_path));
             Directory.CreateDirectory(directory);
             string temp = m_path + ".tmp";
@@ -109,13 +107,13 @@ namespace GameServer
         public static bool IsValidName(string pName)
         {
             return !string.IsNullOrWhiteSpace(pName) && pName.Length <= 40
-                && pName.IndexOfAny(new[] { '#', ';', '?', '|' }) < 0 && !pName.Any(char.IsControl);
+                && pName.IndexOfAny(s_separators) < 0 && !pName.Any(char.IsControl);
         }
 
         /// <summary>The wanted name made valid, with a number added when it is used.</summary>
         public string FreeName(string pWanted)
         {
-            string name = new string((pWanted ?? string.Empty).Where(c => "#;?|".IndexOf(c) < 0 && !char.IsControl(c)).ToArray()).Trim();
+            string name = new string((pWanted ?? string.Empty).Where(c => !s_separators.Contains(c) && !char.IsControl(c)).ToArray()).Trim();
             name = name.Length == 0 ? "Player" : name.Length > 36 ? name.Substring(0, 36) : name;
             string candidate = name;
             for (int i = 2; FindByName(candidate) != null; i++)
@@ -142,6 +140,12 @@ namespace GameServer
         private static bool IsBetter(string pTable, int pScore, int pThan)
         {
             return IsLowerBetter(pTable) ? pScore < pThan : pScore > pThan;
+        }
+
+        /// <summary>The order of scores: the better first, then the earlier.</summary>
+        private static int CompareScores(string pTable, int pScoreA, DateTime pTimeA, int pScoreB, DateTime pTimeB)
+        {
+            return pScoreA != pScoreB ? (IsBetter(pTable, pScoreA, pScoreB) ? -1 : 1) : pTimeA.CompareTo(pTimeB);
         }
 
         private Table GetTable(string pTable, bool pCreate)
@@ -207,8 +211,11 @@ namespace GameServer
                     }
                 }
             }
-            ranking.Sort((a, b) => a.Entry.Score != b.Entry.Score ? (IsBetter(pTable, a.Entry.Score, b.Entry.Score) ? -1 : 1)
-                : a.Entry.Time != b.Entry.Time ? a.Entry.Time.CompareTo(b.Entry.Time) : string.CompareOrdinal(a.Name, b.Name));
+            ranking.Sort((a, b) =>
+            {
+                int order = CompareScores(pTable, a.Entry.Score, a.Entry.Time, b.Entry.Score, b.Entry.Time);
+                return order != 0 ? order : string.CompareOrdinal(a.Name, b.Name);
+            });
             return ranking;
         }
 
@@ -251,7 +258,7 @@ namespace GameServer
         private static List<Replay> Sorted(string pTable, IEnumerable<Replay> pReplays)
         {
             List<Replay> sorted = pReplays.ToList();
-            sorted.Sort((a, b) => a.Score != b.Score ? (IsBetter(pTable, a.Score, b.Score) ? -1 : 1) : a.Time.CompareTo(b.Time));
+            sorted.Sort((a, b) => CompareScores(pTable, a.Score, a.Time, b.Score, b.Time));
             return sorted;
         }
 

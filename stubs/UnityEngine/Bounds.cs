@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: axis-aligned boxes and rays.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,14 +15,21 @@ namespace UnityEngine
             extents = pSize * 0.5f;
         }
 
-        public Vector3 size
-        {
-            get { return extents * 2f; }
-            set { extents = value * 0.5f; }
-        }
-
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
+
+        // The smallest box that holds the points (at least one).
+        internal static Bounds Enclosing(IEnumerable<Vector3> pPoints)
+        {
+            Vector3 tMin = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+            Vector3 tMax = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
+            foreach (Vector3 tP in pPoints)
+            {
+                tMin = new Vector3(Math.Min(tMin.x, tP.x), Math.Min(tMin.y, tP.y), Math.Min(tMin.z, tP.z));
+                tMax = new Vector3(Math.Max(tMax.x, tP.x), Math.Max(tMax.y, tP.y), Math.Max(tMax.z, tP.z));
+            }
+            return new Bounds((tMin + tMax) * 0.5f, tMax - tMin);
+        }
 
         public bool Contains(Vector3 pPoint)
         {

@@ -16,7 +16,7 @@ namespace UnityEngine
         private static readonly List<GameObject> s_objects = new List<GameObject>();
         private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> s_toDestroy = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> s_messages = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> s_messages = new Dictionary<(Type, string), MethodInfo>();
         private static List<Component> s_pendingAwake;
         private static string s_levelToLoad;
 
@@ -59,7 +59,7 @@ namespace UnityEngine
         public static void Start(string sceneName)
         {
             s_levelToLoad = sceneName;
-            SwapScene();
+            SwapScene(false);
         }
 
         internal static void RequestLoad(string name)
@@ -74,7 +74,7 @@ namespace UnityEngine
 
         internal static List<GameObject> LiveObjects()
         {
-            return s_objects.FindAll(go => !go.m_destroyed);
+            return s_objects;
         }
 
         // Runs one frame of the player loop.
@@ -95,11 +95,13 @@ namespace UnityEngine
                     }
                 }
             }
-            Broadcast("FixedUpdate");
-            Broadcast("Update");
+            // A behaviour added during this frame gets its Start, and its updates, from the next one.
+            List<Behaviour> started = Behaviours().FindAll(b => b.m_started);
+            Broadcast(started, "FixedUpdate");
+            Broadcast(started, "Update");
             RunCoroutines(false);
-            Broadcast("LateUpdate");
-            GUI.RunFrame(Behaviours().FindAll(b => b.enabled && FindMessage(b.GetType(), "OnGUI") != null));
+            Broadcast(started, "LateUpdate");
+            GUI.RunFrame(started.FindAll(b => b.enabled && !b.m_destroyed && b.gameObject.activeInHierarchy && FindMessage(b.GetType(), "OnGUI") != null));
             RunCoroutines(true);
 
             for (int i = s_toDestroy.Count - 1; i >= 0; i--)
@@ -111,14 +113,14 @@ namespace UnityEngine
                     DestroyNow(o);
                 }
             }
-            Input.EndFrame();
             if (s_levelToLoad != null)
             {
-                SwapScene();
+                SwapScene(true);
             }
         }
 
-        private static void SwapScene()
+        // The first scene gets no OnLevelWasLoaded, as in Unity; every later one does.
+        private static void SwapScene(bool isLevelLoad)
         {
             string name = s_levelToLoad;
             s_levelToLoad = null;
@@ -147,7 +149,16 @@ namespace UnityEngine
             {
                 Awake(c);
             }
-            Broadcast("OnLevelWasLoaded", Application.s_loadedLevel);
+            if (isLevelLoad)
+            {
+                foreach (Behaviour b in Behaviours())
+                {
+                    if (!b.m_destroyed && b.gameObject.activeInHierarchy)
+                    {
+                        Call(b, "OnLevelWasLoaded", Application.s_loadedLevel);
+                    }
+                }
+            }
         }
 
         internal static void AwakeHierarchy(GameObject go)
@@ -189,7 +200,7 @@ namespace UnityEngine
             List<Behaviour> result = new List<Behaviour>();
             foreach (GameObject go in s_objects.ToArray())
             {
-                if (go.m_destroyed || !go.activeInHierarchy)
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
@@ -204,13 +215,13 @@ namespace UnityEngine
             return result;
         }
 
-        private static void Broadcast(string message, params object[] args)
+        private static void Broadcast(List<Behaviour> behaviours, string message)
         {
-            foreach (Behaviour b in Behaviours())
+            foreach (Behaviour b in behaviours)
             {
-                if ((b.enabled || message == "OnLevelWasLoaded") && !b.m_destroyed && b.gameObject.activeInHierarchy)
+                if (b.enabled && !b.m_destroyed && b.gameObject.activeInHierarchy)
                 {
-                    Call(b, message, args);
+                    Call(b, message);
                 }
             }
         }
@@ -241,7 +252,7 @@ namespace UnityEngine
         // Unity finds its messages by name, whatever their access, on the class and its bases.
         internal static MethodInfo FindMessage(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
+            (Type, string) key = (type, name);
             if (!s_messages.TryGetValue(key, out MethodInfo found))
             {
                 for (Type t = type; t != null && found == null; t = t.BaseType)
@@ -286,16 +297,13 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                // Destroying or deactivating the owner stops its coroutines, as in Unity.
                 if (Object.IsNull(c.m_owner) || !c.m_owner.gameObject.activeInHierarchy)
                 {
-                    c.m_done = !Object.IsNull(c.m_owner) ? c.m_done : true;
+                    c.m_done = true;
                     continue;
                 }
                 if (c.m_waitFor is WaitForSeconds && Time.time < c.m_resumeTime)
-                {
-                    continue;
-                }
-                if (c.m_waitFor is WWW www && !www.isDone)
                 {
                     continue;
                 }

@@ -31,7 +31,6 @@ namespace UnityEngine
         private static readonly Stack<Vector2> s_offsets = new Stack<Vector2>();
         private static Vector2 s_offset;
         private static bool s_clickTaken;
-        private static string s_tooltip = string.Empty;
 
         public static GUISkin skin = new GUISkin();
         public static Color color = Color.white;
@@ -40,11 +39,8 @@ namespace UnityEngine
         public static bool enabled = true;
         public static int depth;
 
-        public static string tooltip
-        {
-            get { return s_tooltip; }
-            set { s_tooltip = value; }
-        }
+        /// <summary>The tooltip of the control under the mouse, in the OnGUI that drew it.</summary>
+        public static string tooltip { get; private set; } = string.Empty;
 
         /// <summary>What the last frame drew, back to front.</summary>
         public static IReadOnlyList<GUIDrawn> Drawn
@@ -67,14 +63,13 @@ namespace UnityEngine
         {
             s_frame = new List<GUIDrawn>();
             s_depths.Clear();
-            s_tooltip = string.Empty;
         }
 
         // Event order is front to back (lower depth first), as Unity hands input; the record is
         // kept back to front, as it is painted.
         internal static void RunFrame(List<Behaviour> behaviours)
         {
-            List<KeyValuePair<int, List<GUIDrawn>>> layers = new List<KeyValuePair<int, List<GUIDrawn>>>();
+            List<List<GUIDrawn>> layers = new List<List<GUIDrawn>>();
             behaviours.Sort((a, b) => Depth(a).CompareTo(Depth(b)));
             s_clickTaken = false;
             foreach (Behaviour b in behaviours)
@@ -84,18 +79,19 @@ namespace UnityEngine
                 enabled = true;
                 changed = false;
                 depth = 0;
+                tooltip = string.Empty;
                 matrix = Matrix4x4.identity;
                 s_offset = Vector2.zero;
                 s_offsets.Clear();
                 Event.current = new Event();
                 Engine.Call(b, "OnGUI");
                 s_depths[b] = depth;
-                layers.Add(new KeyValuePair<int, List<GUIDrawn>>(depth, s_current));
+                layers.Add(s_current);
             }
             List<GUIDrawn> frame = new List<GUIDrawn>();
             for (int i = layers.Count - 1; i >= 0; i--)
             {
-                frame.AddRange(layers[i].Value);
+                frame.AddRange(layers[i]);
             }
             s_frame = frame;
         }
@@ -137,7 +133,7 @@ namespace UnityEngine
                 Vector2 p = new Vector2(mouse.x - s_offset.x, Screen.height - mouse.y - s_offset.y);
                 if (rect.Contains(p))
                 {
-                    s_tooltip = content.tooltip;
+                    tooltip = content.tooltip;
                 }
             }
         }

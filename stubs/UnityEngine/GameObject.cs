@@ -11,7 +11,6 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_dontDestroyOnLoad;
         internal bool m_isAsset;
-        internal Dictionary<Object, Object> m_cloneMap;
         private bool m_activeSelf = true;
         private Transform m_transform;
 
@@ -168,11 +167,6 @@ namespace UnityEngine
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -183,22 +177,17 @@ namespace UnityEngine
 
         public void SendMessageUpwards(string methodName)
         {
-            SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
+            SendMessageUpwards(methodName, null);
         }
 
         public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             for (Transform t = m_transform; t != null; t = t.parent)
             {
                 received |= t.gameObject.Deliver(methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
@@ -236,8 +225,14 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag)
         {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
+            foreach (GameObject go in Engine.LiveObjects())
+            {
+                if (go.tag == tag && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
@@ -260,9 +255,9 @@ namespace UnityEngine
 
         // Clones this object, its children and their components; references inside the copied
         // hierarchy are pointed at the copies, as Unity's Instantiate does.
-        internal GameObject Clone()
+        internal GameObject Clone(out Dictionary<Object, Object> map)
         {
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            map = new Dictionary<Object, Object>();
             GameObject clone = CopyTree(this, null, map);
             clone.name = name + "(Clone)";
             foreach (Object copy in map.Values)
@@ -272,7 +267,6 @@ namespace UnityEngine
                     Remap(c, map);
                 }
             }
-            clone.m_cloneMap = map;
             Engine.AwakeHierarchy(clone);
             return clone;
         }
@@ -344,26 +338,18 @@ namespace UnityEngine
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
         }
 
         public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
         public Renderer renderer { get { return m_gameObject.renderer; } }
-        public Collider collider { get { return m_gameObject.collider; } }
         public AudioSource audio { get { return m_gameObject.audio; } }
         public Camera camera { get { return m_gameObject.camera; } }
-        public Animation animation { get { return m_gameObject.animation; } }
-        public ParticleEmitter particleEmitter { get { return m_gameObject.particleEmitter; } }
 
         public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
     }
 
     public class Behaviour : Component

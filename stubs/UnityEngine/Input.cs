@@ -13,16 +13,9 @@ namespace UnityEngine
         UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl
     }
 
-    public enum TouchPhase
-    {
-        Began, Moved, Stationary, Ended, Canceled
-    }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -31,11 +24,7 @@ namespace UnityEngine
         internal static Vector2? s_nextClick;
         internal static string s_typed;
         internal static Rect? s_focus;
-        private static bool s_mouseDown;
-        private static bool s_mouseHeld;
-        private static bool s_mouseUp;
         private static readonly HashSet<KeyCode> s_keysNext = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_keysHeld = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_keysUp = new HashSet<KeyCode>();
         private static Touch[] s_touches = new Touch[0];
@@ -51,21 +40,18 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return s_touches[index]; }
 
         public static bool GetKey(KeyCode key) { return s_keysHeld.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_keysUp.Contains(key); }
 
-        public static bool GetMouseButton(int button) { return button == 0 && s_mouseHeld; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
+        // A click presses the button for its one frame.
+        public static bool GetMouseButton(int button) { return button == 0 && s_click != null; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_click != null; }
 
         internal static void Reset()
         {
             s_click = s_nextClick = null;
             s_typed = null;
             s_focus = null;
-            s_mouseDown = s_mouseHeld = s_mouseUp = false;
             s_keysNext.Clear();
-            s_keysDown.Clear();
             s_keysHeld.Clear();
             s_keysUp.Clear();
             s_touches = s_nextTouches = new Touch[0];
@@ -75,15 +61,12 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            s_mouseUp = s_mouseHeld && s_nextClick == null;
             s_click = s_nextClick;
             s_nextClick = null;
-            s_mouseDown = s_mouseHeld = s_click != null;
             if (s_click != null)
             {
                 mousePosition = new Vector3(s_click.Value.x, Screen.height - s_click.Value.y, 0.0f);
             }
-            s_keysDown.Clear();
             s_keysUp.Clear();
             foreach (KeyCode k in s_keysHeld)
             {
@@ -92,22 +75,10 @@ namespace UnityEngine
                     s_keysUp.Add(k);
                 }
             }
-            foreach (KeyCode k in s_keysNext)
-            {
-                if (!s_keysHeld.Contains(k))
-                {
-                    s_keysDown.Add(k);
-                }
-            }
             s_keysHeld.Clear();
             s_keysHeld.UnionWith(s_keysNext);
             s_touches = s_nextTouches;
             s_nextTouches = new Touch[0];
-        }
-
-        internal static void EndFrame()
-        {
-            s_click = null;
         }
 
         internal static void Hold(KeyCode key, bool down)

@@ -5,36 +5,22 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = 3.14159274f;
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = 0.0174532924f;
         public const float Rad2Deg = 57.29578f;
 
         public static float Abs(float pF) { return Math.Abs(pF); }
-        public static int Abs(int pValue) { return Math.Abs(pValue); }
         public static float Min(float pA, float pB) { return pA < pB ? pA : pB; }
         public static int Min(int pA, int pB) { return pA < pB ? pA : pB; }
         public static float Max(float pA, float pB) { return pA > pB ? pA : pB; }
         public static int Max(int pA, int pB) { return pA > pB ? pA : pB; }
         public static float Sign(float pF) { return pF >= 0f ? 1f : -1f; }
         public static float Pow(float pF, float pP) { return (float)Math.Pow(pF, pP); }
-        public static float Sqrt(float pF) { return (float)Math.Sqrt(pF); }
-        public static float Sin(float pF) { return (float)Math.Sin(pF); }
         public static float Cos(float pF) { return (float)Math.Cos(pF); }
         public static float Atan2(float pY, float pX) { return (float)Math.Atan2(pY, pX); }
-        public static float Round(float pF) { return (float)Math.Round(pF); }
         public static float Floor(float pF) { return (float)Math.Floor(pF); }
-        public static float Ceil(float pF) { return (float)Math.Ceiling(pF); }
-        public static int RoundToInt(float pF) { return (int)Math.Round(pF); }
-        public static int FloorToInt(float pF) { return (int)Math.Floor(pF); }
-        public static int CeilToInt(float pF) { return (int)Math.Ceiling(pF); }
 
         public static float Clamp(float pValue, float pMin, float pMax)
-        {
-            return pValue < pMin ? pMin : (pValue > pMax ? pMax : pValue);
-        }
-
-        public static int Clamp(int pValue, int pMin, int pMax)
         {
             return pValue < pMin ? pMin : (pValue > pMax ? pMax : pValue);
         }
@@ -52,20 +38,6 @@ namespace UnityEngine
         public static float Repeat(float pT, float pLength)
         {
             return pT - Floor(pT / pLength) * pLength;
-        }
-
-        public static float MoveTowards(float pCurrent, float pTarget, float pMaxDelta)
-        {
-            if (Math.Abs(pTarget - pCurrent) <= pMaxDelta)
-            {
-                return pTarget;
-            }
-            return pCurrent + Sign(pTarget - pCurrent) * pMaxDelta;
-        }
-
-        public static bool Approximately(float pA, float pB)
-        {
-            return Math.Abs(pB - pA) < Math.Max(1E-06f * Math.Max(Math.Abs(pA), Math.Abs(pB)), float.Epsilon * 8f);
         }
     }
 }

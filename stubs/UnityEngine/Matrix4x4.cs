@@ -159,27 +159,12 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 MultiplyPoint(Vector3 pPoint)
-        {
-            Vector3 tP = MultiplyPoint3x4(pPoint);
-            float tW = m30 * pPoint.x + m31 * pPoint.y + m32 * pPoint.z + m33;
-            return tW == 0f ? tP : tP / tW;
-        }
-
         public Vector3 MultiplyPoint3x4(Vector3 pPoint)
         {
             return new Vector3(
                 m00 * pPoint.x + m01 * pPoint.y + m02 * pPoint.z + m03,
                 m10 * pPoint.x + m11 * pPoint.y + m12 * pPoint.z + m13,
                 m20 * pPoint.x + m21 * pPoint.y + m22 * pPoint.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 pVector)
-        {
-            return new Vector3(
-                m00 * pVector.x + m01 * pVector.y + m02 * pVector.z,
-                m10 * pVector.x + m11 * pVector.y + m12 * pVector.z,
-                m20 * pVector.x + m21 * pVector.y + m22 * pVector.z);
         }
 
         public static Matrix4x4 operator *(Matrix4x4 pA, Matrix4x4 pB)
@@ -223,13 +208,5 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool operator !=(Matrix4x4 pA, Matrix4x4 pB) { return !(pA == pB); }
-
-        public override bool Equals(object pOther) { return pOther is Matrix4x4 && this == (Matrix4x4)pOther; }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(HashCode.Combine(m00, m01, m02, m03, m10, m11, m12, m13), HashCode.Combine(m20, m21, m22, m23, m30, m31, m32, m33));
-        }
-    }
+        public static bool operator !=(Matrix4x4 pA, Matrix4x4 pB) { return !(pA == pB); }    }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: meshes. A mesh keeps its arrays; bounds, normals and combining are
 // computed plainly from them, and nothing is drawn.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,14 +42,7 @@ namespace UnityEngine
                 bounds = new Bounds(Vector3.zero, Vector3.zero);
                 return;
             }
-            Vector3 min = m_vertices[0];
-            Vector3 max = m_vertices[0];
-            foreach (Vector3 v in m_vertices)
-            {
-                min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-                max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-            }
-            bounds = new Bounds((min + max) * 0.5f, max - min);
+            bounds = Bounds.Enclosing(m_vertices);
         }
 
         // Each vertex gets the normalized sum of the normals of the triangles that use it.

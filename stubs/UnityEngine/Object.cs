@@ -63,14 +63,15 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
+            Dictionary<Object, Object> map;
             if (original is GameObject go)
             {
-                return go.Clone();
+                return go.Clone(out map);
             }
             if (original is Component c)
             {
-                GameObject clone = c.gameObject.Clone();
-                return clone.m_cloneMap[c];
+                c.gameObject.Clone(out map);
+                return map[c];
             }
             Object result = original.CloneObject();
             result.m_destroyed = false;

@@ -48,10 +48,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collision()
-        {
-        }
-
         internal Collision(GameObject pOther, ContactPoint[] pContacts)
         {
             gameObject = pOther;
@@ -77,8 +73,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
+        public Vector3 point { get; }
+        public Vector3 normal { get; }
     }
 
     public static class Physics

@@ -168,12 +168,6 @@ namespace UnityEngine
             return pPoint + pRotation.w * tT + Vector3.Cross(tQ, tT);
         }
 
-        public static bool operator ==(Quaternion pA, Quaternion pB) { return Dot(pA, pB) > 0.999999f; }
-        public static bool operator !=(Quaternion pA, Quaternion pB) { return !(pA == pB); }
-
-        public override bool Equals(object pOther) { return pOther is Quaternion && this == (Quaternion)pOther; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);

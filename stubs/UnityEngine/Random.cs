@@ -5,14 +5,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static int s_seed = Environment.TickCount;
-        private static System.Random s_random = new System.Random(s_seed);
-
-        public static int seed
-        {
-            get { return s_seed; }
-            set { s_seed = value; s_random = new System.Random(value); }
-        }
+        private static readonly System.Random s_random = new System.Random(Environment.TickCount);
 
         public static float value { get { return (float)s_random.NextDouble(); } }
 

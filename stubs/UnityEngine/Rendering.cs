@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: renderers, materials, shaders and textures. They keep what is set
 // and draw nothing; a renderer's bounds come from its mesh.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,15 +35,12 @@ namespace UnityEngine
                 }
                 Vector3 min = mesh.bounds.min;
                 Vector3 max = mesh.bounds.max;
-                Vector3 wMin = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
-                Vector3 wMax = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
+                Vector3[] corners = new Vector3[8];
                 for (int i = 0; i < 8; ++i)
                 {
-                    Vector3 p = transform.TransformPoint(new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z));
-                    wMin = new Vector3(Math.Min(wMin.x, p.x), Math.Min(wMin.y, p.y), Math.Min(wMin.z, p.z));
-                    wMax = new Vector3(Math.Max(wMax.x, p.x), Math.Max(wMax.y, p.y), Math.Max(wMax.z, p.z));
+                    corners[i] = transform.TransformPoint(new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z));
                 }
-                return new Bounds((wMin + wMax) * 0.5f, wMax - wMin);
+                return Bounds.Enclosing(corners);
             }
         }
 

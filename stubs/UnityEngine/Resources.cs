@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources.Load serves the game's asset folder. The file whose path
 // without extension is the asked path gives, by extension: .png/.jpg a blank texture of the image's
 // size, .wav/.ogg/.mp3 an audio clip, .guiskin a GUI skin, .asset an object of a named type with
-// fields from JSON, .prefab a game object asset from JSON. A missing asset gives null.
+// fields from JSON, .prefab a game object asset from JSON. A missing asset gives null (and stays
+// missing).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,41 +13,27 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly object s_lock = new object();
-        private static string s_root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static readonly string s_root = Path.Combine(AppContext.BaseDirectory, "Resources");
         private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         private static readonly string[] s_extensions = { ".png", ".jpg", ".jpeg", ".wav", ".ogg", ".mp3", ".guiskin", ".asset", ".prefab" };
 
-        // The asset folder. Setting it drops the assets loaded so far.
+        // The asset folder.
         public static string Root
         {
-            get { lock (s_lock) { return s_root; } }
-            set { lock (s_lock) { s_root = value; s_cache.Clear(); } }
+            get { return s_root; }
         }
 
         public static Object Load(string pPath)
         {
-            lock (s_lock)
+            Object asset;
+            if (s_cache.TryGetValue(pPath, out asset) && ((object)asset == null || asset))
             {
-                Object asset;
-                if (s_cache.TryGetValue(pPath, out asset) && asset)
-                {
-                    return asset;
-                }
-                string file = FindFile(pPath);
-                asset = file == null ? null : LoadFile(file);
-                if ((object)asset != null)
-                {
-                    s_cache[pPath] = asset;
-                }
                 return asset;
             }
-        }
-
-        public static Object Load(string pPath, Type pType)
-        {
-            Object asset = Load(pPath);
-            return (object)asset != null && pType.IsInstanceOfType(asset) ? asset : null;
+            string file = FindFile(pPath);
+            asset = file == null ? null : LoadFile(file);
+            s_cache[pPath] = asset;
+            return asset;
         }
 
         // The folder is matched as written, the file name without regard to case.
@@ -60,9 +47,10 @@ namespace UnityEngine
             {
                 return null;
             }
+            string[] files = Directory.GetFiles(directory);
             foreach (string extension in s_extensions)
             {
-                foreach (string file in Directory.EnumerateFiles(directory))
+                foreach (string file in files)
                 {
                     if (string.Equals(Path.GetExtension(file), extension, StringComparison.OrdinalIgnoreCase)
                         && string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase))

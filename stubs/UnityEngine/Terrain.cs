@@ -19,18 +19,13 @@ namespace UnityEngine
     // Heights are normalized to 0..1 and indexed [y, x], as in Unity.
     public class TerrainData : Object
     {
-        private float[,] m_heights = new float[33, 33];
+        private const int HEIGHTMAP_RESOLUTION = 33;
+
+        private float[,] m_heights = new float[HEIGHTMAP_RESOLUTION, HEIGHTMAP_RESOLUTION];
 
         public Vector3 size { get; set; } = new Vector3(2000f, 600f, 2000f);
         public int heightmapWidth { get { return m_heights.GetLength(1); } }
         public int heightmapHeight { get { return m_heights.GetLength(0); } }
-
-        // Setting the resolution clears the heights.
-        public int heightmapResolution
-        {
-            get { return heightmapWidth; }
-            set { m_heights = new float[value, value]; }
-        }
 
         internal override Object CloneObject()
         {

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The login window's steps, as a user takes them, for the account, Facebook and friends tests.
 /// </summary>
-public abstract class AccountTest : GameTest
+public abstract class AccountTest : UserTest
 {
     /// <summary>Types into the text field drawn after the label.</summary>
     protected static void Fill(string label, string text)
@@ -13,8 +13,7 @@ public abstract class AccountTest : GameTest
         GUIDrawn[] drawn = GUI.Drawn.ToArray();
         int i = System.Array.FindLastIndex(drawn, d => d.Text == label);
         Assert.True(i >= 0, "no label \"" + label + "\":\n" + GUI.Describe());
-        GUIDrawn field = drawn.Skip(i + 1).First(d => d.Kind == "TextField");
-        Engine.Click(field.Rect.center.x, field.Rect.center.y);
+        ClickCentre(drawn.Skip(i + 1).First(d => d.Kind == "TextField"));
         Engine.Type(text);
     }
 
@@ -48,16 +47,6 @@ public abstract class AccountTest : GameTest
     {
         Click("Log out");
         Engine.Wait(0.5f);
-    }
-
-    /// <summary>Steps until the text is drawn (a toast waits for the ones before it), at most 4 s.</summary>
-    protected static bool WaitFor(string text)
-    {
-        for (int i = 0; i < 200 && !IsDrawn(text); i++)
-        {
-            Engine.Step();
-        }
-        return IsDrawn(text);
     }
 
     protected static float Money
@@ -203,8 +192,7 @@ public class AccountTests : AccountTest
         Engine.Wait(0.2f);
         Assert.True(IsDrawnContaining("Could not save game progress!"), GUI.Describe());
         Assert.True(IsDrawn("out of\nsync"));
-        GUIDrawn expand = GUI.Drawn.Last(d => d.Kind == "Button" && d.Text == string.Empty);
-        Engine.Click(expand.Rect.center.x, expand.Rect.center.y);
+        ClickCentre(GUI.Drawn.Last(d => d.Kind == "Button" && d.Text == string.Empty));
         Assert.True(IsDrawnContaining("failed attempts\n1 packets to send"), GUI.Describe());
 
         StartServer();

@@ -79,11 +79,17 @@ public abstract class GameTest : IDisposable
 
     protected static void ReachMenu()
     {
-        for (int i = 0; i < 500 && Application.loadedLevelName != "Menu"; i++)
+        ReachScene("Menu");
+        Engine.Wait(1.0f);
+    }
+
+    /// <summary>Steps until the scene is loaded (500 frames at most).</summary>
+    protected static void ReachScene(string scene)
+    {
+        for (int i = 0; i < 500 && Application.loadedLevelName != scene; i++)
         {
             Engine.Step();
         }
-        Engine.Wait(1.0f);
     }
 
     protected static bool IsDrawn(string text)

@@ -5,7 +5,7 @@ using Xunit;
 /// The level end: rewards, the score submitted to the server (or kept as the local best) and the
 /// highscores popup.
 /// </summary>
-public class LevelEndTests : GameTest
+public class LevelEndTests : UserTest
 {
     // An account on the server stand-in, logged in as the login window leaves it.
     private static void LogIn(string pName, string pPassword)
@@ -21,15 +21,6 @@ public class LevelEndTests : GameTest
         WebDatabase.CacheAccountNamePass(pName, pPassword);
     }
 
-    private static void WaitFor(string pText)
-    {
-        for (int i = 0; i < 500 && !IsDrawn(pText); i++)
-        {
-            Engine.Step();
-        }
-        Assert.True(IsDrawn(pText), GUI.Describe());
-    }
-
     [Fact]
     public void OnlineScoreIsSubmittedAsNewRecordAndTheHighscoresShowIt()
     {
@@ -43,23 +34,20 @@ public class LevelEndTests : GameTest
         Engine.Key("Space");
         Engine.Wait(1.5f);
         Engine.Touch("Player", "Finish");
-        WaitFor("You made it!");
+        Assert.True(WaitFor("You made it!"), GUI.Describe());
         Assert.True(IsDrawn("Score: 577"));
         Assert.True(IsDrawnContaining("!!! NEW RECORD !!!"), "the server's answer");
         Assert.True(IsDrawn("Set Ghost"), "online the pause box offers the ghosts");
 
         Click("Continue");
-        WaitFor("!!!NEW RECORD!!! Congrats! You are placed 1st with 577 points! !!!NEW RECORD!!!");
+        Assert.True(WaitFor("!!!NEW RECORD!!! Congrats! You are placed 1st with 577 points! !!!NEW RECORD!!!"), GUI.Describe());
         Assert.True(IsDrawn(">>>>   rider    \n"), "the own row is marked");
         foreach (string tab in new string[] { "Friends", "24h", "Week", "Month", "All Time" })
         {
             Assert.True(IsDrawn(tab));
         }
         Click("Back to Main Menu");
-        for (int i = 0; i < 500 && Application.loadedLevelName != "Menu"; i++)
-        {
-            Engine.Step();
-        }
+        ReachScene("Menu");
         Assert.Equal("Menu", Application.loadedLevelName);
     }
 

@@ -103,10 +103,7 @@ public class LevelTests : GameTest
         Assert.False(IsDrawn("GAME OVER"));
 
         Click("Back to Menu");
-        for (int i = 0; i < 200 && Application.loadedLevelName != "Menu"; i++)
-        {
-            Engine.Step();
-        }
+        ReachScene("Menu");
         Assert.Equal("Menu", Application.loadedLevelName);
     }
 

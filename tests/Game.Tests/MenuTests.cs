@@ -3,27 +3,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Base of the menu's tests: the way to the Main window of a local profile.
+/// Base of the menu's tests: the character and the clicks on elements drawn alike.
 /// </summary>
-public abstract class MenuTest : GameTest
+public abstract class MenuTest : UserTest
 {
-    /// <summary>Starts the game and plays offline: the Main window with the character.</summary>
-    protected void ReachMain()
-    {
-        StartGame();
-        Click("I do not want to use Facebook Login!");
-        Click("Play offline");
-        Click("Yes play offline");
-        Engine.Wait(0.5f);
-        Assert.True(IsDrawn("Main Menu"), GUI.Describe());
-    }
-
     /// <summary>Clicks the centre of the element that the last frame drew at that rect.</summary>
     protected static void ClickAt(string kind, string text, int index)
     {
         GUIDrawn[] found = GUI.Drawn.Where(d => d.Kind == kind && d.Text == text).ToArray();
         Assert.True(found.Length > index, kind + " \"" + text + "\" #" + index + " not drawn:\n" + GUI.Describe());
-        Engine.Click(found[index].Rect.center.x, found[index].Rect.center.y);
+        ClickCentre(found[index]);
     }
 
     protected static GameObject Character
@@ -83,10 +72,7 @@ public class MenuTests : MenuTest
         Click("Play");
         ClickAt("Texture", "Flacht0", 0);
         Click("Continue");
-        for (int i = 0; i < 500 && Application.loadedLevelName != "Flacht"; i++)
-        {
-            Engine.Step();
-        }
+        ReachScene("Flacht");
         Engine.Wait(0.5f);
         GUILevelBase.EndLevel();
         Assert.True(Engine.Key("Escape"));
@@ -114,10 +100,7 @@ public class MenuTests : MenuTest
         ClickAt("Texture", "Flacht0", 0);
         Click("Continue");
         Assert.Equal(GUILevelCreator.GUIType.TRICK, GUILevelCreator.s_overrideGUIType);
-        for (int i = 0; i < 500 && Application.loadedLevelName != "Flacht"; i++)
-        {
-            Engine.Step();
-        }
+        ReachScene("Flacht");
         Engine.Wait(0.5f);
         Assert.Equal("Flacht", Application.loadedLevelName);
         Assert.True(IsDrawn("First Try"), GUI.Describe());

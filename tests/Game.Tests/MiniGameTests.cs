@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +11,6 @@ public class MiniGameTests : AccountTest
     private const int HIGH_JUMP_MISSION = 9;
     private const int LONG_JUMP_MISSION = 18;
 
-    /// <summary>The character set and every mission done but the one given (-1 for none).</summary>
-    private static DatabaseDeprecated.Variable[] MissionsDoneBut(int pMission)
-    {
-        return new[] { DatabaseDeprecated.Variable.IS_CHARACTER_SET }.Concat(
-            Enumerable.Range(0, GUIMissionDatabase.Instance.GetMissions().Length)
-                .Where(i => i != pMission).Select(i => DatabaseHelper.GetMissionVar(i))).ToArray();
-    }
-
     // The Play window of an offline profile with these flags and keyboard control.
     private void PlayOffline(DatabaseDeprecated.Variable[] pFlags)
     {
@@ -29,11 +20,7 @@ public class MiniGameTests : AccountTest
         {
             DatabaseDeprecated.Instance.SetBool(flag, true);
         }
-        StartGame();
-        Click("I do not want to use Facebook Login!");
-        Click("Play offline");
-        Click("Yes play offline");
-        Engine.Wait(1);
+        ReachMain();
         Click("Play");
     }
 
@@ -44,10 +31,7 @@ public class MiniGameTests : AccountTest
         Click(pButton);
         Assert.True(IsDrawn("[x] Mini Game"));
         Click("Continue");
-        for (int i = 0; i < 500 && Application.loadedLevelName != pScene; i++)
-        {
-            Engine.Step();
-        }
+        ReachScene(pScene);
         Engine.Wait(0.5f);
         if (IsDrawn("MISSION"))
         {
@@ -66,7 +50,7 @@ public class MiniGameTests : AccountTest
     [Fact]
     public void BowlingMissionScoresThePinsDownWhenTheyRestAfterTheThrow()
     {
-        PlayOffline(MissionsDoneBut(BOWLING_MISSION));
+        PlayOffline(MissionsDone(i => i != BOWLING_MISSION));
         StartLevel("mission", "Bowling");
         Assert.False(IsDrawn("Skip"));
 
@@ -93,7 +77,7 @@ public class MiniGameTests : AccountTest
     [Fact]
     public void DartsInFreePlayScoresWhereTheJumpingRiderHitsTheBoard()
     {
-        PlayOffline(MissionsDoneBut(-1));
+        PlayOffline(MissionsDone(i => true));
         StartLevel("Darts0", "Darts");
 
         // The board's centre is 1 m above the road: the jump's peak reaches the bull's eye.
@@ -112,7 +96,7 @@ public class MiniGameTests : AccountTest
     public void HighJumpMissionOnlineSubmitsTheHeightOfTheHighestPlankKnockedOff()
     {
         StartGame();
-        CloudProfile("jumper", "pw", MissionsDoneBut(HIGH_JUMP_MISSION));
+        CloudProfile("jumper", "pw", MissionsDone(i => i != HIGH_JUMP_MISSION));
         LogIn("jumper", "pw");
         GUIMySettings.ControlMode = ControlModeType.KEYBOARD;
         Click("Play");
@@ -135,7 +119,7 @@ public class MiniGameTests : AccountTest
     [Fact]
     public void LongJumpMissionMeasuresFromTheZeroPointOnceTheBodyRests()
     {
-        PlayOffline(MissionsDoneBut(LONG_JUMP_MISSION));
+        PlayOffline(MissionsDone(i => i != LONG_JUMP_MISSION));
         StartLevel("mission", "Long Jump");
         Engine.Wait(7.5f);
 

@@ -5,36 +5,16 @@ using Xunit;
 /// Career missions played from the menu: the first play, failure and success, and the menu's
 /// popups on the way back.
 /// </summary>
-public class MissionTests : GameTest
+public class MissionTests : UserTest
 {
-    // The menu's Main window with an offline profile.
-    private void PlayOffline()
-    {
-        StartGame();
-        Click("I do not want to use Facebook Login!");
-        Click("Play offline");
-        Click("Yes play offline");
-        Engine.Wait(1);
-    }
-
     // Mission 1 done, so that Play opens the level selection with mission 2 ("Swiss Race").
     private void PlayOfflineAfterMission1()
     {
         DatabaseDeprecated.IsLocalProfile = true;
         DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_CHARACTER_SET, true);
         DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_0, true);
-        PlayOffline();
+        ReachMain();
         Click("Play");
-    }
-
-    // Through the loading screen into the scene.
-    private static void ReachScene(string pScene)
-    {
-        for (int i = 0; i < 500 && Application.loadedLevelName != pScene; i++)
-        {
-            Engine.Step();
-        }
-        Engine.Wait(0.5f);
     }
 
     // The unfinished mission's level button, its preview's Continue, and the mission popup's
@@ -44,6 +24,7 @@ public class MissionTests : GameTest
         Click("mission");
         Click("Continue");
         ReachScene(pScene);
+        Engine.Wait(0.5f);
         Assert.True(IsDrawn("MISSION"));
         Engine.Wait(3.5f);
         Click("Continue");
@@ -53,12 +34,13 @@ public class MissionTests : GameTest
     {
         Click("Back to Main Menu");
         ReachScene("Menu");
+        Engine.Wait(0.5f);
     }
 
     [Fact]
     public void FirstPlayChoosesTheControlModeAndStartsMission1()
     {
-        PlayOffline();
+        ReachMain();
         Click("Play");
         Assert.True(IsDrawn("SELECT YOUR CONTROL MODE"));
         Engine.Click(530, 120); // the joystick's panel
@@ -66,6 +48,7 @@ public class MissionTests : GameTest
         Click("Continue");
 
         ReachScene("Flacht");
+        Engine.Wait(0.5f);
         Assert.True(IsDrawn("MISSION"));
         Assert.True(IsDrawn("First Try"));
         Assert.True(IsDrawn("Movement"), "the tutorial of the controls");

@@ -23,17 +23,10 @@ public class ReplayTests : AccountTest
         return model;
     }
 
-    /// <summary>The character set and the first missions done.</summary>
-    private static DatabaseDeprecated.Variable[] MissionsDone(int pCount)
-    {
-        return new[] { DatabaseDeprecated.Variable.IS_CHARACTER_SET }.Concat(
-            Enumerable.Range(0, pCount).Select(i => DatabaseHelper.GetMissionVar(i))).ToArray();
-    }
-
     /// <summary>Logged in with a profile of the cloud that has the first missions done, then Play.</summary>
     private static void PlayOnline(string pName, int pMissionsDone)
     {
-        CloudProfile(pName, "pw", MissionsDone(pMissionsDone));
+        CloudProfile(pName, "pw", MissionsDone(i => i < pMissionsDone));
         LogIn(pName, "pw");
         Click("Play");
     }
@@ -67,10 +60,7 @@ public class ReplayTests : AccountTest
     [Fact]
     public void WatchYourOwnReplayFromTheLevelEndPopup()
     {
-        StartGame();
-        Click("I do not want to use Facebook Login!");
-        Click("Play offline");
-        Click("Yes play offline");
+        ReachMain();
         Click("Play");
         Click("Continue"); // the control mode: mission 1 starts
         Engine.Wait(4f);
@@ -151,14 +141,11 @@ public class ReplayTests : AccountTest
     [Fact]
     public void MissionThreeRacesItsBuiltInGhost()
     {
-        foreach (DatabaseDeprecated.Variable done in MissionsDone(2))
+        foreach (DatabaseDeprecated.Variable done in MissionsDone(i => i < 2))
         {
             DatabaseDeprecated.Instance.SetBool(done, true);
         }
-        StartGame();
-        Click("I do not want to use Facebook Login!");
-        Click("Play offline");
-        Click("Yes play offline");
+        ReachMain();
         Click("Play");
         Engine.Click(530, 118); // Flacht, mission 3
         Click("Continue");
