@@ -254,8 +254,9 @@ namespace UnityEngine
         }
 
         // Clones this object, its children and their components; references inside the copied
-        // hierarchy are pointed at the copies, as Unity's Instantiate does.
-        internal GameObject Clone(out Dictionary<Object, Object> map)
+        // hierarchy are pointed at the copies, as Unity's Instantiate does. A pose given is set
+        // before the copies awake.
+        internal GameObject Clone(out Dictionary<Object, Object> map, Vector3? position = null, Quaternion? rotation = null)
         {
             map = new Dictionary<Object, Object>();
             GameObject clone = CopyTree(this, null, map);
@@ -266,6 +267,11 @@ namespace UnityEngine
                 {
                     Remap(c, map);
                 }
+            }
+            if (position.HasValue)
+            {
+                clone.transform.position = position.Value;
+                clone.transform.rotation = rotation.Value;
             }
             Engine.AwakeHierarchy(clone);
             return clone;

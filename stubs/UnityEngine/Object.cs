@@ -63,31 +63,29 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
+            return Instantiate(original, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Instantiate(original, (Vector3?)position, (Quaternion?)rotation);
+        }
+
+        private static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+        {
             Dictionary<Object, Object> map;
             if (original is GameObject go)
             {
-                return go.Clone(out map);
+                return go.Clone(out map, position, rotation);
             }
             if (original is Component c)
             {
-                c.gameObject.Clone(out map);
+                c.gameObject.Clone(out map, position, rotation);
                 return map[c];
             }
             Object result = original.CloneObject();
             result.m_destroyed = false;
             result.name = original.name + "(Clone)";
-            return result;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object result = Instantiate(original);
-            Transform t = result is GameObject g ? g.transform : (result as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
             return result;
         }
 
