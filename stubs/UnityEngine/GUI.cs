@@ -235,7 +235,7 @@ namespace UnityEngine
         {
             Record("ScrollView", string.Empty, position, false);
             s_offsets.Push(s_offset);
-            s_offset = new Vector2(s_offset.x + position.x - scrollPosition.x, s_offset.y + position.y - scrollPosition.y);
+            s_offset = new Vector2(s_offset.x + position.x - viewRect.x - scrollPosition.x, s_offset.y + position.y - viewRect.y - scrollPosition.y);
             return scrollPosition;
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -59,7 +60,9 @@ public class FriendsTests : AccountTest
         Assert.True(IsDrawn("Friends"), GUI.Describe());
 
         AddFriend("bob");
-        Assert.True(IsDrawn("bob"), GUI.Describe());
+        // The friend's row lies inside the list's scroll view.
+        Rect list = GUI.Drawn.Single(d => d.Kind == "ScrollView").Rect;
+        Assert.Contains(GUI.Drawn, d => d.Text == "bob" && list.Contains(d.Rect.center) && list.Contains(new Vector2(d.Rect.xMax, d.Rect.yMax)));
         Click("Continue");
         Engine.Wait(0.2f);
         Click("Friends");
