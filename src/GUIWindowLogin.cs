@@ -373,7 +373,6 @@ public class GUIWindowLogin : GUIWindowBase
 
     private void onPlayOfflineBtn()
     {
-        mIsClosed = true;
         GUIMyContainer windowContent = new GUIMyContainer();
         windowContent.Add(new GUIMyText(GUIConst.MF_POPUP_BIG_RECT, "1. no highscores & rankings\n\n2. no account back up in the cloud\n\n3. progress saved only on this device",
                                         "PopupTextBigFail"));
@@ -381,6 +380,7 @@ public class GUIWindowLogin : GUIWindowBase
         GUIWindowPopupFail window = new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, 
                                                           "Offline, are you sure?", windowContent, new string[] { "Yes play offline", "Back" });
         window.AddOnButtonFunction("Yes play offline", delegate() {
+            mIsClosed = true;
             DatabaseDeprecated.IsLocalProfile = true;
             GUIMainMenu.Instance.SetNextWindow(GUIWindowType.MAIN);
         });

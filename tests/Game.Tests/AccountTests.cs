@@ -180,6 +180,20 @@ public class AccountTests : AccountTest
     }
 
     [Fact]
+    public void BackFromPlayOfflineLeavesTheLogInWorking()
+    {
+        WebDatabase.CreateAccount(UtilityWorkerBehaviour.GetWorker(), "ann", "pw1", "undefined", delegate(string answer) { Assert.Equal("OK", answer); });
+        Engine.Wait(0.1f);
+        StartGame();
+        Click("I do not want to use Facebook Login!");
+        Click("Play offline");
+        Click("Back");
+
+        LogIn("ann", "pw1");
+        Assert.True(IsDrawn("Log out"), GUI.Describe());
+    }
+
+    [Fact]
     public void ProgressIsSavedInTheCloudAndRetriedWhileTheServerIsDown()
     {
         StartGame();
