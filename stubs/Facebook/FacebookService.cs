@@ -81,6 +81,15 @@ public static class FacebookService
         }
     }
 
+    /// <summary>The user's display name (a test's own choice; the settings give the start).</summary>
+    public static void SetUserName(string pName)
+    {
+        lock (s_lock)
+        {
+            Current.User.Name = pName;
+        }
+    }
+
     /// <summary>Reads the settings afresh and forgets the posts.</summary>
     internal static void Load()
     {
@@ -152,7 +161,7 @@ public static class FacebookService
         }
     }
 
-    internal static string UserIdOfToken(string pToken)
+    public static string UserIdOfToken(string pToken)
     {
         string[] parts = ReadToken(pToken);
         return parts == null ? null : parts[0];

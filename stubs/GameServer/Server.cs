@@ -221,14 +221,14 @@ namespace GameServer
             return Field(pForm, "token") == Sha1(text);
         }
 
-        /// <summary>The Facebook user (its name) of an access token, or null when the token is not valid.</summary>
+        /// <summary>The Facebook user (its id) of an access token, or null when the token is not valid.</summary>
         private static string FacebookUser(string pAccessToken)
         {
             if (string.IsNullOrEmpty(pAccessToken))
             {
                 return null;
             }
-            return FacebookService.UserOfToken(pAccessToken);
+            return FacebookService.UserOfToken(pAccessToken) == null ? null : FacebookService.UserIdOfToken(pAccessToken);
         }
 
         /// <summary>The account of the credentials: Facebook (name "#LOAD FACEBOOK#" or "#SAVE FACEBOOK#" and access_token) or name and pass_hash.</summary>
@@ -396,7 +396,7 @@ namespace GameServer
                 {
                     return "ERROR: ACCOUNT ALREADY EXISTS!";
                 }
-                m_store.Create(m_store.FreeName(user), null, user, email);
+                m_store.Create(m_store.FreeName(FacebookService.UserOfToken(Field(pForm, "access_token"))), null, user, email);
                 return "OK";
             }
             if (!Store.IsValidName(name))

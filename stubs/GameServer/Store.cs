@@ -14,6 +14,7 @@ namespace GameServer
         public string Name { get; set; }
         /// <summary>SHA1 hex of the password; null for an account that logs in through Facebook only.</summary>
         public string PassHash { get; set; }
+        /// <summary>The id of the Facebook user whose account this is.</summary>
         public string FacebookUser { get; set; }
         public string Email { get; set; }
         public string SavedGame { get; set; } = string.Empty;

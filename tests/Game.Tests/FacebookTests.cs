@@ -28,6 +28,8 @@ public class FacebookTests : AccountTest
         Engine.Wait(0.2f);
 
         LogOut();
+        // The account is the user's own, whatever name the user goes by now.
+        FacebookService.SetUserName("Robin R.");
         FacebookLogIn();
         Assert.True(IsDrawn("Main Menu"), GUI.Describe());
         Assert.True(DatabaseDeprecated.Instance.GetBool(DatabaseDeprecated.Variable.IS_CHARACTER_SET));
