@@ -25,6 +25,7 @@ public static partial class SceneTable
                     bowlingPin.AddComponent<Collider>();
                     bowlingPin.AddComponent<Rigidbody>();
                     bowlingPin.AddComponent<BowlingPin>();
+                    bowlingPin.AddComponent<TippingPin>();
                     bowlingPin.transform.position = new Vector3((i - row * 0.5f) * 3, 0, 70 + row * 2.6f);
                 }
             }
@@ -115,6 +116,29 @@ public static partial class SceneTable
         void OnCollisionEnter(Collision pCollision)
         {
             transform.position += pCollision.contacts[0].normal;
+        }
+    }
+
+    /// <summary>
+    /// The engine's part for a standing bowling pin, as the engine stand-in simulates no physics:
+    /// whatever hits it (the rider's body, another pin) knocks it flat, its top pointing away from
+    /// the hit.
+    /// </summary>
+    private class TippingPin : MonoBehaviour
+    {
+        void OnCollisionEnter(Collision pCollision)
+        {
+            if (GetComponent<BowlingPin>().IsDown)
+            {
+                return;
+            }
+            Vector3 away = transform.position - pCollision.transform.position;
+            away.y = 0;
+            if (away.sqrMagnitude < 0.0001f)
+            {
+                away = Vector3.forward;
+            }
+            transform.rotation = Quaternion.FromToRotation(transform.up, away.normalized) * transform.rotation;
         }
     }
 }

@@ -24,41 +24,6 @@ public class CharacterGenerator
     /// </summary>
     private static readonly string[] MENU_ANIMATIONS = { "idle1", "item_shirt", "item_pants", "item_boots" };
 
-    /// <summary>
-    /// A bone of the placeholder model: its parent (null: the model's root) and local position.
-    /// </summary>
-    private struct Bone
-    {
-        public string Name;
-        public string Parent;
-        public Vector3 Position;
-
-        public Bone(string pName, string pParent, Vector3 pPosition)
-        {
-            Name = pName;
-            Parent = pParent;
-            Position = pPosition;
-        }
-    }
-
-    /// <summary>
-    /// Parents come before their children.
-    /// </summary>
-    private static readonly Bone[] BONES =
-    {
-        new Bone(PlayerAnimationHelper.HIPS_BONE_NAME, null, new Vector3(0f, 1f, 0f)),
-        new Bone("Spine", PlayerAnimationHelper.HIPS_BONE_NAME, new Vector3(0f, 0.2f, 0f)),
-        new Bone("Head", "Spine", new Vector3(0f, 0.5f, 0f)),
-        new Bone("LeftArm", "Spine", new Vector3(-0.2f, 0.35f, 0f)),
-        new Bone("LeftHand", "LeftArm", new Vector3(0f, -0.55f, 0f)),
-        new Bone("RightArm", "Spine", new Vector3(0.2f, 0.35f, 0f)),
-        new Bone("RightHand", "RightArm", new Vector3(0f, -0.55f, 0f)),
-        new Bone("LeftUpLeg", PlayerAnimationHelper.HIPS_BONE_NAME, new Vector3(-0.1f, -0.05f, 0f)),
-        new Bone("LeftFoot", "LeftUpLeg", new Vector3(0f, -0.9f, 0f)),
-        new Bone("RightUpLeg", PlayerAnimationHelper.HIPS_BONE_NAME, new Vector3(0.1f, -0.05f, 0f)),
-        new Bone("RightFoot", "RightUpLeg", new Vector3(0f, -0.9f, 0f))
-    };
-
     private static string[] s_elementNames = null;
 
     private string m_gender;
@@ -225,21 +190,16 @@ public class CharacterGenerator
     }
 
     /// <summary>
-    /// The placeholder model: a body box on a skinned renderer, the bones, and blank clips for the
-    /// menu animations and every pose.
+    /// The placeholder model: a body box on a skinned renderer, the hips bone, and blank clips for
+    /// the menu animations and every pose.
     /// </summary>
     private static GameObject createModel()
     {
         GameObject model = new GameObject(CHARACTER_NAME);
 
-        Dictionary<string, Transform> bones = new Dictionary<string, Transform>();
-        foreach (Bone bone in BONES)
-        {
-            Transform t = new GameObject(bone.Name).transform;
-            t.parent = bone.Parent == null ? model.transform : bones[bone.Parent];
-            t.localPosition = bone.Position;
-            bones[bone.Name] = t;
-        }
+        Transform hips = new GameObject(PlayerAnimationHelper.HIPS_BONE_NAME).transform;
+        hips.parent = model.transform;
+        hips.localPosition = new Vector3(0f, 1f, 0f);
 
         SkinnedMeshRenderer body = model.AddComponent<SkinnedMeshRenderer>();
         body.sharedMesh = createBodyMesh();

@@ -12,17 +12,13 @@ using UnityEngine;
 
 public delegate void InitDelegate();
 
-public delegate void HideUnityDelegate(bool isUnityShown);
-
 public delegate void FacebookDelegate(FBResult result);
 
 namespace Facebook
 {
     public enum HttpMethod
     {
-        GET,
-        POST,
-        DELETE
+        GET
     }
 }
 
@@ -51,13 +47,12 @@ public sealed class FB
 
     public static bool IsLoggedIn { get { return s_sdk != null && s_sdk.m_accessToken != null; } }
     public static string AccessToken { get { return IsLoggedIn ? s_sdk.m_accessToken : string.Empty; } }
-    public static string UserId { get { return IsLoggedIn ? FacebookService.UserIdOfToken(s_sdk.m_accessToken) : string.Empty; } }
 
     /// <summary>
     /// Starts the SDK: the stand-in reads its settings afresh, and a session kept from an earlier
     /// run is taken up again while its token is valid.
     /// </summary>
-    public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
+    public static void Init(InitDelegate onInitComplete)
     {
         FacebookService.Load();
         if (s_sdk == null)
@@ -91,7 +86,7 @@ public sealed class FB
         string answer = FacebookService.Json(new Dictionary<string, object>
         {
             { "is_logged_in", true },
-            { "user_id", UserId },
+            { "user_id", FacebookService.UserIdOfToken(s_sdk.m_accessToken) },
             { "access_token", s_sdk.m_accessToken },
             { "granted_permissions", FacebookService.PermissionsOfToken(s_sdk.m_accessToken) },
         });

@@ -43,7 +43,6 @@ namespace UnityEngine
 
         public static Color operator *(Color pA, Color pB) { return new Color(pA.r * pB.r, pA.g * pB.g, pA.b * pB.b, pA.a * pB.a); }
         public static Color operator *(Color pA, float pD) { return new Color(pA.r * pD, pA.g * pD, pA.b * pD, pA.a * pD); }
-        public static Color operator *(float pD, Color pA) { return new Color(pA.r * pD, pA.g * pD, pA.b * pD, pA.a * pD); }
 
         public static bool operator ==(Color pA, Color pB)
         {

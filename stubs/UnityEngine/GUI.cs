@@ -148,11 +148,6 @@ namespace UnityEngine
             Record("Box", text, position, false);
         }
 
-        public static void Label(Rect position, string text)
-        {
-            Record("Label", text, position, false);
-        }
-
         public static void Label(Rect position, string text, GUIStyle style)
         {
             Record("Label", text, position, false);
@@ -253,9 +248,7 @@ namespace UnityEngine
     public enum EventType
     {
         MouseDown = 0,
-        MouseUp = 1,
-        Repaint = 7,
-        Layout = 8
+        Repaint = 7
     }
 
     public sealed class Event
@@ -266,9 +259,8 @@ namespace UnityEngine
 
     public enum ScaleMode
     {
-        StretchToFill,
-        ScaleAndCrop,
-        ScaleToFit
+        ScaleAndCrop = 1,
+        ScaleToFit = 2
     }
 
     public class GUIContent

@@ -7,10 +7,8 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl
+        Return, Escape, Space, R, V,
+        UpArrow, DownArrow, RightArrow, LeftArrow, LeftControl, RightControl
     }
 
     public struct Touch
@@ -173,10 +171,6 @@ namespace UnityEngine
         private static bool TryKey(string name, out KeyCode key)
         {
             string n = name.Trim();
-            if (n.Length == 1 && char.IsDigit(n[0]))
-            {
-                n = "Alpha" + n;
-            }
             if (n.Equals("Up", StringComparison.OrdinalIgnoreCase) || n.Equals("Down", StringComparison.OrdinalIgnoreCase)
                 || n.Equals("Left", StringComparison.OrdinalIgnoreCase) || n.Equals("Right", StringComparison.OrdinalIgnoreCase))
             {
@@ -186,7 +180,7 @@ namespace UnityEngine
             {
                 n = "Return";
             }
-            return Enum.TryParse(n, true, out key);
+            return Enum.TryParse(n, true, out key) && key.ToString().Equals(n, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>A touch at a point of the layout for one frame.</summary>

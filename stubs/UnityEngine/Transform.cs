@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: the transform hierarchy with real local and world math.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         private List<Transform> m_children = new List<Transform>();
@@ -89,11 +88,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(m_children).GetEnumerator();
         }
 
         public Matrix4x4 localToWorldMatrix

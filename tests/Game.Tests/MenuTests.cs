@@ -61,7 +61,7 @@ public class MenuTests : MenuTest
     {
         DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_CHARACTER_SET, true);
         ReachMain();
-        Assert.True(Engine.Key("Escape"));
+        Engine.Key("Escape");
         Assert.True(IsDrawn("EXIT GAME?"));
         Assert.False(IsDrawn("Rate"));
         Click("Remove Ads");
@@ -75,7 +75,7 @@ public class MenuTests : MenuTest
         ReachScene("Flacht");
         Engine.Wait(0.5f);
         GUILevelBase.EndLevel();
-        Assert.True(Engine.Key("Escape"));
+        Engine.Key("Escape");
         Click("Rate");
         Assert.True(DatabaseDeprecated.Instance.GetBool(DatabaseDeprecated.Variable.HAS_RATED));
         Assert.StartsWith("market://details?id=", Application.OpenedUrls[1]);

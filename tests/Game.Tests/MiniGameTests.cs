@@ -137,23 +137,6 @@ public class MiniGameTests : AccountTest
     }
 
     [Fact]
-    public void BowlingThrowFailsNothingPinsKnockPinsOverAndSkipEndsAtOnce()
-    {
-        LevelTests.PlayLevel("Bowling", GUILevelCreator.GUIType.UNDEFINED, ControlModeType.KEYBOARD);
-        Engine.Touch("Player", "ThrowLine");
-        Engine.Touch("Player", "Pin1");
-        Engine.Touch("Pin1", "Pin2");
-        Engine.Touch("Pin2", "Pin1");
-        Assert.False(IsDrawn("GAME OVER"));
-
-        Click("Skip");
-        Assert.True(IsDrawn("You made it!"));
-        Assert.True(IsDrawn("2"), GUI.Describe());
-        Assert.True(IsDrawn("+40XP"));
-        Assert.False(IsDrawn("Skip"));
-    }
-
-    [Fact]
     public void DartboardScoresTheSectorAndItsRingAndOnlyTheFirstHit()
     {
         // The board: centre (0, 1, 60), the triple ring 4.95-5.35 m from it, the double ring

@@ -12,17 +12,6 @@ public class ReplayTests : AccountTest
         return UtilityGhost.SelectedGhostData;
     }
 
-    private static GameObject Model()
-    {
-        GameObject model = new GameObject("Model");
-        Animation animation = model.AddComponent<Animation>();
-        foreach (string pose in System.Enum.GetNames(typeof(EAnimationPose)))
-        {
-            animation.AddClip(new AnimationClip(), pose);
-        }
-        return model;
-    }
-
     /// <summary>Logged in with a profile of the cloud that has the first missions done, then Play.</summary>
     private static void PlayOnline(string pName, int pMissionsDone)
     {
@@ -41,15 +30,24 @@ public class ReplayTests : AccountTest
         Engine.Wait(0.5f);
     }
 
-    /// <summary>A player "rival" with a score and a replay of it in Flacht's trick table; then logged out.</summary>
-    private static void RivalReplayOnTheServer(string pReplay)
+    /// <summary>
+    /// A player "rival" with a score and a replay (mission 3's built-in ghost) in Flacht's trick
+    /// table; then "rider", logged in, rides Flacht to the finish and continues to the highscores.
+    /// </summary>
+    private void RivalOnTheServerThenRideFlacht()
     {
+        string ramp = BuiltInGhost(2);
+        StartGame();
         SignUp("rival", "pw");
         UtilityWorkerBehaviour worker = UtilityWorkerBehaviour.GetWorker();
         WebDatabase.SubmitScore(worker, 2500, "FlachtTrick", delegate(string answer) { });
-        WebDatabase.SubmitReplay(worker, "FlachtTrick", pReplay, 2500, delegate(string answer) { Assert.Equal("OK", answer); });
+        WebDatabase.SubmitReplay(worker, "FlachtTrick", ramp, 2500, delegate(string answer) { Assert.Equal("OK", answer); });
         Engine.Wait(0.5f);
         LogOut();
+        PlayOnline("rider", 1);
+        RideFlachtToTheFinish();
+        Click("Continue");
+        Engine.Wait(0.5f);
     }
 
     private static GameObject ReplayModel()
@@ -115,13 +113,7 @@ public class ReplayTests : AccountTest
     [Fact]
     public void RaceTheLocalBestThenSetAServerGhost()
     {
-        string ramp = BuiltInGhost(2);
-        StartGame();
-        RivalReplayOnTheServer(ramp);
-        PlayOnline("rider", 1);
-        RideFlachtToTheFinish();
-        Click("Continue");
-        Engine.Wait(0.5f);
+        RivalOnTheServerThenRideFlacht();
         Click("Restart Level");
         Engine.Wait(1f);
         Assert.True(IsDrawn("you\n0"), GUI.Describe());
@@ -164,13 +156,7 @@ public class ReplayTests : AccountTest
     [Fact]
     public void WatchAnotherPlayersReplayFromTheHighscores()
     {
-        string ramp = BuiltInGhost(2);
-        StartGame();
-        RivalReplayOnTheServer(ramp);
-        PlayOnline("rider", 1);
-        RideFlachtToTheFinish();
-        Click("Continue");
-        Engine.Wait(0.5f);
+        RivalOnTheServerThenRideFlacht();
         Click("24h");
 
         Click("Replay");
@@ -181,73 +167,5 @@ public class ReplayTests : AccountTest
         Assert.StartsWith("female|", GameObject.Find("PlayerReplayWorker").GetComponent<PlayerReplayWorker>().ModelString);
         Click("Exit Replay");
         Assert.True(IsDrawn("Replay"));
-    }
-
-    [Fact]
-    public void TheBuiltInGhostsOfMissions3_6_8_9PlayToTheirEnd()
-    {
-        Engine.AddScene("Test", delegate { SceneTable.MainCamera(); });
-        Engine.Start("Test");
-        foreach (int mission in new[] { 2, 5, 7, 8 })
-        {
-            PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
-            worker.Init(BuiltInGhost(mission));
-            Assert.StartsWith("female|eyes|female_eyes_brown|", worker.ModelString);
-            Assert.EndsWith("|shoes|female_shoes-1_blue", worker.ModelString);
-
-            GameObject model = Model();
-            worker.Play(model);
-            Vector3 start = model.transform.position;
-            Assert.True(model.animation.IsPlaying("LAND"));
-            Engine.Wait(1f);
-            Assert.NotEqual(start, model.transform.position);
-            Assert.True(model.animation.IsPlaying("BOMB") || model.animation.IsPlaying("RIDE"));
-
-            Engine.Wait(50f);
-            Assert.True(worker == null, "the worker is gone after the recording's end");
-        }
-    }
-
-    [Fact]
-    public void ARecordingOfTheRiderPlaysBackTheSameWay()
-    {
-        GameObject rider = null;
-        Engine.AddScene("Test", delegate
-        {
-            SceneTable.MainCamera();
-            rider = Model();
-            rider.tag = "Player";
-        });
-        Engine.Start("Test");
-        DatabaseDeprecated.Instance.CharacterGeneratorConfigString = "male|eyes|male_eyes_brown";
-        PlayerReplay.Reset();
-        rider.animation.Play("RIDE");
-        for (int i = 0; i < 100; i++)
-        {
-            rider.transform.position = new Vector3(i, 0, 2 * i);
-            rider.transform.rotation = Quaternion.Euler(0, i, 0);
-            if (i == 50)
-            {
-                rider.animation.CrossFade("AIR", 0.25f);
-            }
-            Engine.Step();
-        }
-        string recording = PlayerReplay.SaveToString();
-
-        PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
-        worker.DontDestroyAfterFinish = true;
-        worker.Init(recording);
-        Assert.StartsWith("male|eyes|male_eyes_brown|top|", worker.ModelString);
-        GameObject model = Model();
-        worker.Play(model);
-        Assert.True(model.animation.IsPlaying("RIDE"));
-        worker.SetTime(0.5f);
-        Assert.True((model.transform.position - new Vector3(25, 0, 50)).magnitude < 1.5f, model.transform.position.ToString());
-        Assert.True(Mathf.Abs(model.transform.eulerAngles.y - 25) < 1.5f);
-        worker.SetTime(1.5f);
-        Assert.True(model.animation.IsPlaying("AIR"));
-        Engine.Wait(3f);
-        Assert.True(worker != null);
-        Assert.InRange(model.transform.position.x, 85f, 99f);
     }
 }

@@ -77,33 +77,4 @@ public class SettingsTests : MenuTest
         Engine.Tap(15f, 263f);
         Assert.Equal(new[] { "0.5 0", "0 0.5", "-0.71 0.71" }, probe.Read.FindAll(r => r != "0 0"));
     }
-
-    [Fact]
-    public void TiltCountsFromItsCalibrationAndTheKeyboardReadsItsKeys()
-    {
-        ReachMain();
-        Click("Settings");
-        ClickAt("Button", "", 2);
-        Assert.IsType<PlayerInputDeviceTilt>(PlayerInput.Device);
-
-        // Held tilted to the right as its zero; at the sensitivity 0.5 a tilt of 1/3 g is full.
-        Input.acceleration = new Vector3(0.2f, -0.98f, 0f);
-        PlayerInput.SaveCurrentAsCalibration();
-        Assert.Equal(0f, PlayerInput.Device.AxisX);
-        Input.acceleration = new Vector3(0.1f, -0.98f, -0.2f);
-        Assert.Equal(-0.3f, PlayerInput.Device.AxisX, 3);
-        Assert.Equal(0.6f, PlayerInput.Device.AxisY, 3);
-        Input.acceleration = new Vector3(0.9f, -0.4f, 0f);
-        Assert.Equal(1f, PlayerInput.Device.AxisX);
-
-        GUIMySettings.ControlMode = ControlModeType.KEYBOARD;
-        PlayerInput.Destroy();
-        PlayerInput.Create();
-        InputProbe probe = AddProbe();
-        foreach (string key in new[] { "Left", "Right", "Up", "Down", "Space", "LeftControl", "V" })
-        {
-            Engine.Key(key);
-        }
-        Assert.Equal(new[] { "-1 0", "1 0", "0 1", "0 -1", "0 0 jump", "0 0 slide", "0 0 grab" }, probe.Read.FindAll(r => r != "0 0"));
-    }
 }

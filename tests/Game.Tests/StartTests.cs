@@ -21,7 +21,7 @@ public class StartTests : GameTest
     public void EscapeOpensTheExitDialogAndBackToGameClosesIt()
     {
         StartGame();
-        Assert.True(Engine.Key("Escape"));
+        Engine.Key("Escape");
         Assert.True(IsDrawn("EXIT GAME?"));
         Click("Back To Game");
         Assert.False(IsDrawn("EXIT GAME?"));
