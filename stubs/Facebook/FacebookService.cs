@@ -161,10 +161,14 @@ public static class FacebookService
         }
     }
 
+    /// <summary>The id of the user of a valid token, or null.</summary>
     public static string UserIdOfToken(string pToken)
     {
-        string[] parts = ReadToken(pToken);
-        return parts == null ? null : parts[0];
+        lock (s_lock)
+        {
+            string[] parts = ReadToken(pToken);
+            return parts == null || parts[0] != Current.User.Id ? null : parts[0];
+        }
     }
 
     internal static List<object> PermissionsOfToken(string pToken)
@@ -178,7 +182,7 @@ public static class FacebookService
     {
         lock (s_lock)
         {
-            return UserIdOfToken(pToken) == Current.User.Id ? Current.User.Name : null;
+            return UserIdOfToken(pToken) != null ? Current.User.Name : null;
         }
     }
 

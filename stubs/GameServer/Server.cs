@@ -224,11 +224,7 @@ namespace GameServer
         /// <summary>The Facebook user (its id) of an access token, or null when the token is not valid.</summary>
         private static string FacebookUser(string pAccessToken)
         {
-            if (string.IsNullOrEmpty(pAccessToken))
-            {
-                return null;
-            }
-            return FacebookService.UserOfToken(pAccessToken) == null ? null : FacebookService.UserIdOfToken(pAccessToken);
+            return FacebookService.UserIdOfToken(pAccessToken);
         }
 
         /// <summary>The account of the credentials: Facebook (name "#LOAD FACEBOOK#" or "#SAVE FACEBOOK#" and access_token) or name and pass_hash.</summary>
