@@ -239,7 +239,7 @@ public static class GUIConst {
 		public static Rect FULL_SCREEN_OVERSIZED {
 			get {
 				if (s_fullScreenOversized.width == 0) {
-					s_fullScreenOversized = new Rect(-2, -2, SCREEN_WIDTH+2+2, SCREEN_WIDTH+2+2);
+					s_fullScreenOversized = new Rect(-2, -2, SCREEN_WIDTH+2+2, SCREEN_HEIGHT+2+2);
 				}
 				return s_fullScreenOversized;
 			}

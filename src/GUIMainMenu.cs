@@ -238,6 +238,7 @@ public class GUIMainMenu : GUIBase {
         // stays empty until then.
         if (isGlobalRankingUnlocked)
         {
+            m_rankingGUI = new GUIMyContainer();
             PlayerGlobalRank.LoadFromServer(this,
             delegate (string globalRank, string globalRespect)
             {

@@ -69,7 +69,11 @@ public class GUIMessage : GUIBase {
 			float waitTime = mTimeLastMessage - Time.realtimeSinceStartup;
 			mTime += Time.realtimeSinceStartup + waitTime;
 			mTimeLastMessage = mTime;
-			yield return new WaitForSeconds( waitTime );
+			// The wait runs on real time, like the end time, so a paused game does not hold it.
+			float showTime = Time.realtimeSinceStartup + waitTime;
+			while( Time.realtimeSinceStartup < showTime ){
+				yield return null;
+			}
 		}
 		else{
 			mTime += Time.realtimeSinceStartup;

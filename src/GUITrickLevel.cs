@@ -160,7 +160,7 @@ public class GUITrickLevel : GUILevelBase
 			m_timer.TimerState = GUIMyTimer.State.FINISHED;
 			timeForState = m_finishTime; 
 		}
-		if (timeForState > LevelTime)
+		else if (timeForState > LevelTime)
 		{
 			m_timer.TimerState = GUIMyTimer.State.TIME_OUT;
 			// we need to set it into the future be cause we want resume it later

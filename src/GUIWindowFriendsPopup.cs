@@ -80,6 +80,10 @@ public class GUIWindowFriendsPopup : GUIWindowPopupBtnActionBase
 										{
 											UtilityGUI.ShowErrorMessage("Could not remove friend please try later!");
 										}
+										else
+										{
+											friends[localI] = null;
+										}
 									}
 								);
 							}

@@ -269,6 +269,10 @@ public class GUIWindowLogin : GUIWindowBase
                         });
                     });
                 }
+                else if (serverAnswer == null)
+                {
+                    new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, "Error\n\nPlease check\nyour internet connection!", null, new string[] { "Ok" });
+                }
                 else
                 {
                     new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, "Sorry,\n'"+name+"'\nis already registered,\nplease try another name...", null, new string[] { "Ok" });
@@ -281,12 +285,12 @@ public class GUIWindowLogin : GUIWindowBase
     /// <returns>true if the test for validity succeeded</returns>
     private bool OnLogInServerAnswer(GUIWindowPopup pWaitPopup, string pServerAnswer, bool pIsFacebook, string pCacheArg1, string pCacheArg2, bool p_isShowErrors)
     {
+        pWaitPopup.Close();
         if (mIsClosed)
         {
             return true;
         }
 
-        pWaitPopup.Close();
         if (!WebDatabase.ResultCodes.IsAnyError(pServerAnswer))
         {
             bool hasCorruptedDBData = false;

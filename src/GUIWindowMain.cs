@@ -54,6 +54,10 @@ public class GUIWindowMain : GUIWindowBase
 		{
 			m_dressingRoomWindow = (GUIWindowDressingRoom) GUIMainMenu.Instance.GetWindow(GUIWindowType.DRESSING_ROOM);
 		}
+		else
+		{
+			m_dressingRoomWindow = null;
+		}
 
 		if(!DatabaseDeprecated.IsLocalProfile && WebDatabase.IsFacebookLogin && FB.IsLoggedIn)
 		{

@@ -16,6 +16,7 @@ public class GUIWindowPlay : GUIWindowBase
 		base.Rebuild ();
 		
 		ClearElements();
+		m_skillPointsLeftText = null;
 		
 		AddUnlockableButton(GetNextButtonRect(), "Items", new GUIMyButton.ButtonFunction(OnItemsButtonClick),
 							DatabaseHelper.IsItemsUnlocked, DatabaseDeprecated.Variable.IS_ITEMS_VISITED, GUIWindowType.PLAY );

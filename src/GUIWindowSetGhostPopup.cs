@@ -97,11 +97,13 @@ public class GUIWindowSetGhostPopup : GUIWindowPopupBtnActionBase
                     int copyOfBtnIndex = ghostContainer.Count;
                     GUIMyButton btn = new GUIMyButton(ghostRect, "Select", delegate() {
                         UtilityGhost.SelectedGhostIndex = copyOfGhostIndex;
-                        // m_selectedBtn is only set when some row matches SelectedGhostIndex; if
-                        // none did, this line dereferences null on the first click.
-                        m_selectedBtn.color = Color.white;
-                        m_selectedBtn.text = "Select";
-                        m_selectedBtn.isActive = true;
+                        // m_selectedBtn is only set when some row matches SelectedGhostIndex.
+                        if (m_selectedBtn != null)
+                        {
+                            m_selectedBtn.color = Color.white;
+                            m_selectedBtn.text = "Select";
+                            m_selectedBtn.isActive = true;
+                        }
                         GUIMyButton current = (GUIMyButton)ghostContainer.Get(copyOfBtnIndex);
                         current.color = Color.green*2;
                         current.text = "Selected";

@@ -21,8 +21,8 @@ public class LevelEndTests : UserTest
         WebDatabase.CacheAccountNamePass(pName, pPassword);
     }
 
-    [Fact]
-    public void OnlineScoreIsSubmittedAsNewRecordAndTheHighscoresShowIt()
+    // Flacht's trick level, online, at its start.
+    private static void PlayFlachtOnline()
     {
         Engine.Start("_Start");
         LogIn("rider", "secret");
@@ -31,6 +31,12 @@ public class LevelEndTests : UserTest
         GUILevelCreator.s_overrideGUIType = GUILevelCreator.GUIType.TRICK;
         Engine.Start("Flacht");
         Engine.Wait(0.5f);
+    }
+
+    [Fact]
+    public void OnlineScoreIsSubmittedAsNewRecordAndTheHighscoresShowIt()
+    {
+        PlayFlachtOnline();
         Engine.Key("Space");
         Engine.Wait(1.5f);
         Engine.Touch("Player", "Finish");
@@ -49,6 +55,16 @@ public class LevelEndTests : UserTest
         Click("Back to Main Menu");
         ReachScene("Menu");
         Assert.Equal("Menu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void WithNoServerTheErrorsOfTheLevelEndAreShownInTurnWhileItIsPaused()
+    {
+        PlayFlachtOnline();
+        m_server.Stop();
+        Engine.Touch("Player", "Finish");
+        Assert.True(WaitFor("Could not update global ranking!\nPlease check your internet connection!"), GUI.Describe());
+        Assert.True(WaitFor("Could not submit highscores!\nPlease check your internet connection!"), GUI.Describe());
     }
 
     [Fact]
