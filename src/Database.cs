@@ -277,7 +277,7 @@ public class Database
 				switch(record[2]) {
 					case "s": PlayerPrefs.SetString(val, record[1]); break;
 					case "i": PlayerPrefs.SetInt(val, int.Parse(record[1])); break;
-					case "f": PlayerPrefs.SetFloat(val, float.Parse(record[1])); break;
+					case "f": PlayerPrefs.SetFloat(val, float.Parse(record[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture)); break;
 					default:
 						Debug.LogError("LoadSavedGame: undefined type: " + parts[i]);
 						break;
@@ -315,7 +315,7 @@ public class Database
 					} else if (PlayerPrefs.GetInt(varName, int.MaxValue) != int.MaxValue) {
 						right = PlayerPrefs.GetInt(varName) + "#i";
 					} else {
-						right = PlayerPrefs.GetFloat(varName) + "#f";
+						right = PlayerPrefs.GetFloat(varName).ToString(System.Globalization.CultureInfo.InvariantCulture) + "#f";
 					}
 					
 					// A ';' or '#' inside a string value breaks the record split when loading.

@@ -334,8 +334,9 @@ public class DatabaseDeprecated
 				PlayerPrefs.SetInt(key, int.Parse(varValueType[1]));
 				break;
 			case "f":
-				// float.Parse uses the current culture, matching the ToString used when writing.
-				PlayerPrefs.SetFloat(key, float.Parse(varValueType[1]));
+				// Written with the invariant culture; a comma from a save of an older version is
+				// read as the decimal point.
+				PlayerPrefs.SetFloat(key, float.Parse(varValueType[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			default:
 				Debug.LogError("LoadSavedGame: undefined type: " + profiles[i] );
@@ -378,7 +379,7 @@ public class DatabaseDeprecated
 				}
 				else
 				{
-					value = PlayerPrefs.GetFloat(key).ToString() + "#f";
+					value = PlayerPrefs.GetFloat(key).ToString(System.Globalization.CultureInfo.InvariantCulture) + "#f";
 				}
 				// Example: variable _GLOBAL_END+3 holding int 5 gives "3#5#i;".
 				res = res + number.ToString() + "#" + value + ";";

@@ -83,8 +83,8 @@ public class GhostData
 		{
 			this.m_isDownloading = true;
 			string pReplayData;
-			// Cache key is table, name and score joined as text: "T", "Bob", 500 gives "TBob500".
-			if (GhostData.s_cachedGhosts.TryGetValue(this.TableName + this.Name + this.Score, out pReplayData))
+			// Cache key is table, name and score joined by ';': "T", "Bob", 500 gives "T;Bob;500".
+			if (GhostData.s_cachedGhosts.TryGetValue(this.TableName + ";" + this.Name + ";" + this.Score, out pReplayData))
 			{
 				this.ReplayData = pReplayData;
 			}
@@ -112,11 +112,12 @@ public class GhostData
 					else if (pServerAnswer.Length > 5)
 					{
 						this.ReplayData = pServerAnswer;
-						GhostData.s_cachedGhosts[this.TableName + this.Name + this.Score] = pServerAnswer;
+						GhostData.s_cachedGhosts[this.TableName + ";" + this.Name + ";" + this.Score] = pServerAnswer;
 					}
 					else
 					{
 						this.m_isError = true;
+						this.m_isDownloading = false;
 						Debug.LogError("GhostData: Download: corrupted replay data!");
 					}
 				});

@@ -119,13 +119,11 @@ public class MusicPlayer : MonoBehaviour
 					{
 						m_shuffleList.AddRange(m_playList);
 						
-						index				=	Random.Range(0, m_shuffleList.Count);
-						string item			=	m_shuffleList[index];
-						string[] parts		=	item.Split('|');
+						index				=	m_shuffleList.FindIndex(delegate(string p_item) { return p_item.Split('|')[1].Replace("\\n", "\n") == this.m_nextClipDescr; });
 
 						// After a refill, the track that was just preloaded is removed so it does
-						// not play twice in a row.
-						if (this.m_nextClipDescr == parts[1].Replace("\\n", "\n"))
+						// not play twice in a row, unless it is the only one.
+						if (index != -1 && m_shuffleList.Count > 1)
 						{
 							// remove that one we dont want to play
 							m_shuffleList.RemoveAt(index);

@@ -151,9 +151,11 @@ public class PictureVideoPlayer : MonoBehaviour
 						m_isFailed = true;
 						Debug.Log("PictureVideoPlayer: Clip: " + m_streams[i].error);
 					}
-					else if (Application.loadedLevelName == "Menu" && (m_lastTexLoadFrame + TEX_IDLE_FRAMES < Time.frameCount))
+					else if (m_lastTexLoadFrame + TEX_IDLE_FRAMES < Time.frameCount)
 					{
 						m_textures[i]					=	m_streams[i].texture;
+						m_streams[i].Dispose();
+						m_streams[i]					=	null;
 						// Kept across scene loads, like the player object.
 						DontDestroyOnLoad(m_textures[i]);
 
@@ -176,7 +178,7 @@ public class PictureVideoPlayer : MonoBehaviour
 					for (int i = 0; i < startIndex && firstNoStreamIndex + i < m_streams.Length; i++)
 					{
 						// Pictures are fetched as <index>.jpg, starting from 0.
-						m_streams[i + firstNoStreamIndex]	=	new WWW(this.m_folderURL + "/" + (i + firstNoStreamIndex) + ".jpg");
+						m_streams[i + firstNoStreamIndex]	=	new WWW(this.m_folderURL + (i + firstNoStreamIndex) + ".jpg");
 					}
 				}
 			}
@@ -234,13 +236,13 @@ public class PictureVideoPlayer : MonoBehaviour
 	
 	private void Update()
 	{
-		// Clips load strictly in order. Each refresh advances only the first clip that is not
-		// ready.
+		// Clips load strictly in order. Each refresh advances only the first clip that is neither
+		// ready nor failed.
 		if (!m_allClipsLoaded && m_lastRefreshTime + REFRESH_TIME < Time.realtimeSinceStartup)
 		{
 			for (int i = 0; i < m_clipList.Length; i++)
 			{
-				if (!m_clipList[i].m_isReady)
+				if (!m_clipList[i].m_isReady && !m_clipList[i].m_isFailed)
 				{
 					m_clipList[i].UpdateLoadingState();
 					break;

@@ -710,6 +710,7 @@ public static class WebDatabase
 		{
 			pCallback( www.text );
 		}
+		www.Dispose();
 	}
 	#endregion
 	

@@ -74,8 +74,11 @@ public class WebRequestRetryHandler : MonoBehaviour, IWebRequestRetryHandler
         // only send the latest data for same uri if isUseLatest = true and cancel all pending uris
         if (p_isUseLatest)
         {
-            // Drops tracking of any in-flight request and removes the queued packets from the
-            // count.
+            // Cancels any in-flight request and removes the queued packets from the count.
+            if (m_pendingRequests[p_uri].www != null)
+            {
+                m_pendingRequests[p_uri].www.Dispose();
+            }
             m_pendingRequests[p_uri].www = null;
             m_packetsToSend -= m_pendingRequests[p_uri].DataList.Count;
 

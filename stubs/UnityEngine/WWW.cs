@@ -24,7 +24,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -94,6 +94,13 @@ namespace UnityEngine
                 m_audioClip = new AudioClip(url);
             }
             return m_audioClip;
+        }
+
+        // The request is done in the constructor: disposing lets go of what it made of the answer.
+        public void Dispose()
+        {
+            m_texture = null;
+            m_audioClip = null;
         }
     }
 }

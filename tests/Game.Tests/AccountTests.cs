@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -90,6 +91,29 @@ public class AccountTests : AccountTest
         Assert.Equal(250f, Money);
         Assert.Equal("ann", DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.ACCOUNT_NAME, null));
         Assert.False(PlayerPrefs.HasKey(((int)DatabaseDeprecated.Variable.ACCOUNT_PASS).ToString()));
+    }
+
+    [Fact]
+    public void ACloudSaveFromADeviceWithADecimalCommaLoadsTheSameValues()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            StartGame();
+            SignUp("ann", "pw1");
+            DatabaseDeprecated.Instance.SetFloat(DatabaseDeprecated.Variable.SKILL_POINTS, 0.2f);
+            Engine.Wait(0.2f);
+            LogOut();
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            LogIn("ann", "pw1");
+            Assert.Equal(0.2f, DatabaseDeprecated.Instance.GetFloat(DatabaseDeprecated.Variable.SKILL_POINTS, 0f));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

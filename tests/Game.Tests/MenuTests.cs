@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -145,6 +147,22 @@ public class MenuTests : MenuTest
         GUIMainMenu.Instance.LoadLevel("Menu");
         ReachMenu();
         Assert.True(IsDrawnContaining("Music:\n"), GUI.Describe());
+    }
+
+    [Fact]
+    public void AOneTrackPlaylistPlaysItsTrackAgain()
+    {
+        // The server's playlist cut to its first track, of 95 s.
+        object settings = typeof(GameServer.Server).GetField("m_settings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_server);
+        IList playlist = (IList)settings.GetType().GetProperty("Playlist").GetValue(settings);
+        while (playlist.Count > 1)
+        {
+            playlist.RemoveAt(1);
+        }
+        StartGame();
+        Assert.True(IsDrawn("Music:\nOpen Road\nStand-in Tracks"), GUI.Describe());
+        Engine.Wait(95f);
+        Assert.True(IsDrawn("Music:\nOpen Road\nStand-in Tracks"), GUI.Describe());
     }
 
     [Fact]
