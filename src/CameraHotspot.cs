@@ -5,8 +5,10 @@ public class CameraHotspot : MonoBehaviour
 	public Transform MOVE_CAMERA_TO;
 	public float CHANGE_FOVY = -1f;
 	public bool IS_LOOK_AT_PLAYER = false;
-    private Transform m_camera;
-    private Transform m_target;
+    // Shared by all hotspots, so that the last one entered decides whether the camera looks at
+    // the player.
+    private static Transform s_camera;
+    private static Transform s_target;
 
 	
 	private void OnTriggerEnter(Collider pOther)
@@ -32,8 +34,13 @@ public class CameraHotspot : MonoBehaviour
                 }
                 if(this.IS_LOOK_AT_PLAYER)
                 {
-                    m_camera = Camera.main.transform;
-                    m_target = pOther.transform;
+                    s_camera = Camera.main.transform;
+                    s_target = pOther.transform;
+                }
+                else
+                {
+                    s_camera = null;
+                    s_target = null;
                 }
 				CameraFollow.Instance.enabled = false;
 			}
@@ -46,12 +53,12 @@ public class CameraHotspot : MonoBehaviour
         // player.
         if(CameraFollow.Instance.enabled)
         {
-            m_camera = null;
-            m_target = null;
+            s_camera = null;
+            s_target = null;
         }
-        else if(m_camera != null && m_target != null)
+        else if(s_camera != null && s_target != null)
         {
-            m_camera.LookAt(m_target.position);
+            s_camera.LookAt(s_target.position);
         }
     }
 }

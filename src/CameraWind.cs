@@ -19,7 +19,11 @@ public class CameraWind : MonoBehaviour
 			Debug.LogError("CameraWind: sounds are not set properly!");
 		}
 		
-		m_playerBody = GameObject.FindWithTag("Player").rigidbody;
+		GameObject player = GameObject.FindWithTag("Player");
+		if(player != null)
+		{
+			m_playerBody = player.rigidbody;
+		}
 		
 		audio.clip = SoundWind;
 		audio.loop = true;

@@ -10,10 +10,11 @@ public class PedestrianDeadSoundManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        // An empty or unset array is only logged, and the PlayOneShot line below then throws.
+        // An empty or unset array is logged, and no sound is played.
         if (PainSounds == null || PainSounds.Length < 1)
         {
             Debug.LogError("PedestrianDeadSoundManager: sounds are not set properly!");
+            return;
         }
 
         // Picks one clip at random and plays it once at a random volume from 0.5 to 1.

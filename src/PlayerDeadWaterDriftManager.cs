@@ -50,8 +50,8 @@ public class PlayerDeadWaterDriftManager : MonoBehaviour
 				{
 					GameObject splash = (GameObject)Instantiate(Resources.Load("Prefabs/WaterSplash"), body.position, Quaternion.identity);
 					splash.transform.position += Vector3.down * 2;
-					// Kept within 1 to 10, so an upward speed of 100 gives a factor of 5.
-					float factor = Mathf.Clamp(body.velocity.y * 0.05f, 1f, 10f);
+					// Kept within 1 to 10, so a falling speed of 100 gives a factor of 5.
+					float factor = Mathf.Clamp(Mathf.Abs(body.velocity.y) * 0.05f, 1f, 10f);
 					
 					// modify according to splash speed
 					splash.particleEmitter.minEmission *= factor;

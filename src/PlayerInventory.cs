@@ -79,8 +79,8 @@ public class PlayerInventory {
     }
 
     /// <summary>
-    /// The sum for each boost type is worked out on the first request and kept in mBoosts. Later
-    /// calls return that stored value.
+    /// The sum for each boost type is worked out on the first request and kept in mBoosts until the
+    /// items are read again. Later calls return that stored value.
     /// </summary>
     public float GetBoost(BoostType pType){
         float lValue;
@@ -106,6 +106,7 @@ public class PlayerInventory {
 
 
     private void readDatabase(){
+        mBoosts.Clear();
         // An empty list is filled with the initial items before splitting. This way the equipped
         // position can point at a real item.
         if (string.IsNullOrEmpty(DatabaseDeprecated.Instance.GetString (DatabaseDeprecated.Variable.TOP_ITEMS, string.Empty))) {
@@ -190,9 +191,9 @@ public class PlayerInventory {
     }
 
     public bool HasItem(string item){
-        return DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.TOP_ITEMS, string.Empty).Contains(item) ||
-               DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.PANTS_ITEMS, string.Empty).Contains(item) ||
-               DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.SHOES_ITEMS, string.Empty).Contains(item);
+        return System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.TOP_ITEMS, string.Empty).Split('|'), item) != -1 ||
+               System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.PANTS_ITEMS, string.Empty).Split('|'), item) != -1 ||
+               System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.SHOES_ITEMS, string.Empty).Split('|'), item) != -1;
     }
 
     public bool IsItemEquipped(string item){
@@ -200,7 +201,7 @@ public class PlayerInventory {
     }
 
     private void AddItem(DatabaseDeprecated.Variable variable, string item){
-        if(!DatabaseDeprecated.Instance.GetString(variable, string.Empty).Contains(item))
+        if(System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(variable, string.Empty).Split('|'), item) == -1)
         {
             DatabaseDeprecated.Instance.SetString(variable,  DatabaseDeprecated.Instance.GetString(variable, string.Empty) + "|" + item);
             readDatabase();

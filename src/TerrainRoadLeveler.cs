@@ -23,10 +23,10 @@ public class TerrainRoadLeveler : MonoBehaviour {
 			Terrain terrain = GetComponent<Terrain>();
 			TerrainData data = terrain.terrainData;
 
-			// World size of one heightmap cell, e.g. 1000 wide over 513 samples is about 1.95
-			// units per cell.
-			float terrainCellSizeX = data.size.x/data.heightmapWidth;
-			float terrainCellSizeZ = data.size.z/data.heightmapHeight;
+			// World size of one heightmap cell, e.g. 1000 wide over 513 samples (512 cells) is about
+			// 1.95 units per cell.
+			float terrainCellSizeX = data.size.x/(data.heightmapWidth - 1);
+			float terrainCellSizeZ = data.size.z/(data.heightmapHeight - 1);
 
 			float[,] heights = data.GetHeights(0, 0, data.heightmapWidth, data.heightmapHeight);
 			

@@ -290,9 +290,9 @@ public static class UtilityQuality
                 }
 
                 Material matToUse;
+                isWater |= mat.shader.name.Contains("Water");
 				bool hasMaterialFound = UtilityQuality.s_cachedMats.TryGetValue(mat, out matToUse);
 				if (!hasMaterialFound) {
-	                isWater |= mat.shader.name.Contains("Water");
 	                string targetShaderName = null;
 	                if (GUIMySettings.Quality == GUIMySettings.QUALITY_LOW)
 	                {
@@ -375,7 +375,7 @@ public static class UtilityQuality
 						UtilityQuality.s_cachedMats.Add(mat, null);
 	                }
 
-	                if (isWater)
+	                if (mat.shader.name.Contains("Water"))
 	                {
 	                    if (matToUse != null)
 	                    {

@@ -34,6 +34,21 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
+    public void AnItemIsSoldThoughTheNameOfAnOwnedOneBeginsWithItsName()
+    {
+        SetUpProfile(120f);
+        DatabaseDeprecated.Instance.SetString(DatabaseDeprecated.Variable.PANTS_ITEMS, "female_pants-1_dark|female_pants-2_black2");
+        ReachMain();
+        Click("Play");
+        Click("Shop");
+        Click("Pants");
+        Click("buy\n99$");
+        Engine.Wait(0.1f);
+        Assert.Equal("female_pants-2_black", new PlayerInventory().PantsEquippedItem);
+        Assert.Equal(21, new PlayerInventory().Money);
+    }
+
+    [Fact]
     public void TheMenuOffersTheBestAffordableItemOnItsReturnToPlay()
     {
         SetUpProfile(120f);
