@@ -84,7 +84,8 @@ public class GhostData
 			this.m_isDownloading = true;
 			string pReplayData;
 			// Cache key is table, name and score joined by ';': "T", "Bob", 500 gives "T;Bob;500".
-			if (GhostData.s_cachedGhosts.TryGetValue(this.TableName + ";" + this.Name + ";" + this.Score, out pReplayData))
+			string cacheKey = this.TableName + ";" + this.Name + ";" + this.Score;
+			if (GhostData.s_cachedGhosts.TryGetValue(cacheKey, out pReplayData))
 			{
 				this.ReplayData = pReplayData;
 			}
@@ -112,7 +113,7 @@ public class GhostData
 					else if (pServerAnswer.Length > 5)
 					{
 						this.ReplayData = pServerAnswer;
-						GhostData.s_cachedGhosts[this.TableName + ";" + this.Name + ";" + this.Score] = pServerAnswer;
+						GhostData.s_cachedGhosts[cacheKey] = pServerAnswer;
 					}
 					else
 					{

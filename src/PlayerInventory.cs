@@ -191,9 +191,14 @@ public class PlayerInventory {
     }
 
     public bool HasItem(string item){
-        return System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.TOP_ITEMS, string.Empty).Split('|'), item) != -1 ||
-               System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.PANTS_ITEMS, string.Empty).Split('|'), item) != -1 ||
-               System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.SHOES_ITEMS, string.Empty).Split('|'), item) != -1;
+        return isInList(DatabaseDeprecated.Variable.TOP_ITEMS, item) ||
+               isInList(DatabaseDeprecated.Variable.PANTS_ITEMS, item) ||
+               isInList(DatabaseDeprecated.Variable.SHOES_ITEMS, item);
+    }
+
+    // Whole names are compared, as one item's name may begin with another's.
+    private static bool isInList(DatabaseDeprecated.Variable variable, string item){
+        return System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(variable, string.Empty).Split('|'), item) != -1;
     }
 
     public bool IsItemEquipped(string item){
@@ -201,7 +206,7 @@ public class PlayerInventory {
     }
 
     private void AddItem(DatabaseDeprecated.Variable variable, string item){
-        if(System.Array.IndexOf(DatabaseDeprecated.Instance.GetString(variable, string.Empty).Split('|'), item) == -1)
+        if(!isInList(variable, item))
         {
             DatabaseDeprecated.Instance.SetString(variable,  DatabaseDeprecated.Instance.GetString(variable, string.Empty) + "|" + item);
             readDatabase();

@@ -290,7 +290,8 @@ public static class UtilityQuality
                 }
 
                 Material matToUse;
-                isWater |= mat.shader.name.Contains("Water");
+                bool isWaterMaterial = mat.shader.name.Contains("Water");
+                isWater |= isWaterMaterial;
 				bool hasMaterialFound = UtilityQuality.s_cachedMats.TryGetValue(mat, out matToUse);
 				if (!hasMaterialFound) {
 	                string targetShaderName = null;
@@ -375,7 +376,7 @@ public static class UtilityQuality
 						UtilityQuality.s_cachedMats.Add(mat, null);
 	                }
 
-	                if (mat.shader.name.Contains("Water"))
+	                if (isWaterMaterial)
 	                {
 	                    if (matToUse != null)
 	                    {
