@@ -330,7 +330,7 @@ public abstract class GUILevelBase : GUIBase
             return;
 
         // if not in super low, show message if FPS < MIN_FPS
-        if (GUIMySettings.Quality != 0 || GUIMySettings.ScreenResolution > 1) // if not low / hi
+        if (GUIMySettings.Quality != GUIMySettings.QUALITY_LOW || GUIMySettings.ScreenResolution > GUIMySettings.SCREEN_MED) // if not low / hi
         {
             float delta = 5f;
             if (m_minFPSTime >= MIN_FPS_TIME_BEFORE_MESSAGE)
