@@ -180,8 +180,8 @@ public abstract class GUILevelBase : GUIBase
                     // Places the popup to the right of the controls panel with 20 units between
                     // them in the 800-wide GUI space, and centres the controls, shifted 10 units
                     // left.
-                    popupRect.x = 800f - popupRect.width - s_levelMission.ControlsToShow.rect.width - 20; // 20 spacing
-                    s_levelMission.ControlsToShow.mGUIMatrix.m03 = (800f - s_levelMission.ControlsToShow.rect.width) * 0.5f - 10f;
+                    popupRect.x = GUIConst.SCREEN_WIDTH - popupRect.width - s_levelMission.ControlsToShow.rect.width - 20; // 20 spacing
+                    s_levelMission.ControlsToShow.mGUIMatrix.m03 = (GUIConst.SCREEN_WIDTH - s_levelMission.ControlsToShow.rect.width) * 0.5f - 10f;
                 }
 
                 GUIMyContainer container = new GUIMyContainer();
@@ -343,8 +343,8 @@ public abstract class GUILevelBase : GUIBase
                 if (AD_AdsManager.IsShowingBannerAds)
                     delta = GUIConst.ADS_BANNER_PIXEL_HEIGHT * (450f/*GUI dynamically resizes to -W- 800 x -H- 450*/ / Screen.height);
 
-                GUI.Label(new Rect(800f * 0.5f - 150f, delta + 0f, 300f, 20f), "LOW FPS:", "LowFPS");
-                GUI.Label(new Rect(800f * 0.5f - 150f, delta + 20f, 300f, 20f), "Please try setting low quallity in Main Menu...", "LowFPS");
+                GUI.Label(new Rect(GUIConst.SCREEN_WIDTH * 0.5f - 150f, delta + 0f, 300f, 20f), "LOW FPS:", "LowFPS");
+                GUI.Label(new Rect(GUIConst.SCREEN_WIDTH * 0.5f - 150f, delta + 20f, 300f, 20f), "Please try setting low quallity in Main Menu...", "LowFPS");
 
                 GUI.color = Color.white;
             }

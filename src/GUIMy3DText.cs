@@ -31,8 +31,8 @@ public class GUIMy3DText : GUIMyElementBase {
 				if( wc.z > 0 && wc.z < FADEOUT_END_DIST){
 					// Screen pixels are mapped to an 800x450 virtual GUI space. The y axis is
 					// flipped because screen space has y up and GUI space has y down.
-					mRect.x = wc.x / Screen.width * 800f;
-					mRect.y = (Screen.height - wc.y) / Screen.height * 450f + 10f;
+					mRect.x = wc.x / Screen.width * GUIConst.SCREEN_WIDTH;
+					mRect.y = (Screen.height - wc.y) / Screen.height * GUIConst.SCREEN_HEIGHT + 10f;
 					if( wc.z > FADEOUT_START_DIST ){
 						Color color = GUI.color;
 						// Alpha falls linearly over the fade band. For example, a depth of 100

@@ -196,9 +196,9 @@ public class GUIMyControlsAnim : GUIMyElement
                         float tWidth = mDescTex[i].width;
                         float tHeight = mDescTex[i].height;
                         //make sure image doesn't exceed window at the bottom
-                        if (tYOffset + tHeight + 20 > 450f)
+                        if (tYOffset + tHeight + 20 > GUIConst.SCREEN_HEIGHT)
                         {
-                            float scale = (450f - tYOffset - 20) / tHeight;
+                            float scale = (GUIConst.SCREEN_HEIGHT - tYOffset - 20) / tHeight;
                             tWidth *= scale;
                             tHeight *= scale;
                         }

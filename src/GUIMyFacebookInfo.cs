@@ -16,7 +16,7 @@ public class GUIMyFacebookInfo : GUIMyElement
         m_textRect = new Rect(m_btnRect);
         m_textRect.yMin = m_btnRect.yMax;
         // The description runs from below the button down to y=450.
-        m_textRect.yMax = 450f;
+        m_textRect.yMax = GUIConst.SCREEN_HEIGHT;
 
         // The reward star is built only if nothing was shared yet; m_starIcon stays null
         // otherwise, and DrawActive checks for that.
