@@ -14,10 +14,10 @@ public class GUIMyItemIcon : GUIMyElement
 
 
     public GUIMyItemIcon(Vector2 pPos, string pIconID, string pShortSummary, GUIMyButton.ButtonFunction pFunction)
-        : base(new Rect(pPos.x, pPos.y, 70, 70), string.Empty, true)
+        : base(new Rect(pPos.x, pPos.y, GUIConst.ITEM_ICON_BOX_SIZE, GUIConst.ITEM_ICON_BOX_SIZE), string.Empty, true)
     {
         m_iconID = pIconID;
-        m_iconRect = new Rect(rect.xMin + 3, rect.yMin + 3, 64, 64);
+        m_iconRect = new Rect(rect.xMin + GUIConst.ITEM_ICON_BOX_PADDING, rect.yMin + GUIConst.ITEM_ICON_BOX_PADDING, GUIConst.ITEM_ICON_SIZE, GUIConst.ITEM_ICON_SIZE);
 
         m_funct = pFunction;
         m_btn = new GUIMyButton(rect, string.Empty, new GUIMyButton.ButtonFunction(btnCallback), true, "Invisible");

@@ -82,7 +82,7 @@ public class GUIMyItemList : GUIMyElement
             // apart.
             boostRect.yMin = boostRect.yMax - boostRect.height * 0.65f;
             boostRect.height -= 5;
-            boostRect.width = 140;
+            boostRect.width = GUIConst.ITEM_BOOST_LABEL_WIDTH;
             boostRect.x = icon.rect.xMax + 5;
             for (int j = 0; j < desc.Boosts.Length; j++)
             {
