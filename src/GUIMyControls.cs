@@ -32,7 +32,7 @@ public class GUIMyControls : GUIMyElement
 
         // The right button sits 10 px beyond the union's right edge and the left button 10 px
         // before its left edge; both are 64x64 and their tops are level with the union's centre.
-        Rect tSubRectRight = new Rect(tUnionRect.center.x + (tUnionRect.width * 0.5f) + 10, tUnionRect.center.y, 64, 64);
+        Rect tSubRectRight = new Rect(tUnionRect.center.x + (tUnionRect.width * 0.5f) + 10, tUnionRect.center.y, GUIConst.CONTROLS_LR_BTN_SIZE, GUIConst.CONTROLS_LR_BTN_SIZE);
         mBtnRight = new GUIMyButton(tSubRectRight, ">>", delegate()
         {
             // There is no bound check here; the range is kept only by DrawActive disabling the
@@ -41,7 +41,7 @@ public class GUIMyControls : GUIMyElement
         }, true, "ControlsRLbtn");
 
         Rect tSubRectLeft = new Rect(tSubRectRight);
-        tSubRectLeft.x = tUnionRect.center.x - (tUnionRect.width * 0.5f) - 10 - 64;
+        tSubRectLeft.x = tUnionRect.center.x - (tUnionRect.width * 0.5f) - 10 - GUIConst.CONTROLS_LR_BTN_SIZE;
         mBtnLeft = new GUIMyButton(tSubRectLeft, "<<", delegate()
         {
             mCurrAnim--;

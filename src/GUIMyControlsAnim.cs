@@ -30,12 +30,12 @@ public class GUIMyControlsAnim : GUIMyElement
     {
         // The image area is a 256x256 square 272 px from the left and 10 px below the window
         // title.
-        mOverlayRect = new Rect(256 + 16, GUIConst.MF_WINDOW_TITLE_RECT.yMax + 10, 256, 256);
+        mOverlayRect = new Rect(256 + 16, GUIConst.MF_WINDOW_TITLE_RECT.yMax + 10, GUIConst.CONTROLS_IMG_SIZE, GUIConst.CONTROLS_IMG_SIZE);
         mImgRect = new Rect(mOverlayRect);
-        mImgRect.xMin += 4;
-        mImgRect.yMin += 4;
-        mImgRect.width  -= 4;
-        mImgRect.height -= 4;
+        mImgRect.xMin += GUIConst.OVERLAY_IMG_BORDER;
+        mImgRect.yMin += GUIConst.OVERLAY_IMG_BORDER;
+        mImgRect.width  -= GUIConst.OVERLAY_IMG_BORDER;
+        mImgRect.height -= GUIConst.OVERLAY_IMG_BORDER;
         // The outer box is 5 px wider on each side and 5 px higher than the overlay; its bottom is
         // set after the descriptions are measured.
         rect = new Rect(mOverlayRect);

@@ -47,10 +47,10 @@ public class GUIMyLevelButton : GUIMyElement {
         mIconRect.y += 4;
 
         mPreviewImageRect = new Rect(rect);
-        mPreviewImageRect.xMin += 4;
-        mPreviewImageRect.yMin += 4;
-        mPreviewImageRect.width -= 4;
-        mPreviewImageRect.height -= 4;
+        mPreviewImageRect.xMin += GUIConst.OVERLAY_IMG_BORDER;
+        mPreviewImageRect.yMin += GUIConst.OVERLAY_IMG_BORDER;
+        mPreviewImageRect.width -= GUIConst.OVERLAY_IMG_BORDER;
+        mPreviewImageRect.height -= GUIConst.OVERLAY_IMG_BORDER;
 
         mReqLevel = GUIConst.Levels.GetLevelRequirement(pLevelName);
         // A player below the required level is always locked, whatever pIsUnlocked says. The 0.01
