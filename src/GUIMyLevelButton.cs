@@ -7,7 +7,7 @@ public class GUIMyLevelButton : GUIMyElement {
 
     private bool mIsFinished;
     private bool mIsUnlocked;
-    private bool mIsLevelToLow;
+    private bool mIsLevelTooLow;
     private int mReqLevel;
     private string mLevelType;
 
@@ -57,7 +57,7 @@ public class GUIMyLevelButton : GUIMyElement {
         // absorbs float error, so a stored 4.999 counts as level 5.
         if (DatabaseDeprecated.Instance.GetFloat(DatabaseDeprecated.Variable.LEVEL, 0) + 0.01f < this.mReqLevel)
         {
-            mIsLevelToLow = true;
+            mIsLevelTooLow = true;
             mIsUnlocked = false;
         }
     }
@@ -102,7 +102,7 @@ public class GUIMyLevelButton : GUIMyElement {
 
         //draw small label in case of lvl to low
         GUI.color = oldC * Color.red;
-        if (mIsLevelToLow)
+        if (mIsLevelTooLow)
         {
             GUI.Label(rect, "lvl<" + mReqLevel, "LeftSkillPointsBtn");
         }
