@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GUITrickLevel : GUILevelBase
 {
-	private const float MAX_TIME_MULTIPLYER = 5.0f;
+	private const float MAX_TIME_MULTIPLIER = 5.0f;
 	private static float s_lastScoreReportTime = -100;
 
 	// latest trick
@@ -232,14 +232,14 @@ public class GUITrickLevel : GUILevelBase
 	private int getTimeBonus()
 	{
 		// Example: finishing at 15 of 60 s with 400 points gives (1 - 0.25) * 5 * 400 = 1500.
-		return (int)((1.0f - (m_finishTime/LevelTime))*MAX_TIME_MULTIPLYER*m_score);
+		return (int)((1.0f - (m_finishTime/LevelTime))*MAX_TIME_MULTIPLIER*m_score);
 	}
 
 	private int getScoreWithTimeBonus()
 	{
 		if (s_isLevelFinished)
 		{
-			return (int)((1.0f - (m_finishTime/LevelTime))*MAX_TIME_MULTIPLYER*m_score + m_score);
+			return (int)((1.0f - (m_finishTime/LevelTime))*MAX_TIME_MULTIPLIER*m_score + m_score);
 		} else {
 			return m_score;
 		}
