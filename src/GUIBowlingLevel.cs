@@ -61,12 +61,12 @@ public class GUIBowlingLevel : GUILevelBase
       {
         m_isLevelEndDialogsShown = true;
 
-        int pPinCount = getPinDownCount();
-        string msg = (pPinCount == 10 ? " - YOU ARE AWESOME!" :
-          (pPinCount >= 8 ? " - Nice job!" :
-          (pPinCount >= 5 ? " - Well done" : string.Empty)));
+        int pinCount = getPinDownCount();
+        string msg = (pinCount == 10 ? " - YOU ARE AWESOME!" :
+          (pinCount >= 8 ? " - Nice job!" :
+          (pinCount >= 5 ? " - Well done" : string.Empty)));
 
-        ShowLevelEndPopup(m_levelXP, pPinCount + msg, string.Empty, pPinCount);
+        ShowLevelEndPopup(m_levelXP, pinCount + msg, string.Empty, pinCount);
 
         // The timer is removed once the end popup shows, which also hides the Skip button.
         m_levelWindow.RemoveElement(m_timer);
@@ -88,17 +88,17 @@ public class GUIBowlingLevel : GUILevelBase
       // ends it regardless.
       if (Time.realtimeSinceStartup - m_playerKillTime > 5.5f)
       {
-        bool isRollingStopt = true;
+        bool isRollingStopped = true;
         foreach (BowlingPin pin in m_pins)
         {
           if (!pin.rigidbody.IsSleeping())
           {
-            isRollingStopt = false;
+            isRollingStopped = false;
             break;
           }
         }
 
-        if (isRollingStopt || getPinDownCount() == 10 || Time.realtimeSinceStartup - m_playerKillTime > TIME_OUT)
+        if (isRollingStopped || getPinDownCount() == 10 || Time.realtimeSinceStartup - m_playerKillTime > TIME_OUT)
         {
           GUILevelBase.EndLevel();
         }
