@@ -51,13 +51,13 @@ public class GUIHighJumpLevel : GUILevelBase
       {
         m_isLevelEndDialogsShown = true;
 
-        int pHeight = getHeight();
-        string msg = (pHeight >= 30 ? " - AWESOME!" :
-          (pHeight >= 25 ? " - Nice job!" :
-          (pHeight >= 20 ? " - Well done" : string.Empty)));
+        int height = getHeight();
+        string msg = (height >= 30 ? " - AWESOME!" :
+          (height >= 25 ? " - Nice job!" :
+          (height >= 20 ? " - Well done" : string.Empty)));
 
         // Metres are also shown in feet with one decimal, e.g. 25 m gives 82.0ft.
-        ShowLevelEndPopup(m_levelXP, pHeight + "m (" + (pHeight/0.3048f).ToString("0.0") + "ft)" + msg, string.Empty, pHeight);
+        ShowLevelEndPopup(m_levelXP, height + "m (" + (height/0.3048f).ToString("0.0") + "ft)" + msg, string.Empty, height);
       }
     }
     else
