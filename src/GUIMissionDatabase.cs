@@ -256,20 +256,20 @@ public class GUIMissionDatabase
     /// Shorter overload for race missions that have no reward text and no unlock note.
     /// </summary>
     private GUIMission_MaxTime InitDefaultRaceMission(string pLevelName, string pMissionName, 
-		int pMinTimeSeconds, int pXPReward, DatabaseDeprecated.Variable pIsDoneVar)
+		int pMaxTimeSeconds, int pXPReward, DatabaseDeprecated.Variable pIsDoneVar)
 	 {
-		 return InitDefaultRaceMission(pLevelName,pMissionName,pMinTimeSeconds,pXPReward,pIsDoneVar, string.Empty, string.Empty);
+		 return InitDefaultRaceMission(pLevelName,pMissionName,pMaxTimeSeconds,pXPReward,pIsDoneVar, string.Empty, string.Empty);
 	 }
  	
 	 /// <summary>
-	 /// Builds a time-limit mission. pMinTimeSeconds is passed on as the mission's time limit, so
+	 /// Builds a time-limit mission. pMaxTimeSeconds is passed on as the mission's time limit, so
 	 /// 120 produces "reach the finish in 120sec". It is always given the RACE level type.
 	 /// </summary>
 	 private GUIMission_MaxTime InitDefaultRaceMission(string pLevelName, string pMissionName, 
-		int pMinTimeSeconds, int pXPReward, DatabaseDeprecated.Variable pIsDoneVar, string pRewardDescr, string pUnlockedFeature)
+		int pMaxTimeSeconds, int pXPReward, DatabaseDeprecated.Variable pIsDoneVar, string pRewardDescr, string pUnlockedFeature)
 	 {
 		GUIMission_MaxTime mMis = new GUIMission_MaxTime(pLevelName, delegate() { DatabaseDeprecated.Instance.SetBool(pIsDoneVar,true); }, pMissionName, 
-				"reach the finish in "+pMinTimeSeconds+"sec", pRewardDescr, pUnlockedFeature, pMinTimeSeconds);
+				"reach the finish in "+pMaxTimeSeconds+"sec", pRewardDescr, pUnlockedFeature, pMaxTimeSeconds);
 		mMis.XPReward = pXPReward;
 		mMis.OverrideLvlType = GUILevelCreator.GUIType.RACE;
 		return mMis;
