@@ -29,10 +29,10 @@ public class GUIMyTabBox : GUIMyElement
         for (int i = 0; i < pTabNames.Length; i++)
         {
             // Copied per iteration so each lambda keeps its own index.
-            int tempI = i;
+            int tabIndex = i;
             mButtons[i] = new GUIMyButton(buttonRect, pTabNames[i], () =>
                 {
-                    mSelectedTab = tempI;
+                    mSelectedTab = tabIndex;
                 });
 
             buttonRect.x += buttonRect.width;
