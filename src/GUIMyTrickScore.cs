@@ -181,7 +181,7 @@ public class GUIMyTrickScore : GUIMyElement
                 {
                     // Fades the long sound out over time since the last tick; it is stopped only
                     // once volume reads exactly zero.
-                    m_soundSourceScoreHard.volume = BLINK_TIME + (m_lastScoreCountSoundTime - Time.realtimeSinceStartup) * 0.15f;
+                    m_soundSourceScoreHard.volume = 0.4f + (m_lastScoreCountSoundTime - Time.realtimeSinceStartup) * 0.15f;
                 }
             }
         }
