@@ -62,7 +62,7 @@ public static class DatabaseHelper
 
 	private static bool s_isSaveWaitingForEndOfFrame = false;
 
-	public static void SaveDatabseInWeb( bool isGlobalOnly )
+	public static void SaveDatabaseInWeb( bool isGlobalOnly )
 	{
 		// Several save requests in the same frame are merged into one upload. A call with
 		// isGlobalOnly set to true never schedules anything.

@@ -371,7 +371,7 @@ public class GUIWindowLogin : GUIWindowBase
         DatabaseDeprecated.IsLocalProfile = false;
 
         DatabaseDeprecated.Instance.LoadSavedGame(pSavedGame);
-        DatabaseDeprecated.Instance.OnSave += DatabaseHelper.SaveDatabseInWeb;
+        DatabaseDeprecated.Instance.OnSave += DatabaseHelper.SaveDatabaseInWeb;
         GUIMainMenu.Instance.SetNextWindow(GUIWindowType.MAIN);
     }
 

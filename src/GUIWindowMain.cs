@@ -284,7 +284,7 @@ public class GUIWindowMain : GUIWindowBase
 	{
         // Stops the web-save handler before switching to a local profile, so local saves are no
         // longer sent to the web account.
-        DatabaseDeprecated.Instance.OnSave -= DatabaseHelper.SaveDatabseInWeb;
+        DatabaseDeprecated.Instance.OnSave -= DatabaseHelper.SaveDatabaseInWeb;
         DatabaseDeprecated.IsLocalProfile = true;
         WebDatabase.ClearCachedLoginData();
 				
