@@ -292,7 +292,7 @@ public static class DatabaseHelper
 		return new ItemDescription[][] { tops, pants, shoes };
 	}
 
-	public static BoostType VatiableToBoostType( DatabaseDeprecated.Variable variable )
+	public static BoostType VariableToBoostType( DatabaseDeprecated.Variable variable )
 	{
 		switch ( variable )
 		{

@@ -117,7 +117,7 @@ public class GUIWindowSkills : GUIWindowBase
 													skillBarName, 
 													(nextValue) => {onBarChange(skillBarVariable, nextValue);}, 
 													skillState,
-													(int) ( pInventory.GetBoost( DatabaseHelper.VatiableToBoostType( skillBarVariable ) ) / 0.1f + 0.5f ),
+													(int) ( pInventory.GetBoost( DatabaseHelper.VariableToBoostType( skillBarVariable ) ) / 0.1f + 0.5f ),
 													(Texture2D) Resources.Load("Textures/SkillBarBG"),
 													(Texture2D) Resources.Load("Textures/SkillBarSlider"),
 													active);
