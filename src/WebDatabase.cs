@@ -653,7 +653,7 @@ public static class WebDatabase
 	#endregion
 
 	#region Low level Web access method
-	static IEnumerator WebCall(int pA, string pName, string pSavedGame, string pPassword, 
+	static IEnumerator WebCall(int pAction, string pName, string pSavedGame, string pPassword, 
 		                            string pFBAccessToken, string pEmail, int pScore, string pTableName,
 		                            ResultCallback pCallback,
 		                            bool pIsRetryOn, bool pIsUseLatest )
@@ -678,7 +678,7 @@ public static class WebDatabase
 		
 		if(pTableName != null) form.AddField("table_name", pTableName);
 
-		if( pA == 6 || pA == 21 )
+		if( pAction == 6 || pAction == 21 )
 		{
 			form.AddField( "platform", "1" );
 		}
@@ -696,7 +696,7 @@ public static class WebDatabase
 		
 		WWW www = new WWW(
 			GetHeldString( 0 ) +
-			GetHeldString( pA ), form);
+			GetHeldString( pAction ), form);
 		
 		yield return www;
 		if(!string.IsNullOrEmpty(www.error))
