@@ -82,12 +82,12 @@ public class GhostData
 		if (string.IsNullOrEmpty(this.ReplayData) && !this.m_isDownloading)
 		{
 			this.m_isDownloading = true;
-			string pReplayData;
+			string cachedReplayData;
 			// Cache key is table, name and score joined by ';': "T", "Bob", 500 gives "T;Bob;500".
 			string cacheKey = this.TableName + ";" + this.Name + ";" + this.Score;
-			if (GhostData.s_cachedGhosts.TryGetValue(cacheKey, out pReplayData))
+			if (GhostData.s_cachedGhosts.TryGetValue(cacheKey, out cachedReplayData))
 			{
-				this.ReplayData = pReplayData;
+				this.ReplayData = cachedReplayData;
 			}
 			else
 			{
