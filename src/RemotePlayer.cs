@@ -22,12 +22,12 @@ public class RemotePlayer : MonoBehaviour
 			base.enabled = false;
 			return;
 		}
-		GameObject gameObject = UtilityPlayer.InstantiatePlayerModel(this.mGeneratorConfig, GUIMySettings.Quality);
+		GameObject model = UtilityPlayer.InstantiatePlayerModel(this.mGeneratorConfig, GUIMySettings.Quality);
 		// Parent first, then reset local values, so the rider's own transform alone places and
 		// sizes the model.
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.transform.localScale = Vector3.one;
+		model.transform.parent = base.transform;
+		model.transform.localPosition = Vector3.zero;
+		model.transform.localRotation = Quaternion.identity;
+		model.transform.localScale = Vector3.one;
 	}
 }
