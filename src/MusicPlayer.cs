@@ -14,7 +14,7 @@ public class MusicPlayer : MonoBehaviour
 	
 	private string[] m_playList;
 	private WWW m_nextClip;
-	private WWW m_currentClipCopyClip;
+	private WWW m_currentClip;
 	private string m_nextClipDescr;
 	private string m_currentClipDescr;
 	private List<string> m_shuffleList;
@@ -174,7 +174,7 @@ public class MusicPlayer : MonoBehaviour
 									Destroy(m_source.clip);
 									m_currentClipDescr	=	m_nextClipDescr;
 									m_source.clip		=	newClip;
-									m_currentClipCopyClip	=	m_nextClip;
+									m_currentClip	=	m_nextClip;
 								}
 								m_source.Play();
 								m_thisClipLength		=	m_nextClipLength;
@@ -190,7 +190,7 @@ public class MusicPlayer : MonoBehaviour
 							this.m_errorMessage						=	"Music Player Error\nClip is unavailable!";
 							this.m_lastClipStartTime				=	Time.realtimeSinceStartup;
 							m_nextClip								=	null;
-							m_currentClipCopyClip					=	null;
+							m_currentClip					=	null;
 							m_source.Stop();
 						}
 					}
