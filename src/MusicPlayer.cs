@@ -88,10 +88,9 @@ public class MusicPlayer : MonoBehaviour
 				{
 					if (string.IsNullOrEmpty(m_nextClip.error))
 					{
-						string text 	=	m_nextClip.text;
 						// The shuffle list is a working copy that is drained as tracks play and
 						// refilled from m_playList once it is empty.
-						m_playList		=	text.Split(new string[] {"<br>"}, System.StringSplitOptions.RemoveEmptyEntries);
+						m_playList		=	m_nextClip.text.Split(new string[] {"<br>"}, System.StringSplitOptions.RemoveEmptyEntries);
 						m_shuffleList	=	new List<string>(m_playList);
 						m_nextClip		=	null;
 					}
