@@ -132,19 +132,18 @@ public class MusicPlayer : MonoBehaviour
 					}
 					// end fix
 					
-					string item2			=	m_shuffleList[index];
-					string[] parts2			=	item2.Split('|');
-					m_nextClip				=	new WWW(Urls.MUSIC_URL + parts2[0] + Urls.MUSIC_EXTENSION);
-					m_nextClipDescr			=	parts2[1].Replace("\\n", "\n");
-					if (parts2.Length > 2)
+					string[] parts			=	m_shuffleList[index].Split('|');
+					m_nextClip				=	new WWW(Urls.MUSIC_URL + parts[0] + Urls.MUSIC_EXTENSION);
+					m_nextClipDescr			=	parts[1].Replace("\\n", "\n");
+					if (parts.Length > 2)
 					{
-						m_nextClipLength	=	float.Parse(parts2[2]);
+						m_nextClipLength	=	float.Parse(parts[2]);
 					}
 					else
 					{
 						// A missing length falls back to 180 seconds.
 						m_nextClipLength	=	180;
-						Debug.LogError("Track length is not specified: " + parts2[0]);
+						Debug.LogError("Track length is not specified: " + parts[0]);
 					}
 					
 					m_shuffleList.RemoveAt(index);
