@@ -267,17 +267,17 @@ public class Database
 			string[] record = parts[i].Split('#');
 			
 			if (record.Length == 3) {
-				string val = record[0];
+				string key = record[0];
 				// A non-numeric index or value makes int.Parse or float.Parse throw and stops
 				// loading partway.
-				int num = int.Parse(val) + (int)Variable._GLOBAL_END;
-				val = num.ToString();
-				val = REMOTE_PREFIX + val;
+				int num = int.Parse(key) + (int)Variable._GLOBAL_END;
+				key = num.ToString();
+				key = REMOTE_PREFIX + key;
 				
 				switch(record[2]) {
-					case "s": PlayerPrefs.SetString(val, record[1]); break;
-					case "i": PlayerPrefs.SetInt(val, int.Parse(record[1])); break;
-					case "f": PlayerPrefs.SetFloat(val, float.Parse(record[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture)); break;
+					case "s": PlayerPrefs.SetString(key, record[1]); break;
+					case "i": PlayerPrefs.SetInt(key, int.Parse(record[1])); break;
+					case "f": PlayerPrefs.SetFloat(key, float.Parse(record[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture)); break;
 					default:
 						Debug.LogError("LoadSavedGame: undefined type: " + parts[i]);
 						break;
