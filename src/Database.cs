@@ -270,8 +270,7 @@ public class Database
 				string key = record[0];
 				// A non-numeric index or value makes int.Parse or float.Parse throw and stops
 				// loading partway.
-				int num = int.Parse(key) + (int)Variable._GLOBAL_END;
-				key = num.ToString();
+				key = (int.Parse(key) + (int)Variable._GLOBAL_END).ToString();
 				key = REMOTE_PREFIX + key;
 				
 				switch(record[2]) {
