@@ -311,13 +311,13 @@ public class DatabaseDeprecated
 		}
 		// Format is "number#value#type" entries joined by ';'. An empty string gives one malformed
 		// entry that is only logged.
-		string[] profiles = savedGame.Split(';');
-		for (int i = 0; i < profiles.Length; i++)
+		string[] entries = savedGame.Split(';');
+		for (int i = 0; i < entries.Length; i++)
 		{
-			string[] varValueType = profiles[i].Split('#');
+			string[] varValueType = entries[i].Split('#');
 			if (varValueType.Length != 3)
 			{
-				Debug.LogError("LoadSavedGame: format error: " + profiles[i] );
+				Debug.LogError("LoadSavedGame: format error: " + entries[i] );
 				continue;
 			}
 			string key = varValueType[0];
@@ -339,7 +339,7 @@ public class DatabaseDeprecated
 				PlayerPrefs.SetFloat(key, float.Parse(varValueType[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			default:
-				Debug.LogError("LoadSavedGame: undefined type: " + profiles[i] );
+				Debug.LogError("LoadSavedGame: undefined type: " + entries[i] );
 				break;
 			}
 		}
