@@ -356,11 +356,11 @@ public class DatabaseDeprecated
 		
 		for (int varNum = (int)Variable._GLOBAL_END + 1; varNum < (int)Variable._LAST; varNum++)
 		{
-			Variable varName = (Variable)varNum;
+			Variable variable = (Variable)varNum;
 			//skip deprecated variables
-			if (varName.ToString().StartsWith("_")) continue;
+			if (variable.ToString().StartsWith("_")) continue;
 			
-			string key = varToString(varName);
+			string key = varToString(variable);
 			string value;
 			
 			int number = varNum - (int)Variable._GLOBAL_END;
