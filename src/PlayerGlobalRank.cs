@@ -25,8 +25,8 @@ public static class PlayerGlobalRank
 				{
 					// Only the first ';' record is read; its ten '#' fields hold the account name
 					// at 0, respect at 1 and rank at 9.
-					string[] outer = serverAnswer.Split(';');
-					string[] entries = outer[0].Split('#');
+					string[] records = serverAnswer.Split(';');
+					string[] entries = records[0].Split('#');
 					
 					if(entries.Length == 10)
 					{
