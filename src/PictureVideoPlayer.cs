@@ -172,10 +172,10 @@ public class PictureVideoPlayer : MonoBehaviour
 			{
 				// Fill free download slots, e.g. max 3 with 1 in flight starts 2 requests from
 				// firstNoStreamIndex on.
-				int	startIndex	=	MAX_STREAMS - processingCount;
-				if (startIndex > 0)
+				int	freeStreamCount	=	MAX_STREAMS - processingCount;
+				if (freeStreamCount > 0)
 				{
-					for (int i = 0; i < startIndex && firstNoStreamIndex + i < m_streams.Length; i++)
+					for (int i = 0; i < freeStreamCount && firstNoStreamIndex + i < m_streams.Length; i++)
 					{
 						// Pictures are fetched as <index>.jpg, starting from 0.
 						m_streams[i + firstNoStreamIndex]	=	new WWW(this.m_folderURL + (i + firstNoStreamIndex) + ".jpg");
