@@ -221,11 +221,11 @@ public static class UtilityGhost
 
                     for (int i = 0; i < replayElems.Length; ++i)
                     {
-                        string[] replayData = replayElems[i].Split(';');
-                        if (replayData.Length == 3)
+                        string[] replayInfo = replayElems[i].Split(';');
+                        if (replayInfo.Length == 3)
                         {
                             GUIConst.Platform platform = GUIConst.Platform.PC; // Default platform saved, in case someone tampers with the saved data
-                            int platformCode = int.Parse(replayData[2]);
+                            int platformCode = int.Parse(replayInfo[2]);
                             // Unknown platform codes fall back to PC instead of casting an
                             // undefined enum value.
                             if (Enum.IsDefined(typeof(GUIConst.Platform), platformCode))
@@ -233,7 +233,7 @@ public static class UtilityGhost
                                 platform = (GUIConst.Platform)platformCode;
                             }
 
-                            ghosts.Add(new GhostData(tableName, replayData[0], int.Parse(replayData[1]), platform));
+                            ghosts.Add(new GhostData(tableName, replayInfo[0], int.Parse(replayInfo[1]), platform));
                         }
                         else
                         {
