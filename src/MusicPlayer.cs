@@ -14,7 +14,7 @@ public class MusicPlayer : MonoBehaviour
 	
 	private string[] m_playList;
 	private WWW m_nextClip;
-	private WWW m_currentClipCopyClip;
+	private WWW m_currentClip;
 	private string m_nextClipDescr;
 	private string m_currentClipDescr;
 	private List<string> m_shuffleList;
@@ -88,10 +88,9 @@ public class MusicPlayer : MonoBehaviour
 				{
 					if (string.IsNullOrEmpty(m_nextClip.error))
 					{
-						string text 	=	m_nextClip.text;
 						// The shuffle list is a working copy that is drained as tracks play and
 						// refilled from m_playList once it is empty.
-						m_playList		=	text.Split(new string[] {"<br>"}, System.StringSplitOptions.RemoveEmptyEntries);
+						m_playList		=	m_nextClip.text.Split(new string[] {"<br>"}, System.StringSplitOptions.RemoveEmptyEntries);
 						m_shuffleList	=	new List<string>(m_playList);
 						m_nextClip		=	null;
 					}
@@ -133,19 +132,18 @@ public class MusicPlayer : MonoBehaviour
 					}
 					// end fix
 					
-					string item2			=	m_shuffleList[index];
-					string[] parts2			=	item2.Split('|');
-					m_nextClip				=	new WWW(Urls.MUSIC_URL + parts2[0] + Urls.MUSIC_EXTENSION);
-					m_nextClipDescr			=	parts2[1].Replace("\\n", "\n");
-					if (parts2.Length > 2)
+					string[] parts			=	m_shuffleList[index].Split('|');
+					m_nextClip				=	new WWW(Urls.MUSIC_URL + parts[0] + Urls.MUSIC_EXTENSION);
+					m_nextClipDescr			=	parts[1].Replace("\\n", "\n");
+					if (parts.Length > 2)
 					{
-						m_nextClipLength	=	float.Parse(parts2[2]);
+						m_nextClipLength	=	float.Parse(parts[2]);
 					}
 					else
 					{
 						// A missing length falls back to 180 seconds.
 						m_nextClipLength	=	180;
-						Debug.LogError("Track length is not specified: " + parts2[0]);
+						Debug.LogError("Track length is not specified: " + parts[0]);
 					}
 					
 					m_shuffleList.RemoveAt(index);
@@ -174,7 +172,7 @@ public class MusicPlayer : MonoBehaviour
 									Destroy(m_source.clip);
 									m_currentClipDescr	=	m_nextClipDescr;
 									m_source.clip		=	newClip;
-									m_currentClipCopyClip	=	m_nextClip;
+									m_currentClip	=	m_nextClip;
 								}
 								m_source.Play();
 								m_thisClipLength		=	m_nextClipLength;
@@ -190,7 +188,7 @@ public class MusicPlayer : MonoBehaviour
 							this.m_errorMessage						=	"Music Player Error\nClip is unavailable!";
 							this.m_lastClipStartTime				=	Time.realtimeSinceStartup;
 							m_nextClip								=	null;
-							m_currentClipCopyClip					=	null;
+							m_currentClip					=	null;
 							m_source.Stop();
 						}
 					}
