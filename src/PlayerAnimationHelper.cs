@@ -33,7 +33,7 @@ public static class PlayerAnimationHelper
     /// Adds the additive animations to a model's animation: blended on top of the poses, on the
     /// hips and the bones under them. The art is missing, so their clips are blank.
     /// </summary>
-    public static void AddAddiditveAnimations(Transform pHips, Animation pAnimation)
+    public static void AddAdditiveAnimations(Transform pHips, Animation pAnimation)
     {
         foreach (string animationName in ADDITIVE_ANIMATIONS)
         {

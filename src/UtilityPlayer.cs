@@ -29,7 +29,7 @@ public static class UtilityPlayer
         GameObject result = generator.Generate(pMaterialQuality);
 
         // Needs the hips bone of the generated model, so it must come after Generate.
-        PlayerAnimationHelper.AddAddiditveAnimations(PlayerAnimationHelper.GetHipsBone(result), result.animation);
+        PlayerAnimationHelper.AddAdditiveAnimations(PlayerAnimationHelper.GetHipsBone(result), result.animation);
 
         GameObject freebord = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Freebord"));
 
