@@ -35,7 +35,7 @@ class GUIWindowDressingRoom : GUIWindowBase
 
         PlayerInventory inventory = new PlayerInventory();
         // The full config is the stored looks string followed by the equipped items string.
-        generator = CharacterGenerator.CreateWithConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString);
+        generator = CharacterGenerator.CreateWithConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString);
         Rebuild();
     }
 
@@ -63,9 +63,9 @@ class GUIWindowDressingRoom : GUIWindowBase
         PlayerInventory inventory = new PlayerInventory();
         // Only prepares a new config when the stored looks or equipped items changed since the
         // generator last saw them, which then makes Update regenerate.
-        if (generator.GetConfig() != DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString)
+        if (generator.GetConfig() != DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString)
         {
-            generator.PrepareConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString);
+            generator.PrepareConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString);
             usingLatestConfig = false;
         }
 
@@ -147,7 +147,7 @@ class GUIWindowDressingRoom : GUIWindowBase
     private GUIMyItemIcon AddItemIcon(Vector2 itemPos, string categoryName)
     {
         PlayerInventory inventory = new PlayerInventory();
-        string itemId = inventory.GetEquipedItem(categoryName);
+        string itemId = inventory.GetEquippedItem(categoryName);
         ItemDescription itemDescr = DatabaseHelper.GetItem(itemId);
 
         string itemShortSummary = string.Empty;
@@ -162,7 +162,7 @@ class GUIWindowDressingRoom : GUIWindowBase
             // Inventory is read again on click because the equipped item may have changed since
             // the icon was built.
             PlayerInventory inventory2 = new PlayerInventory();
-            string itemId2 = inventory2.GetEquipedItem(categoryName);
+            string itemId2 = inventory2.GetEquippedItem(categoryName);
 
             string[] itemArr = inventory2.GetItems(categoryName);
 
@@ -388,7 +388,7 @@ class GUIWindowDressingRoom : GUIWindowBase
         PlayerInventory inventory = new PlayerInventory();
         inventory.Reset();
 
-        generator.PrepareConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString);
+        generator.PrepareConfig(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString);
         usingLatestConfig = false;
         // A new character object is required, so Update destroys and regenerates rather than
         // rebuilding.

@@ -162,7 +162,7 @@ public class PlayerController : MonoBehaviour
         m_maxAirSpinSpeed = AIR_SPIN_SPEED + AIR_SPIN_SPEED_PER_SKILL * (skills.AirRotSpeed + inventory.GetBoost(BoostType.AIR_SPIN));
 
         m_model = UtilityPlayer.InstantiatePlayerModel(
-            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString, GUIMySettings.Quality);
+            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString, GUIMySettings.Quality);
         UtilityGameObject.ChangeParent(m_model.transform, transform);
 
         m_body = rigidbody;

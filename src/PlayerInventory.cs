@@ -56,7 +56,7 @@ public class PlayerInventory {
         get {return mShoesItems [mEquippedItems[2]];}
     }
 
-    public string GetEquipedItem(string category){
+    public string GetEquippedItem(string category){
         switch(category){
             case CATEGORY_TOP: return TopEquippedItem;
             case CATEGORY_PANTS: return PantsEquippedItem;
@@ -74,7 +74,7 @@ public class PlayerInventory {
             default:  return ShoesItems;
         }
     }
-    public string EquipedItemsString {
+    public string EquippedItemsString {
         get { return "|top|" + TopEquippedItem + "|pants|" + PantsEquippedItem + "|shoes|" + ShoesEquippedItem; }
     }
 
@@ -128,11 +128,11 @@ public class PlayerInventory {
 
         // With nothing stored, the first item of each category is worn. int.Parse throws if any
         // stored part is not a whole number.
-        string[] lEquipedItems = DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.EQUIPED_ITEMS, "0|0|0").Split('|');
-        mEquippedItems = new int[lEquipedItems.Length];
+        string[] lEquippedItems = DatabaseDeprecated.Instance.GetString(DatabaseDeprecated.Variable.EQUIPED_ITEMS, "0|0|0").Split('|');
+        mEquippedItems = new int[lEquippedItems.Length];
 
-        for(int i = 0; i < lEquipedItems.Length; i++){
-            mEquippedItems [i] = int.Parse(lEquipedItems [i]);
+        for(int i = 0; i < lEquippedItems.Length; i++){
+            mEquippedItems [i] = int.Parse(lEquippedItems [i]);
         }
     }
 
@@ -218,20 +218,20 @@ public class PlayerInventory {
         // example, "0|2|1" with shoes found at position 3 becomes "0|2|3".
         for(int i = 0; i < invArray.Length; i++){
             if(invArray[i] == item){
-                string  lEquipedItems = string.Empty;
+                string  lEquippedItems = string.Empty;
 
                 for(int j = 0; j < mEquippedItems.Length; j++){
                     string lString = mEquippedItems[j].ToString();
                     if(invIndex == j){
                         lString = i.ToString();
                     }
-                    if(lEquipedItems != string.Empty){
-                        lEquipedItems += "|";
+                    if(lEquippedItems != string.Empty){
+                        lEquippedItems += "|";
                     }
-                    lEquipedItems += lString;
+                    lEquippedItems += lString;
                 }
 
-                DatabaseDeprecated.Instance.SetString(DatabaseDeprecated.Variable.EQUIPED_ITEMS, lEquipedItems);
+                DatabaseDeprecated.Instance.SetString(DatabaseDeprecated.Variable.EQUIPED_ITEMS, lEquippedItems);
                 // Reloads so the fields match what was just stored.
                 readDatabase();
                 return;

@@ -210,7 +210,7 @@ public static class PlayerReplay
             writer.Write(CROSSFADE_LENGTH);
         }
 
-        writer.Write(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + new PlayerInventory().EquipedItemsString);
+        writer.Write(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + new PlayerInventory().EquippedItemsString);
         writer.Flush();
 
         MemoryStream zipped = new MemoryStream();

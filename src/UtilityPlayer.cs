@@ -16,7 +16,7 @@ public static class UtilityPlayer
     {
         PlayerInventory inventory = new PlayerInventory();
         GameObject playerModel = InstantiatePlayerModel(
-            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString, GUIMySettings.Quality);
+            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString, GUIMySettings.Quality);
         CameraFollow camera = Camera.main.GetComponent<CameraFollow>();
         camera.target = PlayerAnimationHelper.GetHipsBone(playerModel);
         camera.cameraState = CameraFollow.State.ReplayCinematic;

@@ -107,7 +107,7 @@ public class ReplayTests : AccountTest
         Engine.Wait(0.3f);
         PlayerReplayWorker worker = new GameObject("GhostReplay").AddComponent<PlayerReplayWorker>();
         worker.Init(mine.ReplayData);
-        Assert.Equal(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + new PlayerInventory().EquipedItemsString, worker.ModelString);
+        Assert.Equal(DatabaseDeprecated.Instance.CharacterGeneratorConfigString + new PlayerInventory().EquippedItemsString, worker.ModelString);
     }
 
     [Fact]
