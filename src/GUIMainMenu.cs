@@ -353,7 +353,7 @@ public class GUIMainMenu : GUIBase {
                 container.Add(new GUIMyItemIcon(itemPos, shopOfferCopy.Item.ID, shopOfferCopy.Item.ShortDescription, null));
 
                 Rect prizeRect = new Rect(new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * (GUIConst.MF_POPUP_BIG_RECT.width - 10) - 70.2f, GUIConst.MF_POPUP_BIG_RECT.yMax - 10 - 30 - 0.4f), new Vector2(135, 40));
-                GUIMyText prize = new GUIMyText(prizeRect, shopOfferCopy.Item.Prize.ToString(), "label");
+                GUIMyText prize = new GUIMyText(prizeRect, shopOfferCopy.Item.Price.ToString(), "label");
                 prize.color = Color.green;
                 container.Add(prize);
 

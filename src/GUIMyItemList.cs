@@ -114,9 +114,9 @@ public class GUIMyItemList : GUIMyElement
             {
                 // Buying is offered even without enough money; only colour and the "buy" prefix
                 // change.
-                bool enoughMoney = inventory.Money >= desc.Prize;
+                bool enoughMoney = inventory.Money >= desc.Price;
                 GUI.color = oldColor * (enoughMoney ? Color.green : Color.red);
-                if (UtilityGUI.GUISoundButton(prizeRect, (enoughMoney ? "buy\n" : string.Empty) + desc.Prize + "$", this.isActive && GUI.enabled ? parent.audio : null))
+                if (UtilityGUI.GUISoundButton(prizeRect, (enoughMoney ? "buy\n" : string.Empty) + desc.Price + "$", this.isActive && GUI.enabled ? parent.audio : null))
                 {
                     // Calls m_buyCallback directly, bypassing the icon callbacks set up in the
                     // constructor.

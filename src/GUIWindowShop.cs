@@ -133,12 +133,12 @@ public class GUIWindowShop : GUIWindowBase
 					ItemDescription itemToTest = shopItems[i][j];
 					
 					// find the best item affordable
-					if(	itemToTest.Prize > itemToFind.Prize && 
-						itemToTest.Prize > itemOfferPrize && 
+					if(	itemToTest.Price > itemToFind.Price && 
+						itemToTest.Price > itemOfferPrize && 
 						!inventory.HasItem(itemToTest.ID)
-						&& inventory.Money >= itemToTest.Prize)
+						&& inventory.Money >= itemToTest.Price)
 					{
-						itemOfferPrize = itemToTest.Prize;
+						itemOfferPrize = itemToTest.Price;
 						itemToCompare = itemToTest;
 						categoryOfferIndex = i;
 						itemOfferIndex = j;
@@ -157,9 +157,9 @@ public class GUIWindowShop : GUIWindowBase
 		
 		// Money is checked against a fresh inventory read. Nothing is deducted when the item is
 		// unaffordable.
-		if (inventory.Money >= shopItems[tabIndex][arrayIndex].Prize)
+		if (inventory.Money >= shopItems[tabIndex][arrayIndex].Price)
 		{
-			PlayerInventory.AddMoney(-shopItems[tabIndex][arrayIndex].Prize);
+			PlayerInventory.AddMoney(-shopItems[tabIndex][arrayIndex].Price);
 			
 			// refresh credit
 			inventory = new PlayerInventory();
@@ -184,7 +184,7 @@ public class GUIWindowShop : GUIWindowBase
 			}
 			
 			// auto equip feature
-			if(itemToCompare != null && shopItems[tabIndex][arrayIndex].Prize >= itemToCompare.Prize)
+			if(itemToCompare != null && shopItems[tabIndex][arrayIndex].Price >= itemToCompare.Price)
 			{
 				string modelName = null;
 				

@@ -9,17 +9,17 @@ public class ItemDescription
 
   string m_descr;
   string m_shortDescr;
-  int m_prize;
+  int m_price;
 
   BoostBase[] m_boosts;
 
   Color m_color = Color.clear;
 
-  public ItemDescription(string pID, string pDescr, int pPrize, BoostBase[] pBoosts)
+  public ItemDescription(string pID, string pDescr, int pPrice, BoostBase[] pBoosts)
   {
     m_id = pID;
     m_descr = pDescr;
-    m_prize = pPrize;
+    m_price = pPrice;
     m_boosts = pBoosts;
 
     m_shortDescr = string.Empty;
@@ -50,9 +50,9 @@ public class ItemDescription
     get { return m_shortDescr; }
   }
 
-  public int Prize
+  public int Price
   {
-    get { return m_prize; }
+    get { return m_price; }
   }
 
   public BoostBase[] Boosts
