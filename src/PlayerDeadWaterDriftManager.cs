@@ -5,7 +5,7 @@ public class PlayerDeadWaterDriftManager : MonoBehaviour
 	private float LIFT = 20f; // the force that holds the objects up
 	public AudioClip WaterSplashSounds;
 	
-    private float m_waterHight; 
+    private float m_waterHeight; 
 	
 	private Rigidbody[] m_bodies;
 	
@@ -21,7 +21,7 @@ public class PlayerDeadWaterDriftManager : MonoBehaviour
 	    GameObject water = GameObject.FindWithTag ("Water");
 		if(water)
 		{
-			m_waterHight = water.transform.position.y;
+			m_waterHeight = water.transform.position.y;
 			m_bodies = GetComponentsInChildren<Rigidbody>();
 		}
 		else
@@ -43,7 +43,7 @@ public class PlayerDeadWaterDriftManager : MonoBehaviour
 			    continue;
 			
 			// if body is below the water surface
-			if(body.position.y < m_waterHight)
+			if(body.position.y < m_waterHeight)
 			{
 				// if 1st time in the water splash has not been created yet.
 				if(!m_splashDone)
@@ -73,7 +73,7 @@ public class PlayerDeadWaterDriftManager : MonoBehaviour
 				}
 				
 				// Uplift!
-				body.AddForce(Mathf.Max(0.75f, (Mathf.Abs(body.position.y - m_waterHight))) * Vector3.up * LIFT * body.mass + Random.insideUnitSphere * body.mass); 
+				body.AddForce(Mathf.Max(0.75f, (Mathf.Abs(body.position.y - m_waterHeight))) * Vector3.up * LIFT * body.mass + Random.insideUnitSphere * body.mass); 
 				// The lift grows with depth and is never less than 0.75 × LIFT × mass, so 2 units
 				// down pushes up with 40 × mass, plus a random jitter.
 				body.drag = 10f; // while under the water the drag is 10
