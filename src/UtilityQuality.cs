@@ -46,7 +46,7 @@ public static class UtilityQuality
 		}
 		UtilityQuality.s_cachedMats.Clear();
 
-		int originalCullingMusk = Camera.main.cullingMask;
+		int originalCullingMask = Camera.main.cullingMask;
 		if (p_disableCamera) {
 			Camera.main.cullingMask = 0;
         }
@@ -63,22 +63,22 @@ public static class UtilityQuality
 		UtilityQuality.s_currentLoadingMessage = "\n\nLOADING...\npreparing game\n";
         yield return new WaitForEndOfFrame();
 
-        int qaulityLevelToSet;
+        int qualityLevelToSet;
         switch (GUIMySettings.Quality)
         {
             case GUIMySettings.QUALITY_LOW:
-                qaulityLevelToSet = 0;
+                qualityLevelToSet = 0;
                 break;
             case GUIMySettings.QUALITY_MEDIUM:
-                qaulityLevelToSet = (int)((QualitySettings.names.Length - 1) * 0.5f - 0.4f);
+                qualityLevelToSet = (int)((QualitySettings.names.Length - 1) * 0.5f - 0.4f);
                 break;
             default:
-                qaulityLevelToSet = QualitySettings.names.Length - 1;
+                qualityLevelToSet = QualitySettings.names.Length - 1;
                 break;
         }
-        if (qaulityLevelToSet != QualitySettings.GetQualityLevel())
+        if (qualityLevelToSet != QualitySettings.GetQualityLevel())
         {
-            QualitySettings.SetQualityLevel(qaulityLevelToSet);
+            QualitySettings.SetQualityLevel(qualityLevelToSet);
         }
 		UtilityQuality.s_currentLoadingMessage = "\n\nLOADING...\nloading objects\n";
         yield return new WaitForEndOfFrame();
@@ -94,7 +94,7 @@ public static class UtilityQuality
 		UtilityQuality.s_currentLoadingMessage = string.Empty;
 
 		if (p_disableCamera) {
-			Camera.main.cullingMask = originalCullingMusk;
+			Camera.main.cullingMask = originalCullingMask;
 		}
     }
 
