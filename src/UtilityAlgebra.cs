@@ -38,12 +38,12 @@ public class UtilityAlgebra
     public static Vector3 GetVectorToLine(Vector3 p_PointPos, Vector3 p_LinePos, Vector3 p_LineNormal)
     {
         float numerator = (p_PointPos[0] * p_LineNormal[0] + p_PointPos[1] * p_LineNormal[1] + p_PointPos[2] * p_LineNormal[2] - p_LinePos[0] * p_LineNormal[0] - p_LinePos[1] * p_LineNormal[1] - p_LinePos[2] * p_LineNormal[2]);
-        float denumerator = (p_LineNormal[0] * p_LineNormal[0] + p_LineNormal[1] * p_LineNormal[1] + p_LineNormal[2] * p_LineNormal[2]);
+        float denominator = (p_LineNormal[0] * p_LineNormal[0] + p_LineNormal[1] * p_LineNormal[1] + p_LineNormal[2] * p_LineNormal[2]);
 
         // k is the projection of the point onto the segment measured in multiples of p_LineNormal,
         // so 0..1 covers the segment from p_LinePos to p_LinePos + p_LineNormal. A zero
         // p_LineNormal divides by zero.
-        float k = numerator / denumerator;
+        float k = numerator / denominator;
         // A projection beyond either end counts as no contact and yields Vector3.zero.
         if (k > 1 || k < 0)
         {
