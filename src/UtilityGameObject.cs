@@ -21,8 +21,8 @@ public class UtilityGameObject
 
     public static void SetKinematicRecursive(GameObject pObject, bool pIsKinematic)
     {
-        Rigidbody[] rigbodies = pObject.GetComponentsInChildren<Rigidbody>(true);
-        foreach (Rigidbody r in rigbodies)
+        Rigidbody[] rigidbodies = pObject.GetComponentsInChildren<Rigidbody>(true);
+        foreach (Rigidbody r in rigidbodies)
         {
             r.isKinematic = pIsKinematic;
         }
@@ -30,8 +30,8 @@ public class UtilityGameObject
     
     public static void SetUseGravityRecursive(GameObject pObject, bool pUseGravity)
     {
-        Rigidbody[] rigbodies = pObject.GetComponentsInChildren<Rigidbody>(true);
-        foreach (Rigidbody r in rigbodies)
+        Rigidbody[] rigidbodies = pObject.GetComponentsInChildren<Rigidbody>(true);
+        foreach (Rigidbody r in rigidbodies)
         {
             r.useGravity = pUseGravity;
         }
