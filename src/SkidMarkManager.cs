@@ -58,17 +58,17 @@ public class SkidMarkManager : MonoBehaviour
 		MarkSection lastSection = null;
 		// This holds a plain distance in metres, compared directly against MIN_MARK_DIST and
 		// MAX_MARK_DIST.
-		float sqrDist = 0f;
+		float dist = 0f;
 		if (pLastIndex != -1)
 		{
 			// Get the last skidmark this one connects to
 			lastSection = m_skidmarks[pLastIndex % MAX_MARKS];
  
 			// See how far the prev section is from this one
-			sqrDist = (lastSection.pos - pos).magnitude;
+			dist = (lastSection.pos - pos).magnitude;
  
 			// If this new position is very close to the prev section, skip it
-			if (sqrDist < MIN_MARK_DIST)
+			if (dist < MIN_MARK_DIST)
 				return pLastIndex;
  
 			// Average the intensities, so we don't get a massive jump
@@ -86,7 +86,7 @@ public class SkidMarkManager : MonoBehaviour
 		section.lastIndex = -1;
  
 		//See if we should connect this section to the last one
-		if (lastSection != null && sqrDist < MAX_MARK_DIST)
+		if (lastSection != null && dist < MAX_MARK_DIST)
 		{
 			// The strip is pIntensity * MARK_WIDTH wide and centred on pos. At intensity 1 each
 			// edge sits 0.0375 either side.
