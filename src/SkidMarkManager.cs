@@ -93,10 +93,10 @@ public class SkidMarkManager : MonoBehaviour
 			section.lastIndex = pLastIndex;
  
 			Vector3 dir = section.pos-lastSection.pos;
-			Vector3 summedDir = Vector3.Cross(dir, pNormal).normalized;
-			section.posl = section.pos + pIntensity*summedDir*MARK_WIDTH/2.0f;
-			section.posr = section.pos - pIntensity*summedDir*MARK_WIDTH/2.0f;
-			section.tangent = new Vector4(summedDir.x, summedDir.y, summedDir.z, 1.0f);
+			Vector3 sideDir = Vector3.Cross(dir, pNormal).normalized;
+			section.posl = section.pos + pIntensity*sideDir*MARK_WIDTH/2.0f;
+			section.posr = section.pos - pIntensity*sideDir*MARK_WIDTH/2.0f;
+			section.tangent = new Vector4(sideDir.x, sideDir.y, sideDir.z, 1.0f);
  
 			//Now we have the tangent we can add the cap to the last one
 			if (lastSection.lastIndex == -1)
@@ -104,8 +104,8 @@ public class SkidMarkManager : MonoBehaviour
 				// A chain's first section had no direction of its own, so it takes this one's
 				// tangent and edges to close the quad.
 				lastSection.tangent = section.tangent;
-				lastSection.posl = lastSection.pos + pIntensity*summedDir*MARK_WIDTH/2.0f;
-				lastSection.posr = lastSection.pos - pIntensity*summedDir*MARK_WIDTH/2.0f;
+				lastSection.posl = lastSection.pos + pIntensity*sideDir*MARK_WIDTH/2.0f;
+				lastSection.posr = lastSection.pos - pIntensity*sideDir*MARK_WIDTH/2.0f;
 			}
 		}
  
