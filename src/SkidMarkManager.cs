@@ -12,7 +12,7 @@ public class SkidMarkManager : MonoBehaviour
 	private bool m_updated = false;
 	private MarkSection[] m_skidmarks;
  
-	private static SkidMarkManager m_instance = null;
+	private static SkidMarkManager s_instance = null;
 	/// <summary>
 	/// Found lazily through the "SkidMarkManager" tag, so exactly one object in the scene must
 	/// carry that tag and this component.
@@ -21,9 +21,9 @@ public class SkidMarkManager : MonoBehaviour
 	{ 
 		get 
 		{ 
-			if (m_instance == null) 
-				m_instance = GameObject.FindWithTag("SkidMarkManager").GetComponent<SkidMarkManager>(); 
-	        return m_instance; 
+			if (s_instance == null) 
+				s_instance = GameObject.FindWithTag("SkidMarkManager").GetComponent<SkidMarkManager>(); 
+	        return s_instance; 
 	    }
 	}
  
