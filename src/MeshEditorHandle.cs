@@ -34,8 +34,8 @@ public class MeshEditorHandle : MonoBehaviour
 	public void RecalculateMergedVertices()
 	{
 		this.mMergedVertices = new Dictionary<Vector3, List<int>>();
-		MeshFilter component = base.transform.GetComponent<MeshFilter>();
-		Vector3[] vertices = component.sharedMesh.vertices;
+		MeshFilter meshFilter = base.transform.GetComponent<MeshFilter>();
+		Vector3[] vertices = meshFilter.sharedMesh.vertices;
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			Vector3 key = base.transform.TransformPoint(vertices[i]);
@@ -59,23 +59,23 @@ public class MeshEditorHandle : MonoBehaviour
 		List<int> list = this.mMergedVertices[oldPos];
 		this.mMergedVertices.Remove(oldPos);
 		this.mMergedVertices[newPos] = list;
-		MeshFilter component = base.transform.GetComponent<MeshFilter>();
-		Vector3[] vertices = component.sharedMesh.vertices;
-		Vector3 lhs = base.transform.InverseTransformPoint(oldPos);
-		Vector3 vector = base.transform.InverseTransformPoint(newPos);
+		MeshFilter meshFilter = base.transform.GetComponent<MeshFilter>();
+		Vector3[] vertices = meshFilter.sharedMesh.vertices;
+		Vector3 oldLocalPos = base.transform.InverseTransformPoint(oldPos);
+		Vector3 newLocalPos = base.transform.InverseTransformPoint(newPos);
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			// Matching is by local position within 0.0001, not by the stored index list.
-			if ((vertices[i] - lhs).magnitude < 0.0001f)
+			if ((vertices[i] - oldLocalPos).magnitude < 0.0001f)
 			{
-				vertices[i] = vector;
+				vertices[i] = newLocalPos;
 			}
 		}
 		// Writes to the shared mesh, so every object using this mesh asset changes. Bounds and
 		// normals are then recomputed.
-		component.sharedMesh.vertices = vertices;
-		component.sharedMesh.RecalculateBounds();
-		component.sharedMesh.RecalculateNormals();
+		meshFilter.sharedMesh.vertices = vertices;
+		meshFilter.sharedMesh.RecalculateBounds();
+		meshFilter.sharedMesh.RecalculateNormals();
 	}
 
 	/// <summary>
