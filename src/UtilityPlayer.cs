@@ -66,10 +66,10 @@ public static class UtilityPlayer
             foreach (Renderer r in rs)
             {
                 Material[] ms = r.materials;
-                foreach (Material go in ms)
+                foreach (Material material in ms)
                 {
-                    go.shader = Shader.Find("Mobile/Particles/Additive Culled");
-                    go.SetColor("_TintColor", Color.white * 0.25f);
+                    material.shader = Shader.Find("Mobile/Particles/Additive Culled");
+                    material.SetColor("_TintColor", Color.white * 0.25f);
                 }
                 r.materials = ms;
             }
