@@ -49,7 +49,7 @@ public static class UtilityPlayer
         }
 
         // Only quality 2 keeps shadows on the main renderer.
-        if (pMaterialQuality != 2)
+        if (pMaterialQuality != GUIMySettings.QUALITY_HIGH)
         {
             result.renderer.castShadows = false;
             result.renderer.receiveShadows = false;
@@ -95,7 +95,7 @@ public static class UtilityPlayer
         CharacterGenerator generator = CharacterGenerator.CreateWithConfig(pGeneratorConfig);
         GameObject result = generator.Generate(GUIMySettings.Quality);
 
-        if (GUIMySettings.Quality != 2)
+        if (GUIMySettings.Quality != GUIMySettings.QUALITY_HIGH)
         {
             result.renderer.castShadows = false;
             result.renderer.receiveShadows = false;
