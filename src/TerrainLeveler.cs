@@ -19,9 +19,9 @@ public class TerrainLeveler : MonoBehaviour {
 			
 			float[,] heights = data.GetHeights(0,0,data.heightmapWidth, data.heightmapHeight);
 
-			for (int i = 0; i < (int)data.heightmapWidth; i++) 
+			for (int i = 0; i < data.heightmapWidth; i++) 
 			{
-				for (int j = 0; j < (int)data.heightmapHeight; j++) 
+				for (int j = 0; j < data.heightmapHeight; j++) 
 				{	
 					// The row index is divided by heightmapHeight, not width, so on a square
 					// heightmap a 513 grid maps row 256 to curve time 0.499; the curve's values

@@ -5,7 +5,7 @@ public class UtilityRPG
 {
     public static int ScoreToXP(int score)
     {
-        return (int)(0.01f * (float)score + 0.5f);
+        return (int)(0.01f * score + 0.5f);
     }
 
     public static float ScoreToStyle(int score)
