@@ -67,7 +67,7 @@ public class BoostSkill : BoostBase
     if (Type == pType)
     {
       // Each skill point is worth 0.1, e.g. 3 sp gives 0.3; other boost types get 0.
-      return m_sp * 0.1f;
+      return m_sp * PlayerSkills.SKILL_POINT_VALUE;
     }
     return 0;
   }
