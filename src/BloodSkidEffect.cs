@@ -139,21 +139,21 @@ public class BloodSkidEffect : MonoBehaviour
             }
             
             explo.particleEmitter.rndVelocity = newRndV;
-            float newPeM = explo.particleEmitter.maxSize*expV*2.0f;
-            if (newPeM < explo.particleEmitter.minSize)
+            float newMaxSize = explo.particleEmitter.maxSize*expV*2.0f;
+            if (newMaxSize < explo.particleEmitter.minSize)
             {
-                newPeM = explo.particleEmitter.minSize;
+                newMaxSize = explo.particleEmitter.minSize;
             }
-            explo.particleEmitter.maxSize = newPeM;
+            explo.particleEmitter.maxSize = newMaxSize;
  
-            float newPEmin = explo.particleEmitter.maxEmission*expV;
-            if (newPEmin < 15.0f)
+            float newEmission = explo.particleEmitter.maxEmission*expV;
+            if (newEmission < 15.0f)
             {
-                newPEmin = 15.0f;
+                newEmission = 15.0f;
             }
             // Min and max are set to the same value for a fixed emission, never below 15.
-            explo.particleEmitter.minEmission = newPEmin;
-            explo.particleEmitter.maxEmission = newPEmin;
+            explo.particleEmitter.minEmission = newEmission;
+            explo.particleEmitter.maxEmission = newEmission;
         }
     }
     
