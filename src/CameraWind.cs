@@ -43,10 +43,10 @@ public class CameraWind : MonoBehaviour
 			if(m_playerBody != null)
 			{
 				// Scaling by timeScale makes slow motion lower the wind.
-				float horVel = m_playerBody.velocity.magnitude * Time.timeScale;
+				float speed = m_playerBody.velocity.magnitude * Time.timeScale;
 				// t = (speed*0.025)^2, capped at 1. For example, 20 units/s gives 0.25 and 40 or
 				// more gives 1. Pitch then spans 0.75 to 1.5 and volume 0 to 0.4.
-				float t = Mathf.Min(1f, Mathf.Pow(horVel * 0.025f, 2f));
+				float t = Mathf.Min(1f, Mathf.Pow(speed * 0.025f, 2f));
 				
 				audio.pitch = UtilityAlgebra.SmoothFloat(audio.pitch, 0.75f + t * 0.75f, 5f, prevDuration);
 				audio.volume = UtilityAlgebra.SmoothFloat(audio.volume, t * 0.4f, 5f, prevDuration);
@@ -71,8 +71,8 @@ public class CameraWind : MonoBehaviour
 		}
 		else
 		{
-			float horVel = Camera.main.velocity.magnitude * Time.timeScale;
-			float t = Mathf.Min(1f, Mathf.Pow(horVel * 0.025f, 2f));
+			float speed = Camera.main.velocity.magnitude * Time.timeScale;
+			float t = Mathf.Min(1f, Mathf.Pow(speed * 0.025f, 2f));
 			
 			audio.pitch = UtilityAlgebra.SmoothFloat(audio.pitch, 0.75f + t * 0.75f, 5f, prevDuration);
 			audio.volume = UtilityAlgebra.SmoothFloat(audio.volume, t * 0.4f, 5f, prevDuration);
