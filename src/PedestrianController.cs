@@ -49,8 +49,8 @@ public class PedestrianController : MonoBehaviour
 			GameObject deadPrefab = PlayerAnimationHelper.GetDeadPrefab(originalBoneStructure);			
 
 			// change face to look horrified!
-			PlayerAnimationPoseDeadFace f = new PlayerAnimationPoseDeadFace();
-			f.Apply( PlayerAnimationHelper.GetHeadBone( originalPedestrianBody ) );
+			PlayerAnimationPoseDeadFace deadFace = new PlayerAnimationPoseDeadFace();
+			deadFace.Apply( PlayerAnimationHelper.GetHeadBone( originalPedestrianBody ) );
 
 			// save original pose
 			PlayerAnimationPoseSaver posSaver = new PlayerAnimationPoseSaver( this.transform );
