@@ -12,7 +12,7 @@ public class SkidMarkManager : MonoBehaviour
 	private bool m_updated = false;
 	private MarkSection[] m_skidmarks;
  
-	private static SkidMarkManager m_instance = null;
+	private static SkidMarkManager s_instance = null;
 	/// <summary>
 	/// Found lazily through the "SkidMarkManager" tag, so exactly one object in the scene must
 	/// carry that tag and this component.
@@ -21,9 +21,9 @@ public class SkidMarkManager : MonoBehaviour
 	{ 
 		get 
 		{ 
-			if (m_instance == null) 
-				m_instance = GameObject.FindWithTag("SkidMarkManager").GetComponent<SkidMarkManager>(); 
-	        return m_instance; 
+			if (s_instance == null) 
+				s_instance = GameObject.FindWithTag("SkidMarkManager").GetComponent<SkidMarkManager>(); 
+	        return s_instance; 
 	    }
 	}
  
@@ -58,17 +58,17 @@ public class SkidMarkManager : MonoBehaviour
 		MarkSection lastSection = null;
 		// This holds a plain distance in metres, compared directly against MIN_MARK_DIST and
 		// MAX_MARK_DIST.
-		float sqrDist = 0f;
+		float dist = 0f;
 		if (pLastIndex != -1)
 		{
 			// Get the last skidmark this one connects to
 			lastSection = m_skidmarks[pLastIndex % MAX_MARKS];
  
 			// See how far the prev section is from this one
-			sqrDist = (lastSection.pos - pos).magnitude;
+			dist = (lastSection.pos - pos).magnitude;
  
 			// If this new position is very close to the prev section, skip it
-			if (sqrDist < MIN_MARK_DIST)
+			if (dist < MIN_MARK_DIST)
 				return pLastIndex;
  
 			// Average the intensities, so we don't get a massive jump
@@ -86,17 +86,17 @@ public class SkidMarkManager : MonoBehaviour
 		section.lastIndex = -1;
  
 		//See if we should connect this section to the last one
-		if (lastSection != null && sqrDist < MAX_MARK_DIST)
+		if (lastSection != null && dist < MAX_MARK_DIST)
 		{
 			// The strip is pIntensity * MARK_WIDTH wide and centred on pos. At intensity 1 each
 			// edge sits 0.0375 either side.
 			section.lastIndex = pLastIndex;
  
 			Vector3 dir = section.pos-lastSection.pos;
-			Vector3 summedDir = Vector3.Cross(dir, pNormal).normalized;
-			section.posl = section.pos + pIntensity*summedDir*MARK_WIDTH/2.0f;
-			section.posr = section.pos - pIntensity*summedDir*MARK_WIDTH/2.0f;
-			section.tangent = new Vector4(summedDir.x, summedDir.y, summedDir.z, 1.0f);
+			Vector3 sideDir = Vector3.Cross(dir, pNormal).normalized;
+			section.posl = section.pos + pIntensity*sideDir*MARK_WIDTH/2.0f;
+			section.posr = section.pos - pIntensity*sideDir*MARK_WIDTH/2.0f;
+			section.tangent = new Vector4(sideDir.x, sideDir.y, sideDir.z, 1.0f);
  
 			//Now we have the tangent we can add the cap to the last one
 			if (lastSection.lastIndex == -1)
@@ -104,8 +104,8 @@ public class SkidMarkManager : MonoBehaviour
 				// A chain's first section had no direction of its own, so it takes this one's
 				// tangent and edges to close the quad.
 				lastSection.tangent = section.tangent;
-				lastSection.posl = lastSection.pos + pIntensity*summedDir*MARK_WIDTH/2.0f;
-				lastSection.posr = lastSection.pos - pIntensity*summedDir*MARK_WIDTH/2.0f;
+				lastSection.posl = lastSection.pos + pIntensity*sideDir*MARK_WIDTH/2.0f;
+				lastSection.posr = lastSection.pos - pIntensity*sideDir*MARK_WIDTH/2.0f;
 			}
 		}
  

@@ -16,7 +16,7 @@ public static class UtilityPlayer
     {
         PlayerInventory inventory = new PlayerInventory();
         GameObject playerModel = InstantiatePlayerModel(
-            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquipedItemsString, GUIMySettings.Quality);
+            DatabaseDeprecated.Instance.CharacterGeneratorConfigString + inventory.EquippedItemsString, GUIMySettings.Quality);
         CameraFollow camera = Camera.main.GetComponent<CameraFollow>();
         camera.target = PlayerAnimationHelper.GetHipsBone(playerModel);
         camera.cameraState = CameraFollow.State.ReplayCinematic;
@@ -29,7 +29,7 @@ public static class UtilityPlayer
         GameObject result = generator.Generate(pMaterialQuality);
 
         // Needs the hips bone of the generated model, so it must come after Generate.
-        PlayerAnimationHelper.AddAddiditveAnimations(PlayerAnimationHelper.GetHipsBone(result), result.animation);
+        PlayerAnimationHelper.AddAdditiveAnimations(PlayerAnimationHelper.GetHipsBone(result), result.animation);
 
         GameObject freebord = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Freebord"));
 
@@ -49,7 +49,7 @@ public static class UtilityPlayer
         }
 
         // Only quality 2 keeps shadows on the main renderer.
-        if (pMaterialQuality != 2)
+        if (pMaterialQuality != GUIMySettings.QUALITY_HIGH)
         {
             result.renderer.castShadows = false;
             result.renderer.receiveShadows = false;
@@ -66,10 +66,10 @@ public static class UtilityPlayer
             foreach (Renderer r in rs)
             {
                 Material[] ms = r.materials;
-                foreach (Material go in ms)
+                foreach (Material material in ms)
                 {
-                    go.shader = Shader.Find("Mobile/Particles/Additive Culled");
-                    go.SetColor("_TintColor", Color.white * 0.25f);
+                    material.shader = Shader.Find("Mobile/Particles/Additive Culled");
+                    material.SetColor("_TintColor", Color.white * 0.25f);
                 }
                 r.materials = ms;
             }
@@ -95,7 +95,7 @@ public static class UtilityPlayer
         CharacterGenerator generator = CharacterGenerator.CreateWithConfig(pGeneratorConfig);
         GameObject result = generator.Generate(GUIMySettings.Quality);
 
-        if (GUIMySettings.Quality != 2)
+        if (GUIMySettings.Quality != GUIMySettings.QUALITY_HIGH)
         {
             result.renderer.castShadows = false;
             result.renderer.receiveShadows = false;
