@@ -76,10 +76,10 @@ public class GUIWindowPlay : GUIWindowBase
 
 			if(!m_lvlTabBox.mIsHidden)
 			{
-				float timeSinceLastAutoEquip = Time.time - GUIWindowShop.s_lastAutoEuipTime;
+				float timeSinceLastAutoEquip = Time.time - GUIWindowShop.s_lastAutoEquipTime;
 				// For 2.5 s after an auto-equip in the shop the tab box is nearly transparent. It
 				// then fades from 0.25 alpha to white over about one second (Lerp clamps t at 1).
-				if( Time.time - GUIWindowShop.s_lastAutoEuipTime < 2.50f ) 
+				if( Time.time - GUIWindowShop.s_lastAutoEquipTime < 2.50f ) 
 				{
 					m_lvlTabBox.color = new Color(1,1,1, 0.15f);
 				} 

@@ -20,8 +20,8 @@ public class GUIWindowShop : GUIWindowBase
 		public ItemDescription Item { get { return m_item; } }
 	}
 	
-	public const float AUTO_EUIP_SHOP_FADE_OUT_TIME = 2.5f;
-	public static float s_lastAutoEuipTime = -1;
+	public const float AUTO_EQUIP_SHOP_FADE_OUT_TIME = 2.5f;
+	public static float s_lastAutoEquipTime = -1;
 	
 	public static int s_selectedItemCategoryIndex = -1;
 	public static int s_selectedItemIndex = -1;
@@ -81,9 +81,9 @@ public class GUIWindowShop : GUIWindowBase
 		
 		// Elapsed seconds since the last auto-equip. It starts at -1, so on a fresh start this is
 		// large and the else branch keeps the shop fully opaque.
-		float fadeOutTime = Time.time - s_lastAutoEuipTime;
+		float fadeOutTime = Time.time - s_lastAutoEquipTime;
 		
-		if((Time.time - s_lastAutoEuipTime) < AUTO_EUIP_SHOP_FADE_OUT_TIME)
+		if((Time.time - s_lastAutoEquipTime) < AUTO_EQUIP_SHOP_FADE_OUT_TIME)
 		{
 			// Lerp clamps t to 0..1, so the shop fades to quarter alpha within the first second
 			// and then holds there until 2.5 seconds have passed.
@@ -93,7 +93,7 @@ public class GUIWindowShop : GUIWindowBase
 		{
 			// After the hold, it fades back to white over the next second. At 3.5 seconds t
 			// reaches 1 and stays clamped there.
-			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, fadeOutTime - AUTO_EUIP_SHOP_FADE_OUT_TIME);
+			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, fadeOutTime - AUTO_EQUIP_SHOP_FADE_OUT_TIME);
 		}
 		
 		// The selection request is one-shot. Both indices are cleared after the tab switch, so the
@@ -212,7 +212,7 @@ public class GUIWindowShop : GUIWindowBase
 					inventory.EquipItem(modelName, shopItems[tabIndex][arrayIndex].ID);
 					GUIWindowDressingRoom.HandleAnimationOnEquip(modelName);
 					// This starts the shop fade in Update.
-					s_lastAutoEuipTime = Time.time;
+					s_lastAutoEquipTime = Time.time;
 				}
 			}
 			else
