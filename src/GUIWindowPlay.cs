@@ -36,17 +36,17 @@ public class GUIWindowPlay : GUIWindowBase
 		PlayerSkills skills = new PlayerSkills();
 		if( skills.OverallSkillPoints - skills.UsedSkillPoints > 0 ) 
 		{
-			string spTextTmp = "+" + (skills.OverallSkillPoints - skills.UsedSkillPoints).ToString() + "sp";
+			string skillPointsText = "+" + (skills.OverallSkillPoints - skills.UsedSkillPoints).ToString() + "sp";
 			
 			if( m_skillPointsLeftText == null ) 
 			{
-				m_skillPointsLeftText = new GUIMyText(UtilityGUI.GetButtonRect(1), spTextTmp, "LeftSkillPointsBtn");
+				m_skillPointsLeftText = new GUIMyText(UtilityGUI.GetButtonRect(1), skillPointsText, "LeftSkillPointsBtn");
 				AddElement(m_skillPointsLeftText);
 			} 
-			else if( m_skillPointsLeftText.text != spTextTmp ) 
+			else if( m_skillPointsLeftText.text != skillPointsText ) 
 			{
 				RemoveElement(m_skillPointsLeftText);
-				m_skillPointsLeftText = new GUIMyText(UtilityGUI.GetButtonRect(1), spTextTmp, "LeftSkillPointsBtn");
+				m_skillPointsLeftText = new GUIMyText(UtilityGUI.GetButtonRect(1), skillPointsText, "LeftSkillPointsBtn");
 				AddElement(m_skillPointsLeftText);
 			}
 		} 
@@ -79,13 +79,13 @@ public class GUIWindowPlay : GUIWindowBase
 				float timeSinceLastAutoEquip = Time.time - GUIWindowShop.s_lastAutoEquipTime;
 				// For 2.5 s after an auto-equip in the shop the tab box is nearly transparent. It
 				// then fades from 0.25 alpha to white over about one second (Lerp clamps t at 1).
-				if( Time.time - GUIWindowShop.s_lastAutoEquipTime < 2.50f ) 
+				if( Time.time - GUIWindowShop.s_lastAutoEquipTime < GUIWindowShop.AUTO_EQUIP_SHOP_FADE_OUT_TIME ) 
 				{
 					m_lvlTabBox.color = new Color(1,1,1, 0.15f);
 				} 
 				else 
 				{
-					m_lvlTabBox.color = Color.Lerp(new Color(1,1,1, 0.25f), Color.white, timeSinceLastAutoEquip - 2.50f);
+					m_lvlTabBox.color = Color.Lerp(new Color(1,1,1, 0.25f), Color.white, timeSinceLastAutoEquip - GUIWindowShop.AUTO_EQUIP_SHOP_FADE_OUT_TIME);
 				}
 			}
 		}
@@ -142,7 +142,7 @@ public class GUIWindowPlay : GUIWindowBase
 		bool[] levelStates = GUIMissionDatabase.Instance.GetMissionStates();
 
 		bool[] tabCompleted = new bool[4];
-		bool[] tabActiveTest = new bool[4];
+		bool[] tabIsActive = new bool[4];
 		bool tabActive = true;
 		
 		for(int tabI = 0; tabI < 4; ++tabI)
@@ -195,13 +195,13 @@ public class GUIWindowPlay : GUIWindowBase
 				}
 			}
 
-			tabActiveTest[tabI] = tabActive;
+			tabIsActive[tabI] = tabActive;
 			// The next tab opens only if this tab has at most 2 unfinished levels counted.
 			tabActive = (lvlToReach <= 2);
 			// Stays false for a tab that is locked or has nothing left to finish. Such a tab shows
 			// the check icon (if unlocked) or the lock icon, and the star marks unlocked tabs that
 			// still have work.
-			tabCompleted[tabI] = (lvlToReach > 0 && tabActiveTest[tabI]);
+			tabCompleted[tabI] = (lvlToReach > 0 && tabIsActive[tabI]);
 		}
 		
 		m_lvlTabBox = new GUIMyTabBox(GUIConst.Rects.LEVEL_BOX_RECT, new string[] { "Beginner", "Advanced", "Pro", "HARDCORE" }, tabs);
@@ -218,7 +218,7 @@ public class GUIWindowPlay : GUIWindowBase
 
 				m_lvlTabBox.mAdditionalElements.Add(GetIcon(m_lvlTabBox.GetTabButtonRect(tabI), true, GUIConst.Textures.MF_ICON_STAR, true));
 			}
-			else if( !tabActiveTest[tabI] ) 
+			else if( !tabIsActive[tabI] ) 
 			{
 				m_lvlTabBox.mAdditionalElements.Add(GetIcon(m_lvlTabBox.GetTabButtonRect(tabI), true, GUIConst.Textures.MF_ICON_LOCK, false));
 			} 
