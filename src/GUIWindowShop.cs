@@ -81,19 +81,19 @@ public class GUIWindowShop : GUIWindowBase
 		
 		// Elapsed seconds since the last auto-equip. It starts at -1, so on a fresh start this is
 		// large and the else branch keeps the shop fully opaque.
-		float fadeOutTime = Time.time - s_lastAutoEquipTime;
+		float timeSinceLastAutoEquip = Time.time - s_lastAutoEquipTime;
 		
 		if((Time.time - s_lastAutoEquipTime) < AUTO_EQUIP_SHOP_FADE_OUT_TIME)
 		{
 			// Lerp clamps t to 0..1, so the shop fades to quarter alpha within the first second
 			// and then holds there until 2.5 seconds have passed.
-			m_itemShop.color = Color.Lerp(Color.white, new Color(1.0f, 1.0f, 1.0f, 0.25f), fadeOutTime);
+			m_itemShop.color = Color.Lerp(Color.white, new Color(1.0f, 1.0f, 1.0f, 0.25f), timeSinceLastAutoEquip);
 		}
 		else
 		{
 			// After the hold, it fades back to white over the next second. At 3.5 seconds t
 			// reaches 1 and stays clamped there.
-			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, fadeOutTime - AUTO_EQUIP_SHOP_FADE_OUT_TIME);
+			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, timeSinceLastAutoEquip - AUTO_EQUIP_SHOP_FADE_OUT_TIME);
 		}
 		
 		// The selection request is one-shot. Both indices are cleared after the tab switch, so the
@@ -113,7 +113,7 @@ public class GUIWindowShop : GUIWindowBase
 	/// </summary>
 	public static ShopOffer GetBestAffordableShopItem()
 	{
-		ItemDescription itemToCompare = null;
+		ItemDescription itemOffer = null;
 		int categoryOfferIndex = -1;
 		int itemOfferIndex = -1;
 		int itemOfferPrize = -1;
@@ -122,24 +122,24 @@ public class GUIWindowShop : GUIWindowBase
 		
 		for(int i = 0; i < shopItems.Length; i++)
 		{
-			ItemDescription itemToFind = GetEquippedItem(i, inventory);
+			ItemDescription equippedItem = GetEquippedItem(i, inventory);
 			
 			// A category with no equipped item is skipped. Any tab index other than top, pants or
 			// shoes also yields null here.
-			if(itemToFind != null)
+			if(equippedItem != null)
 			{
 				for(int j = 0; j < shopItems[i].Length; j++)
 				{
 					ItemDescription itemToTest = shopItems[i][j];
 					
 					// find the best item affordable
-					if(	itemToTest.Prize > itemToFind.Prize && 
+					if(	itemToTest.Prize > equippedItem.Prize && 
 						itemToTest.Prize > itemOfferPrize && 
 						!inventory.HasItem(itemToTest.ID)
 						&& inventory.Money >= itemToTest.Prize)
 					{
 						itemOfferPrize = itemToTest.Prize;
-						itemToCompare = itemToTest;
+						itemOffer = itemToTest;
 						categoryOfferIndex = i;
 						itemOfferIndex = j;
 					}
@@ -147,7 +147,7 @@ public class GUIWindowShop : GUIWindowBase
 			}
 		}
 		
-		return new ShopOffer(categoryOfferIndex, itemOfferIndex, itemToCompare);
+		return new ShopOffer(categoryOfferIndex, itemOfferIndex, itemOffer);
 	}
 	
 	public void buyCallback(int tabIndex, int arrayIndex)
