@@ -8,8 +8,8 @@ using System.Linq;
 public class GUIMainMenu : GUIBase {
     private static GUIMissionBase s_lastMission = null;
     private GUIMissionBase m_rewardPopupMissionCopy = null;
-    private static GUIMainMenu m_instance = null;
-    new public static GUIMainMenu Instance { get { return m_instance; } }
+    private static GUIMainMenu s_instance = null;
+    new public static GUIMainMenu Instance { get { return s_instance; } }
     public GUIMissionBase LastMission { get { return s_lastMission; } set { s_lastMission = value; } }
     public static GUIWindowType CurrentWindowType { get { return s_currentWindowType; } }
     public GUIWindowBase GetWindow(GUIWindowType type) { return m_windows[type]; }
@@ -45,7 +45,7 @@ public class GUIMainMenu : GUIBase {
     /// <summary>
     /// Set to true when the rate popup was shown.
     /// </summary>
-    private static bool m_isRatePopupShown = false;
+    private static bool s_isRatePopupShown = false;
     public GUIMainMenu() { }
 
     public void SetNextWindow(GUIWindowType type)
@@ -112,11 +112,11 @@ public class GUIMainMenu : GUIBase {
         Time.timeScale = 1;
 
         // A second instance is only logged; the newest one replaces the static reference.
-        if (m_instance != null)
+        if (s_instance != null)
         {
             Debug.LogError("GUIMainMenu: Instance already set!");
         }
-        m_instance = this;
+        s_instance = this;
 
         if (s_currentWindowType == GUIWindowType.LOGIN)
         {
@@ -242,17 +242,17 @@ public class GUIMainMenu : GUIBase {
             PlayerGlobalRank.LoadFromServer(this,
             delegate (string globalRank, string globalRespect)
             {
-                Rect gbLbl = new Rect(GUIConst.MF_HEADING_TEX_RECT);
+                Rect rankingLabelRect = new Rect(GUIConst.MF_HEADING_TEX_RECT);
                 // Places the ranking box 10 pixels under the heading texture, with the 40-high
                 // button 5 pixels below it.
-                gbLbl.y = gbLbl.yMax + 10;
-                gbLbl.height = 40;
-                m_rankingGUI.Add(new GUIMyBox(gbLbl,
+                rankingLabelRect.y = rankingLabelRect.yMax + 10;
+                rankingLabelRect.height = 40;
+                m_rankingGUI.Add(new GUIMyBox(rankingLabelRect,
                     "Global Ranking:\n" +
                     globalRank + " with " + globalRespect + " respect points",
                     "LevelAndXPInfo"));
 
-                Rect btnRect = new Rect(gbLbl);
+                Rect btnRect = new Rect(rankingLabelRect);
                 btnRect.y = btnRect.yMax + 5;
                 m_rankingGUI.Add(new GUIMyButton(btnRect, "More about Global Ranking",
                     delegate ()
@@ -367,18 +367,18 @@ public class GUIMainMenu : GUIBase {
         }
 
         // ignore the rate popup while an ad will be shown
-        if ((Object)AdsManager.Instance == null || !AdsManager.Instance.WasInterstitialAdShown)
+        if (AdsManager.Instance == null || !AdsManager.Instance.WasInterstitialAdShown)
         {
             // let the player rate the game - currently kinda annoying (thats how modern games work)
             if (GUILevelBase.WasAnyLevelEnded &&
                 !DatabaseDeprecated.Instance.GetBool(DatabaseDeprecated.Variable.HAS_RATED) &&
-                DatabaseHelper.IsReadyToRate && !m_isRatePopupShown && !m_currentWindow.IsPopupDrawn) {
+                DatabaseHelper.IsReadyToRate && !s_isRatePopupShown && !m_currentWindow.IsPopupDrawn) {
 
                 if (s_currentWindowType == GUIWindowType.MAIN || s_currentWindowType == GUIWindowType.PLAY)
                 {
                     // Set before the coin flip, so each session gets at most one chance at the
                     // rate popup, shown with 50% probability.
-                    m_isRatePopupShown = true;
+                    s_isRatePopupShown = true;
                     if (Random.value < 0.5f)
                     {
                         GUIWindowPopup popup = new GUIWindowPopup(
@@ -499,27 +499,27 @@ public class GUIMainMenu : GUIBase {
             Color tooltipFixCol = GUI.color;
             // The first tooltip character picks the kind; "0" means an item tooltip of the form
             // name|mouseX|mouseY after the prefix.
-            string tlTp = GUI.tooltip.Substring(0, 1);
-            string tlTpN = GUI.tooltip.Substring(1);
-            switch (tlTp)
+            string tooltipKind = GUI.tooltip.Substring(0, 1);
+            string tooltipText = GUI.tooltip.Substring(1);
+            switch (tooltipKind)
             {
               case "0":
-                string[] splitter = tlTpN.Split(new char[] { '|' }); // 0 name, 1 mouseX, 2 mouseY
-                    ItemDescription idsc = DatabaseHelper.GetItem(splitter[0]);
-                    Vector2 het = GUI.skin.GetStyle("ItemTooltip").CalcSize(new GUIContent(idsc.Description));
+                string[] tooltipParts = tooltipText.Split(new char[] { '|' }); // 0 name, 1 mouseX, 2 mouseY
+                    ItemDescription itemDescr = DatabaseHelper.GetItem(tooltipParts[0]);
+                    Vector2 descriptionSize = GUI.skin.GetStyle("ItemTooltip").CalcSize(new GUIContent(itemDescr.Description));
                     // Height is the description text plus 55 pixels per boost line; width is at
                     // least 150.
-                    float hh = het.y + idsc.Boosts.Length * 55;
-                    float hw = het.x;
-                    hw = Mathf.Max(150, hw);
-                    GUI.color = idsc.TintColor;
+                    float tooltipHeight = descriptionSize.y + itemDescr.Boosts.Length * 55;
+                    float tooltipWidth = descriptionSize.x;
+                    tooltipWidth = Mathf.Max(150, tooltipWidth);
+                    GUI.color = itemDescr.TintColor;
                     // The tooltip is placed above the mouse position: its bottom edge sits at
                     // mouseY.
-                    Rect tRect = new Rect(float.Parse(splitter[1]), float.Parse(splitter[2]) - hh, hw, hh);
-                    GUI.Label(tRect, idsc.Description, "ItemTooltip");
-                    if (idsc.Boosts.Length > 0)
+                    Rect tooltipRect = new Rect(float.Parse(tooltipParts[1]), float.Parse(tooltipParts[2]) - tooltipHeight, tooltipWidth, tooltipHeight);
+                    GUI.Label(tooltipRect, itemDescr.Description, "ItemTooltip");
+                    if (itemDescr.Boosts.Length > 0)
                     {
-                        Rect sepLine = new Rect(tRect);
+                        Rect sepLine = new Rect(tooltipRect);
                         sepLine.yMin += 32;
                         sepLine.yMax = sepLine.yMin + 2;
                         sepLine.xMin += 10;
@@ -527,22 +527,22 @@ public class GUIMainMenu : GUIBase {
                         GUI.Label(sepLine, "", "BoxHeadingSeparatorLine");
                     }
                     GUI.color = tooltipFixCol;
-                    Rect BoostTextShow = new Rect(tRect);
+                    Rect boostLabelRect = new Rect(tooltipRect);
                     // Centres the 140-wide boost labels inside the tooltip, below the description
                     // text.
-                    BoostTextShow.xMin += 0.5f * (hw - 140);
-                    BoostTextShow.yMin += het.y;
-                    BoostTextShow.width = 140;
-                    BoostTextShow.height = 50;
-                    for (int hg = 0; hg < idsc.Boosts.Length; hg++)
+                    boostLabelRect.xMin += 0.5f * (tooltipWidth - GUIConst.ITEM_BOOST_LABEL_WIDTH);
+                    boostLabelRect.yMin += descriptionSize.y;
+                    boostLabelRect.width = GUIConst.ITEM_BOOST_LABEL_WIDTH;
+                    boostLabelRect.height = GUIConst.ITEM_BOOST_LABEL_HEIGHT;
+                    for (int boostIndex = 0; boostIndex < itemDescr.Boosts.Length; boostIndex++)
                     {
-                        GUI.Label(BoostTextShow, idsc.Boosts[hg].ToString(), "BoostSkillPoints");
-                        BoostTextShow.y += 55;
+                        GUI.Label(boostLabelRect, itemDescr.Boosts[boostIndex].ToString(), "BoostSkillPoints");
+                        boostLabelRect.y += 55;
                     }
                     break;
               default:
                 // Any other prefix is shown as plain text in a fixed box near the top-left corner.
-                GUI.Label(new Rect(10, 40, 200, 100), tlTpN, "MusicInfoError");
+                GUI.Label(new Rect(10, 40, 200, 100), tooltipText, "MusicInfoError");
                 break;
             }
         }
