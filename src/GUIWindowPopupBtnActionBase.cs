@@ -18,22 +18,22 @@ public abstract class GUIWindowPopupBtnActionBase : GUIWindowPopupBase {
     AddElement(box);
     // Buttons are 135x40 with a 145 step, sit 10 above the bottom edge and are centred on the
     // rect.
-    float buttonY = rect.yMax - 10 - 40;
+    float buttonY = rect.yMax - GUIConst.PADDING - GUIConst.BTN_HEIGHT;
     float buttonX;
     if(buttonNames.Length % 2 == 0) {
-      buttonX = 0.5f * (rect.xMin + rect.xMax - 10) - 135 - (0.5f * buttonNames.Length - 1) * 145;
+      buttonX = 0.5f * (rect.xMin + rect.xMax - 10) - GUIConst.BTN_WIDTH_POPUP - (0.5f * buttonNames.Length - 1) * 145;
     } else {
-      buttonX = 0.5f * (rect.xMin + rect.xMax - 135) - 0.5f * (buttonNames.Length - 1) * 145;
+      buttonX = 0.5f * (rect.xMin + rect.xMax - GUIConst.BTN_WIDTH_POPUP) - 0.5f * (buttonNames.Length - 1) * 145;
     }
     for(int i = 0; i < buttonNames.Length; i++) {
       string buttonName = buttonNames[i];
-      var pos = new Rect(buttonX + i * 145, buttonY, 135, 40);
-      System.Action t = null;
+      var buttonRect = new Rect(buttonX + i * 145, buttonY, GUIConst.BTN_WIDTH_POPUP, GUIConst.BTN_HEIGHT);
+      System.Action action = null;
       // Every button closes the popup first; functions added later run after Close.
-      t += this.Close;
-      m_btnActions.Add(buttonNames[i], t);
+      action += this.Close;
+      m_btnActions.Add(buttonNames[i], action);
       // The action is looked up when clicked, so functions added after construction still run.
-      GUIMyButton button = new GUIMyButton(pos, buttonName, () => {
+      GUIMyButton button = new GUIMyButton(buttonRect, buttonName, () => {
           System.Action invoke = m_btnActions[buttonName];
           if(invoke != null)
             invoke();
@@ -47,21 +47,21 @@ public abstract class GUIWindowPopupBtnActionBase : GUIWindowPopupBase {
     return m_btns[buttonName];
   }
   public void AddOnButtonFunction(string buttonName, GUIMyButton.ButtonFunction function) {
-    System.Action t = m_btnActions[buttonName];
-    t += () => {
+    System.Action action = m_btnActions[buttonName];
+    action += () => {
         function();
       };
-    m_btnActions[buttonName] = t;
+    m_btnActions[buttonName] = action;
   }
   public void AddCloseButton() {
     if(m_closeButton == null) {
-      var tempRect = new Rect(m_rect);
+      var closeButtonRect = new Rect(m_rect);
       // A 24x24 button 5 inside the top-right corner.
-      tempRect.xMin = tempRect.xMax - 29;
-      tempRect.xMax -= 5;
-      tempRect.yMax = tempRect.yMin + 29;
-      tempRect.yMin += 5;
-      m_closeButton = new GUIMyButton(tempRect, string.Empty, Close, true, "CloseButton");
+      closeButtonRect.xMin = closeButtonRect.xMax - GUIConst.CLOSE_BTN_SIZE;
+      closeButtonRect.xMax -= 5;
+      closeButtonRect.yMax = closeButtonRect.yMin + GUIConst.CLOSE_BTN_SIZE;
+      closeButtonRect.yMin += 5;
+      m_closeButton = new GUIMyButton(closeButtonRect, string.Empty, Close, true, "CloseButton");
       AddElement(m_closeButton);
     }
   }
