@@ -50,26 +50,26 @@ public class UtilityGUI
         string[] buttons,
         out GUIMyInputBox inputBox)
     {
-        GUIMyContainer C = new GUIMyContainer();
+        GUIMyContainer content = new GUIMyContainer();
 
-        Rect R = new Rect(GUIConst.MF_POPUP_HUGE_RECT);
-        R.yMin += 70;
-        R.height = 40;
-        R.x += 10;
-        R.width -= 20;
+        Rect inputRect = new Rect(GUIConst.MF_POPUP_HUGE_RECT);
+        inputRect.yMin += 70;
+        inputRect.height = 40;
+        inputRect.x += 10;
+        inputRect.width -= 20;
 
-        inputBox = new GUIMyInputBox(R, inputLabel);
-        C.Add(inputBox);
+        inputBox = new GUIMyInputBox(inputRect, inputLabel);
+        content.Add(inputBox);
         
-        Rect R2 = new Rect(R);
-        R2.y = R2.yMax + 10;
+        Rect textRect = new Rect(inputRect);
+        textRect.y = textRect.yMax + 10;
         // Leaves room inside the huge popup for the input box and the two button rows below the
         // text.
-        R2.height = GUIConst.MF_POPUP_HUGE_RECT.height - 80 - 30 - 30;//35 each - name box and 2 buttons
-        C.Add(new GUIMyText(R2, bottomText,"MissionText"));
+        textRect.height = GUIConst.MF_POPUP_HUGE_RECT.height - 80 - 30 - 30;//35 each - name box and 2 buttons
+        content.Add(new GUIMyText(textRect, bottomText,"MissionText"));
 
         return new GUIWindowPopup(parent, parentWindow, GUIConst.MF_POPUP_HUGE_RECT, 
-            headText, C, buttons);
+            headText, content, buttons);
     }
 
     /**
@@ -218,7 +218,7 @@ public class UtilityGUI
     {
         // Buttons stack downward 50 units apart, each 40 high, leaving a 10 unit gap; index 2 from
         // top 10 starts at y 110.
-        return new Rect(left, top + buttonIndex * 50, 165, 40);
+        return new Rect(left, top + buttonIndex * 50, GUIConst.BTN_WIDTH, GUIConst.BTN_HEIGHT);
     }
 
     public static string CleanUpString(string str)
@@ -246,8 +246,7 @@ public class UtilityGUI
      */
     public static GUIMessage ShowMessage(string p_text)
     {
-        GameObject msg_go = new GameObject("MsgGO");
-        GUIMessage msg = msg_go.AddComponent<GUIMessage>();
+        GUIMessage msg = new GameObject("MsgGO").AddComponent<GUIMessage>();
         msg.mText = p_text;
         return msg;
     }
