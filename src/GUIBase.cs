@@ -149,8 +149,8 @@ public abstract class GUIBase : MonoBehaviour
 			{
                 Vector2 desiredResolution = UtilityQuality.getDesiredResolution();
 				// The GUI is scaled from an 800x450 layout, so 1600x900 gives a scale of 2 by 2.
-				float width = desiredResolution.x / 800;
-				float height = desiredResolution.y / 450;
+				float width = desiredResolution.x / GUIConst.SCREEN_WIDTH;
+				float height = desiredResolution.y / GUIConst.SCREEN_HEIGHT;
 				GUI.matrix = Matrix4x4.TRS( Vector3.zero, Quaternion.identity, new Vector3( width, height, 1.0f) );
 			}
 
@@ -174,13 +174,13 @@ public abstract class GUIBase : MonoBehaviour
                     // The image sits 4 units inside the overlay box on every side. The box's right
                     // edge is 10 units from the 800-wide layout.
                     Rect previewBorderRect = new Rect(
-                        800.0f - width - 10.0f + 4.0f,
+                        GUIConst.SCREEN_WIDTH - width - 10.0f + 4.0f,
                         14.0f,
                         width - 8.0f,
                         height - 8.0f);
 
                     Rect boxRect = new Rect(
-                        800.0f - width - 10.0f,
+                        GUIConst.SCREEN_WIDTH - width - 10.0f,
                         10.0f,
                         width,
                         height);
@@ -234,12 +234,12 @@ public abstract class GUIBase : MonoBehaviour
 			}
 			
 			Rect exitBtn = new Rect(GUIConst.MF_POPUP_BIG_RECT);
-			exitBtn.yMin = exitBtn.yMax - 40.0f - 10.0f;
-			exitBtn.height = 40.0f;
+			exitBtn.yMin = exitBtn.yMax - GUIConst.BTN_HEIGHT - 10.0f;
+			exitBtn.height = GUIConst.BTN_HEIGHT;
 			exitBtn.xMin += 10.0f;
 			// The Rate slot is always reserved. With a 400-wide popup each button is (400 - 20 -
 			// 135) / 2 = 122.5.
-			exitBtn.width = (exitBtn.width - 10.0f - 10.0f - 135) / 2;
+			exitBtn.width = (exitBtn.width - 10.0f - 10.0f - GUIConst.BTN_WIDTH_POPUP) / 2;
 			
 			if (GUILevelBase.WasAnyLevelEnded && GUI.Button(exitBtn, "Rate"))
 			{
@@ -254,7 +254,7 @@ public abstract class GUIBase : MonoBehaviour
 			}
 			
 			exitBtn.x += exitBtn.width + 5.0f;
-			exitBtn.width = 135;
+			exitBtn.width = GUIConst.BTN_WIDTH_POPUP;
 			
 			if (GUI.Button(exitBtn, "Back To Game"))
 			{
@@ -263,7 +263,7 @@ public abstract class GUIBase : MonoBehaviour
 			
 			if ( GUIConst.IsAds )
 			{
-				Rect removeAdsBtn = new Rect( GUIConst.MF_POPUP_BIG_RECT.xMin + 10.0f, exitBtn.yMin - exitBtn.height - 5.0f, GUIConst.MF_POPUP_BIG_RECT.width - 20.0f, 40.0f );
+				Rect removeAdsBtn = new Rect( GUIConst.MF_POPUP_BIG_RECT.xMin + 10.0f, exitBtn.yMin - exitBtn.height - 5.0f, GUIConst.MF_POPUP_BIG_RECT.width - 20.0f, GUIConst.BTN_HEIGHT );
 				
 				Color cachedColor = GUI.color;
 				GUI.color = Color.green;
