@@ -14,8 +14,7 @@ public class GUIStart : GUIBase
   {
     get
     {
-      string result = (IsStarting ? UtilityQuality.s_currentLoadingMessage : "\n\nLOADING...\nloading level\n");
-        return result;
+      return (IsStarting ? UtilityQuality.s_currentLoadingMessage : "\n\nLOADING...\nloading level\n");
     }
   }
 
@@ -47,10 +46,10 @@ public class GUIStart : GUIBase
     }
     else
     {
-      string s = s_levelToLoad;
+      string levelName = s_levelToLoad;
       s_levelToLoad = null;
 
-      LoadLevel(s);
+      LoadLevel(levelName);
     }
   }
 
