@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// A timed pop-up message. Messages queue one after another through the static mTimeLastMessage,
+/// A timed pop-up message. Messages queue one after another through the static sTimeLastMessage,
 /// and each is shown for mTime seconds.
 /// </summary>
 public class GUIMessage : GUIBase {
@@ -18,7 +18,7 @@ public class GUIMessage : GUIBase {
 	/// This is the real time at which the most recently queued message ends. It is shared by all
 	/// messages.
 	/// </summary>
-	static float mTimeLastMessage = 0;
+	static float sTimeLastMessage = 0;
 	
         /***************************************************************
     * Method: BeforeLevelLoad
@@ -65,10 +65,10 @@ public class GUIMessage : GUIBase {
 		// If an earlier message is still showing, this one waits until it ends and then runs for
 		// its own duration. For example, if the earlier message ends at t=10 and this one is
 		// created at t=8 with mTime 3, it waits 2s, is shown from t=10, and is destroyed at t=13.
-		if( mTimeLastMessage > Time.realtimeSinceStartup){
-			float waitTime = mTimeLastMessage - Time.realtimeSinceStartup;
+		if( sTimeLastMessage > Time.realtimeSinceStartup){
+			float waitTime = sTimeLastMessage - Time.realtimeSinceStartup;
 			mTime += Time.realtimeSinceStartup + waitTime;
-			mTimeLastMessage = mTime;
+			sTimeLastMessage = mTime;
 			// The wait runs on real time, like the end time, so a paused game does not hold it.
 			float showTime = Time.realtimeSinceStartup + waitTime;
 			while( Time.realtimeSinceStartup < showTime ){
@@ -77,7 +77,7 @@ public class GUIMessage : GUIBase {
 		}
 		else{
 			mTime += Time.realtimeSinceStartup;
-			mTimeLastMessage = mTime;
+			sTimeLastMessage = mTime;
 		}
 		// mMessageBox stays null while the message waits, so OnGUI draws nothing until its turn
 		// comes.
