@@ -60,7 +60,7 @@ public class GUIDebug : MonoBehaviour
 			// digits match.
 			addCode(new GUIDebugCode(1,0,0,1),  code_showCommands, 					"showCommands");
 			addCode(new GUIDebugCode(1,0,1,0),  code_forceRecalculateResolution, 	"forceRecalculateResolution");
-			addCode(new GUIDebugCode(2,1,1,8),	code_toogleLog, 					"toogleLog");
+			addCode(new GUIDebugCode(2,1,1,8),	code_toggleLog, 					"toogleLog");
 			addCode(new GUIDebugCode(2,2,2,2),	code_printUrls, 					"printUrls");
 			addCode(new GUIDebugCode(3,1,1,7),	code_printResolution,				"printResolution");
 			addCode(new GUIDebugCode(3,3,3,3),	code_toggleAntiAlias, 				"toggleAntiAlias");
@@ -140,16 +140,16 @@ public class GUIDebug : MonoBehaviour
 		}
 		if(m_showLog) {
 			debugLog += m_debugLog;
-			Rect rect = new Rect(Screen.width * 0.05f, Screen.height * 0.01f, Screen.width * 0.6f, Screen.height * 0.98f);
+			Rect viewRect = new Rect(Screen.width * 0.05f, Screen.height * 0.01f, Screen.width * 0.6f, Screen.height * 0.98f);
 			
-			Rect rect2 = new Rect(rect);
-			rect2.width -= 32;
+			Rect contentRect = new Rect(viewRect);
+			contentRect.width -= 32;
 			// The content height grows with the log so the scroll view can reach old entries. 34
 			// leaves room for the header line. For example, 10 lines gives 34 + 170 = 204.
-			rect2.height = 34 + m_debugLogLineCount * LINE_HEIGHT;
-			Rect rect3 = new Rect(rect2);  
-			m_scrollPos = GUI.BeginScrollView(rect, m_scrollPos, rect2, GUIConst.FBGUISkin.GetStyle("horizontalscrollbar"), GUIConst.FBGUISkin.GetStyle("verticalscrollbar"));
-			GUI.Label(rect3, debugLog, GUIConst.FBGUISkin.GetStyle("Debug"));
+			contentRect.height = 34 + m_debugLogLineCount * LINE_HEIGHT;
+			Rect labelRect = new Rect(contentRect);  
+			m_scrollPos = GUI.BeginScrollView(viewRect, m_scrollPos, contentRect, GUIConst.FBGUISkin.GetStyle("horizontalscrollbar"), GUIConst.FBGUISkin.GetStyle("verticalscrollbar"));
+			GUI.Label(labelRect, debugLog, GUIConst.FBGUISkin.GetStyle("Debug"));
 			GUI.EndScrollView();
 		} else {
 			GUI.Label(new Rect(Screen.width * 0.05f, Screen.height * 0.01f, 200f, 25f), debugLog, GUIConst.FBGUISkin.GetStyle("Debug"));
@@ -208,11 +208,11 @@ public class GUIDebug : MonoBehaviour
 	}
 	
 	void HandleLog(string logString, string stackTrace, LogType type) {
-		string command = type.ToString() + ": " + logString;
+		string logEntry = type.ToString() + ": " + logString;
 		// Newest entries go first. A message that repeats the newest entry is dropped, so a log
 		// that fires every frame does not flood the list.
-		if(!m_debugLog.StartsWith(command)) {
-			m_debugLog = command + "\n" + m_debugLog;
+		if(!m_debugLog.StartsWith(logEntry)) {
+			m_debugLog = logEntry + "\n" + m_debugLog;
 			m_debugLogLineCount++;
 		}
 	}
@@ -227,7 +227,7 @@ public class GUIDebug : MonoBehaviour
 		m_debugLogLineCount++;
 	}
 	
-	private void code_toogleLog() {
+	private void code_toggleLog() {
 		m_showLog = !m_showLog;
 	}
 	
@@ -254,10 +254,10 @@ public class GUIDebug : MonoBehaviour
 	}
 	
 	private void code_printResolution() {
-		Resolution[] res = Screen.resolutions;
-		string debugLog = res.Length.ToString();
-		foreach(Resolution res2 in res) {
-			debugLog += "\n" + res2.width + "x" + res2.height;
+		Resolution[] resolutions = Screen.resolutions;
+		string debugLog = resolutions.Length.ToString();
+		foreach(Resolution resolution in resolutions) {
+			debugLog += "\n" + resolution.width + "x" + resolution.height;
 			m_debugLogLineCount++;
 		}
 		m_debugLog = debugLog + "\n" + m_debugLog;
