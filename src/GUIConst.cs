@@ -657,19 +657,19 @@ public static class GUIConst {
 
 	/// <summary>
 	/// Transforms native 800x450 resolution to actual device resolution.
-	/// Render with this matrix. Call GUIUtility.ScaleAroundPivot( s_screenScale, new Vector2( s_screenScale.y / 2, 0.0f ) );		
+	/// Render with this matrix. Call GUIUtility.ScaleAroundPivot( screenScale, new Vector2( screenScale.y / 2, 0.0f ) );		
 	/// </summary>
 	public static Matrix4x4 GUI_MATRIX {
 		get {
 			// The scale maps the fixed 800x450 layout onto the real screen on each axis
 			// separately, so a 1600x900 screen gives (2, 2) and a 1280x800 screen gives (1.6,
 			// 1.78). Rebuilt on every access, so it follows resolution changes at once.
-			Vector2 s_screenScale = new Vector2(Screen.width / 800.0f, Screen.height / 450.0f);
+			Vector2 screenScale = new Vector2(Screen.width / 800.0f, Screen.height / 450.0f);
 			
 			// Guards against a zero-sized screen, which would give a zero scale here and a
 			// division by zero in the inverse matrix; identity is returned instead.
-			if (s_screenScale.magnitude > 0.01f) {
-				return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(s_screenScale.x, s_screenScale.y, 1.0f));
+			if (screenScale.magnitude > 0.01f) {
+				return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(screenScale.x, screenScale.y, 1.0f));
 			} else {
 				return Matrix4x4.identity;
 			}
@@ -683,12 +683,12 @@ public static class GUIConst {
 		get {
 			// Same scale as GUI_MATRIX; keep the two in step or touch positions will not line up
 			// with what was drawn.
-			Vector2 s_screenScale = new Vector2(Screen.width / 800.0f, Screen.height / 450.0f);
+			Vector2 screenScale = new Vector2(Screen.width / 800.0f, Screen.height / 450.0f);
 			
-			if (s_screenScale.magnitude > 0.01f) {
+			if (screenScale.magnitude > 0.01f) {
 				// Inverse of GUI_MATRIX: on a 1600x900 screen a touch at (800, 450) maps back to
 				// (400, 225) in layout space.
-				return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1.0f / s_screenScale.x, 1.0f / s_screenScale.y, 1.0f));
+				return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1.0f / screenScale.x, 1.0f / screenScale.y, 1.0f));
 			} else {
 				return Matrix4x4.identity;
 			}
@@ -714,7 +714,7 @@ public static class GUIConst {
 			// DEF_X is the first screen width seen, not the current one, so lowering the
 			// resolution lowers the DPI. With a 1920 default, a current width of 960 and a
 			// reported 400 dpi, the result is 400 * 0.5 = 200.
-			float factor = (float)Screen.width / (float) Resolution.DEF_X;
+			float factor = (float)Screen.width / Resolution.DEF_X;
 			
 			float calculatedDpi = Screen.dpi * factor; // hack for not set dpi - we're using default (non-retina) version
 			// Screen.dpi is 0 when the platform reports none. 160 is then used as the baseline,
