@@ -176,10 +176,8 @@ public abstract class GUIWindowBase  {
     if(!GUI.enabled) {
       GUI.color = GUIConst.DISABLED_COLOR;
     }
-    GUIMyElementBase current;
     while(enumerator.MoveNext()) {
-      current = enumerator.Current;
-      current.Draw(this.m_parent);
+      enumerator.Current.Draw(this.m_parent);
     }
     GUI.enabled = guiEnabled;
     GUI.color = color;
