@@ -161,39 +161,38 @@ class GUIWindowDressingRoom : GUIWindowBase
         {
             // Inventory is read again on click because the equipped item may have changed since
             // the icon was built.
-            PlayerInventory inventory2 = new PlayerInventory();
-            string itemId2 = inventory2.GetEquipedItem(categoryName);
+            PlayerInventory currentInventory = new PlayerInventory();
+            string equippedItemId = currentInventory.GetEquipedItem(categoryName);
 
-            string[] itemArr = inventory2.GetItems(categoryName);
+            string[] itemArr = currentInventory.GetItems(categoryName);
 
             // Stays -1 when the equipped item is not in the owned list.
-            int selectedItem = -1;
+            int selectedItemIndex = -1;
             for (int i = 0; i < itemArr.Length; i++)
             {
-                if (itemArr[i] == itemId2)
+                if (itemArr[i] == equippedItemId)
                 {
-                    selectedItem = i;
+                    selectedItemIndex = i;
                     break;
                 }
             }
 
             if (itemArr.Length > 1)
             {
-                GUIWindowItemDropDownPopup itemPopup = new GUIWindowItemDropDownPopup(m_parent, itemPos, itemArr, selectedItem);
+                GUIWindowItemDropDownPopup itemPopup = new GUIWindowItemDropDownPopup(m_parent, itemPos, itemArr, selectedItemIndex);
                 itemPopup.Callback = delegate(string selectedItemId)
                 {
                     // equip item
-                    PlayerInventory inventory3 = new PlayerInventory();
-                    inventory3.EquipItem(categoryName, selectedItemId);
+                    new PlayerInventory().EquipItem(categoryName, selectedItemId);
 
                     // show next item
                     itemIconGUI.m_iconID = selectedItemId;
 
-                    ItemDescription itemDescr2 = DatabaseHelper.GetItem(selectedItemId);
+                    ItemDescription selectedItemDescr = DatabaseHelper.GetItem(selectedItemId);
                     string selectedItemShortSummary = string.Empty;
-                    if (itemDescr2 != null)
+                    if (selectedItemDescr != null)
                     {
-                        selectedItemShortSummary = itemDescr2.ShortDescription;
+                        selectedItemShortSummary = selectedItemDescr.ShortDescription;
                     }
 
                     itemIconGUI.m_shortSummary = selectedItemShortSummary;
@@ -395,9 +394,9 @@ class GUIWindowDressingRoom : GUIWindowBase
         newCharacterRequested = true;
     }
 
-    private void ChangeElement(string catagory, bool next, string anim)
+    private void ChangeElement(string category, bool next, string anim)
     {
-        generator.ChangeElement(catagory, next);
+        generator.ChangeElement(category, next);
         usingLatestConfig = false;
 
         // The callers pass a null anim, so this only matters when a named animation is given.
