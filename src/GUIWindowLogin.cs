@@ -234,10 +234,10 @@ public class GUIWindowLogin : GUIWindowBase
                 if (serverAnswer == "OK")
                 {
                     GUIMyInputBox emailInputBox;
-                    GUIWindowPopup ipopup = UtilityGUI.ShowInputPopup(m_parent, this, "e-mail (optional)", "Create account\n"+name,
+                    GUIWindowPopup emailPopup = UtilityGUI.ShowInputPopup(m_parent, this, "e-mail (optional)", "Create account\n"+name,
                                                                       "You dont need to provide an email but you CAN!\nYour email CAN be used to:\n -reset account password\n -receive lorronix news",
                                                                       new string[] { "Create account" }, out emailInputBox);
-                    ipopup.AddOnButtonFunction("Create account", delegate() {
+                    emailPopup.AddOnButtonFunction("Create account", delegate() {
                         string emailAddr = emailInputBox.mInputText;
 
                         if (!string.IsNullOrEmpty(emailAddr) && (!emailAddr.Contains("@") || !emailAddr.Contains(".")))
@@ -252,19 +252,19 @@ public class GUIWindowLogin : GUIWindowBase
                         }
 
                         waitPopup = UtilityGUI.ShowWaitForServerPopup(m_parent, this);
-                        WebDatabase.CreateAccount(m_parent, name, pass, emailAddr, delegate(string serverAnswer2) {
+                        WebDatabase.CreateAccount(m_parent, name, pass, emailAddr, delegate(string serverAnswerCreate) {
                             waitPopup.Close();
                         
                             if (mIsClosed) { return; }
                         
-                            if (serverAnswer2 == "OK")
+                            if (serverAnswerCreate == "OK")
                             {
                                 WebDatabase.CacheAccountNamePass(name, pass);
                                 onLoggedIn(string.Empty);
                             }
                             else
                             {
-                                new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, "Sorry,\naccount registration failed,\nplease try again!\n("+serverAnswer2+")", null, new string[] { "Ok" });
+                                new GUIWindowPopupFail(m_parent, this, GUIConst.MF_POPUP_BIG_RECT, "Sorry,\naccount registration failed,\nplease try again!\n("+serverAnswerCreate+")", null, new string[] { "Ok" });
                             }
                         });
                     });
@@ -293,7 +293,7 @@ public class GUIWindowLogin : GUIWindowBase
 
         if (!WebDatabase.ResultCodes.IsAnyError(pServerAnswer))
         {
-            bool hasCorruptedDBData = false;
+            bool isValidDBData = false;
 
             // Message structure: "<SHA1 sum>;<db content>"
             int delimiterIndex = pServerAnswer.IndexOf(";");
@@ -314,11 +314,11 @@ public class GUIWindowLogin : GUIWindowBase
                     
                     onLoggedIn(pServerAnswer);
 
-                    hasCorruptedDBData = true;
+                    isValidDBData = true;
                 }
             }
             
-            if (hasCorruptedDBData)
+            if (isValidDBData)
             {
                 return true;
             }
