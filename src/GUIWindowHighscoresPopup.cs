@@ -49,21 +49,21 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 			GUIMyElementBase localTab = null;
 			if (parent is GUILevelBase)
 			{
-				GUIMyContainer localScroe = new GUIMyContainer();
+				GUIMyContainer localScore = new GUIMyContainer();
 				Rect boxRLTab = new Rect(tabRect);
-				localScroe.Add(new GUIMyBox(boxRLTab, string.Empty));
+				localScore.Add(new GUIMyBox(boxRLTab, string.Empty));
 				
 				Rect textRLLeft = new Rect(boxRLTab);
 				textRLLeft.width *= 0.5f;
 				textRLLeft.height -= 50;
 				Rect textRLRight = new Rect(textRLLeft);
 				textRLRight.x += textRLRight.width;
-				localScroe.Add(new GUIMyText(textRLLeft, "Best local score", "ScoreLeft"));
+				localScore.Add(new GUIMyText(textRLLeft, "Best local score", "ScoreLeft"));
 				int bestLocalScore = DB.GetInt(
 					DB.Vars.LocalScore(((GUILevelBase)parent).GetHighscoresTableName()), 0);
-				localScroe.Add(new GUIMyText(textRLRight,				
+				localScore.Add(new GUIMyText(textRLRight,				
 					bestLocalScore.ToString(), "ScoreRight"));
-				localTab = localScroe;
+				localTab = localScore;
 			}
 			GUIMyElementBase[] tabs = new GUIMyElementBase[5];
 			for (int i=0; i<5; i++)
@@ -87,7 +87,7 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 			GUIMyBox loadingBox = new GUIMyBox(scoresRect,
 				"Loading highscores please wait!");
 			AddElement(loadingBox);
-			WebDatabase.GetScore((GUIBase)parent, tableName,
+			WebDatabase.GetScore(parent, tableName,
 			 	(string serverAnswer) => {
 					if (WebDatabase.ResultCodes.IsAnyError(serverAnswer))
 					{
@@ -123,23 +123,23 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 						{
 							WebDatabase.UpdateCachedAccountName(pNameScore[0]);
 						}
-						for (int dai=0; dai<5; dai++)
+						for (int tabIndex=0; tabIndex<5; tabIndex++)
 						{
-							tabs[dai] = getTab(tabRect,
-								dai == 4 ? 
+							tabs[tabIndex] = getTab(tabRect,
+								tabIndex == 4 ? 
 								pNameScore[1] : 
-								pNameScore[dai+1],
-								pNameScore[dai+5],
-								datas[dai+1],
+								pNameScore[tabIndex+1],
+								pNameScore[tabIndex+5],
+								datas[tabIndex+1],
 								isNewRecord);
-							if (dai == 0)
+							if (tabIndex == 0)
 							{
-								Rect frindsR = new Rect(tabRect);
-								frindsR.yMin = frindsR.yMax - 40 - 5;
-								frindsR.xMin = frindsR.xMax - 165 - 5;
-								frindsR.height = 40;
-								frindsR.width = 165;
-								tabs[dai].Add(new GUIMyButton(frindsR,
+								Rect friendsButtonRect = new Rect(tabRect);
+								friendsButtonRect.yMin = friendsButtonRect.yMax - 40 - 5;
+								friendsButtonRect.xMin = friendsButtonRect.xMax - 165 - 5;
+								friendsButtonRect.height = 40;
+								friendsButtonRect.width = 165;
+								tabs[tabIndex].Add(new GUIMyButton(friendsButtonRect,
 									"Manage Friends",
 									delegate()
 									{
@@ -151,22 +151,22 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 								// the table on the 24h tab.
 								if (datas[1].Length == 0) // if no friends
 								{
-									Rect starRect = new Rect(frindsR);
+									Rect starRect = new Rect(friendsButtonRect);
 									starRect.height *= 0.5f;
 									starRect.xMin = starRect.xMax - starRect.height;
 									starRect.width = starRect.height;
-									tabs[dai].Add(new GUIMyIcon(starRect, GUIConst.Textures.MF_ICON_STAR, true));
+									tabs[tabIndex].Add(new GUIMyIcon(starRect, GUIConst.Textures.MF_ICON_STAR, true));
 								}
 							}
 						}
-						GUIMyTabBox tabb = new GUIMyTabBox(scoresRect,
+						GUIMyTabBox tabBox = new GUIMyTabBox(scoresRect,
 							new string[]{"Friends", "24h", "Week", "Month", "All Time"},
 							tabs);
 						if (datas[1].Length==0)
 						{
-							tabb.mSelectedTab = 1;
+							tabBox.mSelectedTab = 1;
 						}
-						ReplaceElement(loadingBox, tabb);
+						ReplaceElement(loadingBox, tabBox);
 					}
 				}
 			);
@@ -189,14 +189,14 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 				"Restart Level",
 				delegate()
 				{
-					((GUIBase)m_parent).SendMessage("OnHighscoresRestartBtn");
+					m_parent.SendMessage("OnHighscoresRestartBtn");
 				}));
 		}
 		AddElement(new GUIMyButton(closeR,
 			"Back to Main Menu",
 			delegate()
 			{
-				((GUIBase)m_parent).SendMessage("OnHighscoresCloseBtn");
+				m_parent.SendMessage("OnHighscoresCloseBtn");
 			}));
 	}
 
@@ -210,15 +210,15 @@ public class GUIWindowHighscoresPopup : GUIWindowPopupBase
 		
 		if (!m_isRestartable)
 		{
-			bool ctrlPressed = Input.GetKeyUp(KeyCode.Return) &&
+			bool isReturnPressed = Input.GetKeyUp(KeyCode.Return) &&
 				((s_keyPressedFrameNum != Time.frameCount));
-			if (ctrlPressed)
+			if (isReturnPressed)
 			{
 				s_keyPressedFrameNum = Time.frameCount;
-				((GUIBase)m_parent).SendMessage("OnHighscoresCloseBtn");
-				if (((GUIBase)m_parent).audio != null)
+				m_parent.SendMessage("OnHighscoresCloseBtn");
+				if (m_parent.audio != null)
 				{
-					((GUIBase)m_parent).audio.PlayOneShot(GUIConst.Sounds.BTN_CLICK, 0.5f);
+					m_parent.audio.PlayOneShot(GUIConst.Sounds.BTN_CLICK, 0.5f);
 				}
 			}
 		}
