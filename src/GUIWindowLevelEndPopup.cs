@@ -2,7 +2,7 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
     private const float NEW_RECORD_ANIM_PERIOD = 0.25f;
     GUIMyBox mSummaryBox;
 
-    float nNextNewRecordAnimTime = 0f;
+    float mNextNewRecordAnimTime = 0f;
 
     public GUIWindowLevelEndPopup(GUILevelBase parent, int levelXP, int levelMoney, GUIMissionBase mission, string score,
                                   string levelSummary, bool isReplayable)
@@ -11,14 +11,14 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
 
        
 
-        UnityEngine.Rect lvlrect = new UnityEngine.Rect(GUIConst.MF_POPUP_HUGE_RECT);
-        lvlrect.yMin += 40;
-        lvlrect.height = 40;
-        lvlrect.xMin += 10;
-        lvlrect.width = 135;
-        AddElement(new GUIMyBox(lvlrect, "+" + levelXP + "XP", "LevelAndXPInfo"));
+        UnityEngine.Rect xpRect = new UnityEngine.Rect(GUIConst.MF_POPUP_HUGE_RECT);
+        xpRect.yMin += 40;
+        xpRect.height = 40;
+        xpRect.xMin += 10;
+        xpRect.width = 135;
+        AddElement(new GUIMyBox(xpRect, "+" + levelXP + "XP", "LevelAndXPInfo"));
 
-        UnityEngine.Rect rMoney = new UnityEngine.Rect(lvlrect);
+        UnityEngine.Rect rMoney = new UnityEngine.Rect(xpRect);
         rMoney.x = GUIConst.MF_POPUP_HUGE_RECT.xMax - rMoney.width - 10;
         AddElement(new GUIMyBox(rMoney, levelMoney + "$", "MoneyInfo"));
 
@@ -26,7 +26,7 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
         // buttons and a 5 px gap.
         float fSectY = GUIConst.MF_POPUP_HUGE_RECT.yMax - 40 - 30 - 60 - 5;
 
-        UnityEngine.Rect scoreRect = new UnityEngine.Rect(lvlrect);
+        UnityEngine.Rect scoreRect = new UnityEngine.Rect(xpRect);
         // Fills the space between the XP and money boxes, 5 px from each.
         scoreRect.xMin = scoreRect.xMax + 5;
         scoreRect.xMax = rMoney.xMin - 5;
@@ -41,25 +41,25 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
         AddElement(mSummaryBox);
            
 
-        UnityEngine.Rect mState = new UnityEngine.Rect(GUIConst.MF_POPUP_HUGE_RECT);
-        mState.xMin += 10;
-        mState.xMax -= 10;
-        mState.yMin = fSectY;
+        UnityEngine.Rect missionRect = new UnityEngine.Rect(GUIConst.MF_POPUP_HUGE_RECT);
+        missionRect.xMin += 10;
+        missionRect.xMax -= 10;
+        missionRect.yMin = fSectY;
         // Leaves 50 px below for the buttons, so the height is 135 - 50 = 85.
-        mState.height = GUIConst.MF_POPUP_HUGE_RECT.yMax - mState.yMin - 40 - 10;
-        AddElement(new GUIMyBox(mState, string.Empty));
+        missionRect.height = GUIConst.MF_POPUP_HUGE_RECT.yMax - missionRect.yMin - 40 - 10;
+        AddElement(new GUIMyBox(missionRect, string.Empty));
 
         if (mission != null) {
-            AddElement(new GUIMyText(mState, "Challenge: " + mission.Name + "\n" + mission.Description, "MissionText"));
+            AddElement(new GUIMyText(missionRect, "Challenge: " + mission.Name + "\n" + mission.Description, "MissionText"));
             fSectY += 60;
-            UnityEngine.Rect rState = new UnityEngine.Rect(mState.xMin, fSectY, mState.width, 30);
+            UnityEngine.Rect rState = new UnityEngine.Rect(missionRect.xMin, fSectY, missionRect.width, 30);
             if (mission.IsComplete()) {
                 AddElement(new GUIMyText(rState, "Completed!", "MissionTextBig"));
             } else {
                 AddElement(new GUIMyText(rState, "Failed!", "MissionTextFailBig"));
             }
         } else {
-            AddElement(new GUIMyText(mState, "Freeplay", "MissionText"));
+            AddElement(new GUIMyText(missionRect, "Freeplay", "MissionText"));
         }
 
         if (isReplayable)
@@ -70,7 +70,7 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
     public override void Update() {
         base.Update();
         // Real time keeps the marker moving even when the game's time scale is zero.
-        if (nNextNewRecordAnimTime < UnityEngine.Time.realtimeSinceStartup) {
+        if (mNextNewRecordAnimTime < UnityEngine.Time.realtimeSinceStartup) {
             // Cycles ">   " to ">>> " to ">>  " and back every 0.25 s, so the marker always stays
             // four characters wide. Text without a marker is left unchanged.
             if (mSummaryBox.text.Contains(">   ")) {
@@ -83,7 +83,7 @@ public class GUIWindowLevelEndPopup : GUIWindowPopupBtnActionBase {
                 mSummaryBox.text = mSummaryBox.text.Replace(">>> ", ">>  ");
                 mSummaryBox.text = mSummaryBox.text.Replace(" <<<", "  <<");
             }
-            nNextNewRecordAnimTime = UnityEngine.Time.realtimeSinceStartup + NEW_RECORD_ANIM_PERIOD;
+            mNextNewRecordAnimTime = UnityEngine.Time.realtimeSinceStartup + NEW_RECORD_ANIM_PERIOD;
         }
     }
 
