@@ -19,24 +19,24 @@ public class GUIWindowSkills : GUIWindowBase
 		
 		AddWindowTitle("Skill & Style");
 		
-		PlayerInventory pInventory = new PlayerInventory();
-		PlayerSkills psInventory = new PlayerSkills();
+		PlayerInventory inventory = new PlayerInventory();
+		PlayerSkills skills = new PlayerSkills();
 		// These are the unspent points. A value above zero enables every plus control and blocks
 		// leaving this window.
-		int skillPoints = psInventory.OverallSkillPoints - psInventory.UsedSkillPoints;
+		int skillPoints = skills.OverallSkillPoints - skills.UsedSkillPoints;
 		bool plusActive = skillPoints > 0;
 		
 		// skills
-		createSkillBar(0, "Jump\nPower",		DatabaseDeprecated.Variable.JUMP_POWER,			plusActive, pInventory);
-		createSkillBar(1, "Air\nSpin",			DatabaseDeprecated.Variable.AIR_ROT_SPEED,		plusActive, pInventory);
-		createSkillBar(2, "Ground\nSpin&Grip",	DatabaseDeprecated.Variable.GROUND_ROT_SPEED,	plusActive, pInventory);
-		createSkillBar(3, "Speed",				DatabaseDeprecated.Variable.SPEED,				plusActive, pInventory);
+		createSkillBar(0, "Jump\nPower",		DatabaseDeprecated.Variable.JUMP_POWER,			plusActive, inventory);
+		createSkillBar(1, "Air\nSpin",			DatabaseDeprecated.Variable.AIR_ROT_SPEED,		plusActive, inventory);
+		createSkillBar(2, "Ground\nSpin&Grip",	DatabaseDeprecated.Variable.GROUND_ROT_SPEED,	plusActive, inventory);
+		createSkillBar(3, "Speed",				DatabaseDeprecated.Variable.SPEED,				plusActive, inventory);
 		
 		
 		// skillpoints
-		Rect skillBarRect = UtilityGUI.GetButtonRect(4, 10f, GUIConst.MF_HEADING_TEX_RECT.yMax + 10f);
-		skillBarRect.xMax = skillBarRect.xMax + 85f;
-		AddElement(new GUIMyBox(skillBarRect, "Skill Points Left: " + skillPoints));
+		Rect skillPointsRect = UtilityGUI.GetButtonRect(4, 10f, GUIConst.MF_HEADING_TEX_RECT.yMax + 10f);
+		skillPointsRect.xMax = skillPointsRect.xMax + 85f;
+		AddElement(new GUIMyBox(skillPointsRect, "Skill Points Left: " + skillPoints));
 		
 		// styles
 		createStyleBar(0, "Rail\nStyle",		DatabaseDeprecated.Variable.RAIL_STYLE);
@@ -54,13 +54,13 @@ public class GUIWindowSkills : GUIWindowBase
 		
 		// level and xp
 		Rect levelRect = UtilityGUI.GetButtonRect(0);
-		string soonMAx = "Level: " + psInventory.Level;
+		string levelText = "Level: " + skills.Level;
 		// At level 17 and above, only the level is shown, without XP progress.
-		if(psInventory.Level < 17)
+		if(skills.Level < 17)
 		{
-					soonMAx += "\nXP: " + psInventory.LevelXP + "/" + psInventory.LevelXPNeeded;
+					levelText += "\nXP: " + skills.LevelXP + "/" + skills.LevelXPNeeded;
 		}
-		AddElement(new GUIMyText(levelRect, soonMAx, "LevelAndXPInfo"));
+		AddElement(new GUIMyText(levelRect, levelText, "LevelAndXPInfo"));
 		
 		// reset
 		Rect skillPointRect = UtilityGUI.GetButtonRect(1);
@@ -87,8 +87,8 @@ public class GUIWindowSkills : GUIWindowBase
 		
 		// Unspent points are recomputed every frame, so Back stays disabled while any point is
 		// left. The warning is hidden with a clear color rather than removed.
-		PlayerSkills psInventory = new PlayerSkills();
-		int skillPoints = psInventory.OverallSkillPoints - psInventory.UsedSkillPoints;
+		PlayerSkills skills = new PlayerSkills();
+		int skillPoints = skills.OverallSkillPoints - skills.UsedSkillPoints;
 		
 		if(skillPoints > 0)
 		{
