@@ -42,10 +42,10 @@ public class GUIWindowMain : GUIWindowBase
         	AddElement(new GUIMyButton(GUIConst.Rects.BACK_BUTTON, "Log out", new GUIMyButton.ButtonFunction(OnBackButtonClick)));
 		}
 		
-		GUIMyButton mtBtn = new GUIMyButton(UtilityGUI.GetButtonRect(4), "More Games", new GUIMyButton.ButtonFunction(UtilityPlatform.MoreGamesBtn));
-        mtBtn.color = new Color(0,1,0,1);
+		GUIMyButton moreGamesBtn = new GUIMyButton(UtilityGUI.GetButtonRect(4), "More Games", new GUIMyButton.ButtonFunction(UtilityPlatform.MoreGamesBtn));
+        moreGamesBtn.color = Color.green;
 
-		AddElement(mtBtn);
+		AddElement(moreGamesBtn);
 		
 		
 		// The dressing room window is fetched only when no character is set, so Draw shows the
@@ -249,14 +249,14 @@ public class GUIWindowMain : GUIWindowBase
 			// First play with no character set: the player picks a control mode in a huge popup.
 			// The inner area leaves 30 at the top and 50 at the bottom for the title and the
 			// Continue button.
-			Rect myRect = GUIConst.MF_POPUP_HUGE_RECT;
-			Rect innerRect = new Rect(myRect);
+			Rect popupRect = GUIConst.MF_POPUP_HUGE_RECT;
+			Rect innerRect = new Rect(popupRect);
 			innerRect.yMin += 30;
 			innerRect.yMax -= 50;
 			
 			GUIMyControlSettingsMobile controlSettings = new GUIMyControlSettingsMobile(innerRect, false);
 			
-			new GUIWindowPopup(m_parent, this, myRect, "SELECT YOUR CONTROL MODE", controlSettings, new string[]{"Continue"});
+			new GUIWindowPopup(m_parent, this, popupRect, "SELECT YOUR CONTROL MODE", controlSettings, new string[]{"Continue"});
 			
 			// StartFirstMission runs when the popup closes. It unsubscribes itself, so later
 			// popups do not start the mission again.
