@@ -49,24 +49,24 @@ public class GUIWindowFriendsPopup : GUIWindowPopupBtnActionBase
 				
 				Rect scrollViewC = new Rect(scrollViewRI);
 				scrollViewC.xMax -= (10 + GUIConst.FBGUISkin.verticalScrollbar.fixedWidth);
-				GUIMyContainer frins = new GUIMyContainer();
+				GUIMyContainer friendsContainer = new GUIMyContainer();
 				// Names arrive joined by '#'.
 				friends = friendNamesString.Split(new char[]{'#'});
-				Rect iconR = new Rect(scrollViewC);
-				iconR.height = 40;
+				Rect rowRect = new Rect(scrollViewC);
+				rowRect.height = 40;
 				for (int i=0;i<friends.Length; i++)
 				{
-					GUIMyBox friendBox = new GUIMyBox(iconR, friends[i], "TextMiddleLeft23Green");
-					frins.Add(friendBox);
+					GUIMyBox friendBox = new GUIMyBox(rowRect, friends[i], "TextMiddleLeft23Green");
+					friendsContainer.Add(friendBox);
 
-					Rect btnR = new Rect(iconR);
-					btnR.xMin = btnR.xMax - 135;
+					Rect unfriendBtnRect = new Rect(rowRect);
+					unfriendBtnRect.xMin = unfriendBtnRect.xMax - 135;
 					// Declared before the lambda so the lambda can reach the button it belongs to.
 					GUIMyButton unfriendBtn = null;
 					// The for loop variable is shared by all iterations, so each lambda needs its
 					// own copy of the index.
 					int localI = i;
-					unfriendBtn = new GUIMyButton(btnR, "Unfriend",
+					unfriendBtn = new GUIMyButton(unfriendBtnRect, "Unfriend",
 						new GUIMyButton.ButtonFunction(
 							() => {
 								// Row and button are greyed at once, before the server answers. An
@@ -89,13 +89,13 @@ public class GUIWindowFriendsPopup : GUIWindowPopupBtnActionBase
 							}
 						)
 					);
-					frins.Add(unfriendBtn);
+					friendsContainer.Add(unfriendBtn);
 					
-					iconR.y += iconR.height + 5;
+					rowRect.y += rowRect.height + 5;
 				}
-				scrollViewC.yMax = iconR.yMax;
+				scrollViewC.yMax = rowRect.yMax;
 				GUIMyScrollView friendsScroll = new GUIMyScrollView(scrollViewRI,scrollViewC);
-				friendsScroll.Add(frins);
+				friendsScroll.Add(friendsContainer);
 				AddElement(friendsScroll);
 			} else
 			{
