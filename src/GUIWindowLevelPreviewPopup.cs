@@ -49,7 +49,7 @@ public class GUIWindowLevelPreviewPopup : GUIWindowPopupBtnActionBase
         gameModeBoxContentRect.xMin += 20;
         gameModeBoxContentRect.width = gameModeBoxRect.width * 0.5f - 40;
         gameModeBoxContentRect.height = 30;
-        mTrickModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Trick", (GUIMyButton.ButtonFunction)null, p_levelType == GUILevelCreator.GUIType.TRICK);
+        mTrickModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Trick", null, p_levelType == GUILevelCreator.GUIType.TRICK);
         mTrickModeCheckBtn.IsNoSound = true;
         if (!mTrickModeCheckBtn.IsChecked && (p_levelType == GUILevelCreator.GUIType.UNDEFINED || isMission))
         {
@@ -57,7 +57,7 @@ public class GUIWindowLevelPreviewPopup : GUIWindowPopupBtnActionBase
         }
         
         gameModeBoxContentRect.x = gameModeBoxRect.xMax - 20 - gameModeBoxContentRect.width;
-        GUIMyCheckButton miniGameModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Mini Game", (GUIMyButton.ButtonFunction)null, p_levelType == GUILevelCreator.GUIType.UNDEFINED);
+        GUIMyCheckButton miniGameModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Mini Game", null, p_levelType == GUILevelCreator.GUIType.UNDEFINED);
         miniGameModeCheckBtn.IsNoSound = true;
         if (!miniGameModeCheckBtn.IsChecked)
         {
@@ -66,7 +66,7 @@ public class GUIWindowLevelPreviewPopup : GUIWindowPopupBtnActionBase
 
         gameModeBoxContentRect.x = gameModeBoxRect.xMin + 20;
         gameModeBoxContentRect.y += gameModeBoxContentRect.height;
-        GUIMyCheckButton raceModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Race", (GUIMyButton.ButtonFunction)null, p_levelType == GUILevelCreator.GUIType.RACE);
+        GUIMyCheckButton raceModeCheckBtn = new GUIMyCheckButton(gameModeBoxContentRect, "Race", null, p_levelType == GUILevelCreator.GUIType.RACE);
         raceModeCheckBtn.IsNoSound = true;
         if (!raceModeCheckBtn.IsChecked && (p_levelType == GUILevelCreator.GUIType.UNDEFINED || isMission))
         {
