@@ -44,7 +44,7 @@ public class GUIWindowSetGhostPopup : GUIWindowPopupBtnActionBase
             GUIMyText loadingText = new GUIMyText(ghostBoxRect, "Loading ghosts please wait!", "TimerYellow");
             AddElement(loadingText);
 
-            UtilityGhost.OnGhostDataReceived OnGhostDataReceivedFunction =
+            UtilityGhost.OnGhostDataReceived onGhostDataReceived =
             delegate()
             {
                 RemoveElement(loadingText);
@@ -55,14 +55,14 @@ public class GUIWindowSetGhostPopup : GUIWindowPopupBtnActionBase
                 listRect.yMin += 10;
                 listRect.yMax -= 10;
 
-                Rect container = new Rect(listRect);
+                Rect contentRect = new Rect(listRect);
                 // Leaves room for the vertical scrollbar plus 10 pixels so the rows are not
                 // covered by it.
-                container.xMax -= 10 + GUIConst.FBGUISkin.verticalScrollbar.fixedWidth;
+                contentRect.xMax -= 10 + GUIConst.FBGUISkin.verticalScrollbar.fixedWidth;
 
                 GUIMyContainer ghostContainer = new GUIMyContainer();
 
-                Rect ghostRect = new Rect(container);
+                Rect ghostRect = new Rect(contentRect);
                 ghostRect.height = 40;
 
                 Rect ghostLabelRect = new Rect(ghostRect);
@@ -147,14 +147,14 @@ public class GUIWindowSetGhostPopup : GUIWindowPopupBtnActionBase
                 
                 // Content height ends at the bottom of the last (unused) row slot; with no ghosts
                 // it stays one row high.
-                container.yMax = ghostRect.yMax;
+                contentRect.yMax = ghostRect.yMax;
 
-                GUIMyScrollView scrollView = new GUIMyScrollView(listRect, container);
+                GUIMyScrollView scrollView = new GUIMyScrollView(listRect, contentRect);
                 scrollView.Add(ghostContainer);
                 AddElement(scrollView);
 
             };
-            UtilityGhost.RequestGhostData(parent, OnGhostDataReceivedFunction);
+            UtilityGhost.RequestGhostData(parent, onGhostDataReceived);
         }
         AddOnButtonFunction("Continue", Close);
     }
