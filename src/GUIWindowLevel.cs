@@ -20,28 +20,28 @@ public class GUIWindowLevel : GUIWindowBase
         // a third row is added.
         bool displayReplayButton = parent.IsReplayable() && !DatabaseDeprecated.IsLocalProfile && !pIsSetGhostHidden;
 
-        float height = 5;
+        float currentY = 5;
         // Each row takes 50 units, so the box is 100 high for two buttons and 150 for three.
-        AddElement(new GUIMyBox(new Rect(5, height, 110, 50 * (displayReplayButton ? 3 : 2)), string.Empty));
-        height += 5;
+        AddElement(new GUIMyBox(new Rect(5, currentY, 110, 50 * (displayReplayButton ? 3 : 2)), string.Empty));
+        currentY += 5;
 
         AddElement(new GUIMyButton(
-            new Rect(10, height, 100, 40),
+            new Rect(10, currentY, 100, 40),
             "Restart Level",
             delegate() { parent.RestartLevel(); }));
-        height += 50;
+        currentY += 50;
 
         // Return 
         AddElement(new GUIMyButton(
-            new Rect(10, height, 100, 40),
+            new Rect(10, currentY, 100, 40),
             "Back to Menu",
             delegate() { parent.LoadMainMenu(); }));
 
         if (displayReplayButton)
         {
-            height += 50;
+            currentY += 50;
             AddElement(new GUIMyButton(
-                new Rect(10, height, 100, 40),
+                new Rect(10, currentY, 100, 40),
                 "Set Ghost",
                 () => { new GUIWindowSetGhostPopup(parent, this); }));
         }
