@@ -22,7 +22,7 @@ public class GUIWindowLevel : GUIWindowBase
 
         float currentY = 5;
         // Each row takes 50 units, so the box is 100 high for two buttons and 150 for three.
-        AddElement(new GUIMyBox(new Rect(5, currentY, 110, 50 * (displayReplayButton ? 3 : 2)), string.Empty));
+        AddElement(new GUIMyBox(new Rect(5, currentY, GUIConst.LEVEL_MENU_BOX_WIDTH, 50 * (displayReplayButton ? 3 : 2)), string.Empty));
         currentY += 5;
 
         AddElement(new GUIMyButton(

@@ -20,7 +20,7 @@ public class GUIWindowReplay : GUIWindowBase {
         float fCurrentY = 5;
 
         // The 100 px box frames both 40 px buttons with 5 px margins and a 10 px gap.
-        AddElement(new GUIMyBox(new UnityEngine.Rect(5, fCurrentY, 110, 100), string.Empty));
+        AddElement(new GUIMyBox(new UnityEngine.Rect(5, fCurrentY, GUIConst.LEVEL_MENU_BOX_WIDTH, 100), string.Empty));
         fCurrentY += 5;
 
         // The label stays empty until Update sees a replay playing, then shows the action a click
