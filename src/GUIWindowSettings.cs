@@ -100,9 +100,9 @@ public class GUIWindowSettings : GUIWindowBase
 		tmpBox.AddHeadline( 22f, 2f, 10f );
 		AddElement(tmpBox);
 		
-		Rect gorechkRect = new Rect(goreBlock.xMin + 10, goreBlock.yMin + 30, 145, 30);
+		Rect goreCheckRect = new Rect(goreBlock.xMin + 10, goreBlock.yMin + 30, 145, 30);
 		
-		m_goreCheck = new GUIMyCheckButton(gorechkRect, "enabled", GoreCheckClick);
+		m_goreCheck = new GUIMyCheckButton(goreCheckRect, "enabled", GoreCheckClick);
 		m_goreCheck.IsChecked = GUIMySettings.IsGoreEnabled;
 		AddElement(m_goreCheck);
 
