@@ -20,8 +20,8 @@ public class GUIWindowShop : GUIWindowBase
 		public ItemDescription Item { get { return m_item; } }
 	}
 	
-	public const float AUTO_EUIP_SHOP_FADE_OUT_TIME = 2.5f;
-	public static float s_lastAutoEuipTime = -1;
+	public const float AUTO_EQUIP_SHOP_FADE_OUT_TIME = 2.5f;
+	public static float s_lastAutoEquipTime = -1;
 	
 	public static int s_selectedItemCategoryIndex = -1;
 	public static int s_selectedItemIndex = -1;
@@ -81,19 +81,19 @@ public class GUIWindowShop : GUIWindowBase
 		
 		// Elapsed seconds since the last auto-equip. It starts at -1, so on a fresh start this is
 		// large and the else branch keeps the shop fully opaque.
-		float fadeOutTime = Time.time - s_lastAutoEuipTime;
+		float timeSinceLastAutoEquip = Time.time - s_lastAutoEquipTime;
 		
-		if((Time.time - s_lastAutoEuipTime) < AUTO_EUIP_SHOP_FADE_OUT_TIME)
+		if((Time.time - s_lastAutoEquipTime) < AUTO_EQUIP_SHOP_FADE_OUT_TIME)
 		{
 			// Lerp clamps t to 0..1, so the shop fades to quarter alpha within the first second
 			// and then holds there until 2.5 seconds have passed.
-			m_itemShop.color = Color.Lerp(Color.white, new Color(1.0f, 1.0f, 1.0f, 0.25f), fadeOutTime);
+			m_itemShop.color = Color.Lerp(Color.white, new Color(1.0f, 1.0f, 1.0f, 0.25f), timeSinceLastAutoEquip);
 		}
 		else
 		{
 			// After the hold, it fades back to white over the next second. At 3.5 seconds t
 			// reaches 1 and stays clamped there.
-			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, fadeOutTime - AUTO_EUIP_SHOP_FADE_OUT_TIME);
+			m_itemShop.color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.25f), Color.white, timeSinceLastAutoEquip - AUTO_EQUIP_SHOP_FADE_OUT_TIME);
 		}
 		
 		// The selection request is one-shot. Both indices are cleared after the tab switch, so the
@@ -113,7 +113,7 @@ public class GUIWindowShop : GUIWindowBase
 	/// </summary>
 	public static ShopOffer GetBestAffordableShopItem()
 	{
-		ItemDescription itemToCompare = null;
+		ItemDescription itemOffer = null;
 		int categoryOfferIndex = -1;
 		int itemOfferIndex = -1;
 		int itemOfferPrize = -1;
@@ -122,24 +122,24 @@ public class GUIWindowShop : GUIWindowBase
 		
 		for(int i = 0; i < shopItems.Length; i++)
 		{
-			ItemDescription itemToFind = GetEquippedItem(i, inventory);
+			ItemDescription equippedItem = GetEquippedItem(i, inventory);
 			
 			// A category with no equipped item is skipped. Any tab index other than top, pants or
 			// shoes also yields null here.
-			if(itemToFind != null)
+			if(equippedItem != null)
 			{
 				for(int j = 0; j < shopItems[i].Length; j++)
 				{
 					ItemDescription itemToTest = shopItems[i][j];
 					
 					// find the best item affordable
-					if(	itemToTest.Price > itemToFind.Price && 
+					if(	itemToTest.Price > equippedItem.Price && 
 						itemToTest.Price > itemOfferPrize && 
 						!inventory.HasItem(itemToTest.ID)
 						&& inventory.Money >= itemToTest.Price)
 					{
 						itemOfferPrize = itemToTest.Price;
-						itemToCompare = itemToTest;
+						itemOffer = itemToTest;
 						categoryOfferIndex = i;
 						itemOfferIndex = j;
 					}
@@ -147,7 +147,7 @@ public class GUIWindowShop : GUIWindowBase
 			}
 		}
 		
-		return new ShopOffer(categoryOfferIndex, itemOfferIndex, itemToCompare);
+		return new ShopOffer(categoryOfferIndex, itemOfferIndex, itemOffer);
 	}
 	
 	public void buyCallback(int tabIndex, int arrayIndex)
@@ -212,7 +212,7 @@ public class GUIWindowShop : GUIWindowBase
 					inventory.EquipItem(modelName, shopItems[tabIndex][arrayIndex].ID);
 					GUIWindowDressingRoom.HandleAnimationOnEquip(modelName);
 					// This starts the shop fade in Update.
-					s_lastAutoEuipTime = Time.time;
+					s_lastAutoEquipTime = Time.time;
 				}
 			}
 			else
