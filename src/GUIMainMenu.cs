@@ -352,10 +352,10 @@ public class GUIMainMenu : GUIBase {
                 Vector2 itemPos = new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * GUIConst.MF_POPUP_BIG_RECT.width - 32f, GUIConst.MF_POPUP_BIG_RECT.yMax - 30 - 40 - 64);
                 container.Add(new GUIMyItemIcon(itemPos, shopOfferCopy.Item.ID, shopOfferCopy.Item.ShortDescription, null));
 
-                Rect prizeRect = new Rect(new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * (GUIConst.MF_POPUP_BIG_RECT.width - 10) - 70.2f, GUIConst.MF_POPUP_BIG_RECT.yMax - 10 - 30 - 0.4f), new Vector2(135, 40));
-                GUIMyText prize = new GUIMyText(prizeRect, shopOfferCopy.Item.Price.ToString(), "label");
-                prize.color = Color.green;
-                container.Add(prize);
+                Rect priceRect = new Rect(new Vector2(GUIConst.MF_POPUP_BIG_RECT.xMin + 0.5f * (GUIConst.MF_POPUP_BIG_RECT.width - 10) - 70.2f, GUIConst.MF_POPUP_BIG_RECT.yMax - 10 - 30 - 0.4f), new Vector2(135, 40));
+                GUIMyText price = new GUIMyText(priceRect, shopOfferCopy.Item.Price.ToString(), "label");
+                price.color = Color.green;
+                container.Add(price);
 
                 GUIWindowPopup popup = new GUIWindowPopup(this, m_currentWindow, GUIConst.MF_POPUP_BIG_RECT, "SHOP OFFER", container, new string[] { "Buy         $", "Shop" });
                 popup.AddCloseButton();

@@ -96,18 +96,18 @@ public class GUIMyItemList : GUIMyElement
             icon.Draw(parent);
 
             // Price or status label sits at the right end of the description area.
-            Rect prizeRect = new Rect(descMaxSpace.xMax - 70 - 5, descMaxSpace.yMin + 10, 64, 50);
+            Rect priceRect = new Rect(descMaxSpace.xMax - 70 - 5, descMaxSpace.yMin + 10, 64, 50);
             if (inventory.HasItem(desc.ID))
             {
                 GUI.color = oldColor * Color.green;
 
                 if (inventory.IsItemEquipped(desc.ID))
                 {
-                    HelperGUIMyElements.DrawOutlinedLabel(prizeRect, "equipped", "ShopOwnedText");
+                    HelperGUIMyElements.DrawOutlinedLabel(priceRect, "equipped", "ShopOwnedText");
                 }
                 else
                 {
-                    HelperGUIMyElements.DrawOutlinedLabel(prizeRect, "owned", "ShopOwnedText");
+                    HelperGUIMyElements.DrawOutlinedLabel(priceRect, "owned", "ShopOwnedText");
                 }
             }
             else
@@ -116,7 +116,7 @@ public class GUIMyItemList : GUIMyElement
                 // change.
                 bool enoughMoney = inventory.Money >= desc.Price;
                 GUI.color = oldColor * (enoughMoney ? Color.green : Color.red);
-                if (UtilityGUI.GUISoundButton(prizeRect, (enoughMoney ? "buy\n" : string.Empty) + desc.Price + "$", this.isActive && GUI.enabled ? parent.audio : null))
+                if (UtilityGUI.GUISoundButton(priceRect, (enoughMoney ? "buy\n" : string.Empty) + desc.Price + "$", this.isActive && GUI.enabled ? parent.audio : null))
                 {
                     // Calls m_buyCallback directly, bypassing the icon callbacks set up in the
                     // constructor.

@@ -116,7 +116,7 @@ public class GUIWindowShop : GUIWindowBase
 		ItemDescription itemOffer = null;
 		int categoryOfferIndex = -1;
 		int itemOfferIndex = -1;
-		int itemOfferPrize = -1;
+		int itemOfferPrice = -1;
 		ItemDescription[][] shopItems = DatabaseHelper.GetShopItems();
 		PlayerInventory inventory = new PlayerInventory();
 		
@@ -134,11 +134,11 @@ public class GUIWindowShop : GUIWindowBase
 					
 					// find the best item affordable
 					if(	itemToTest.Price > equippedItem.Price && 
-						itemToTest.Price > itemOfferPrize && 
+						itemToTest.Price > itemOfferPrice && 
 						!inventory.HasItem(itemToTest.ID)
 						&& inventory.Money >= itemToTest.Price)
 					{
-						itemOfferPrize = itemToTest.Price;
+						itemOfferPrice = itemToTest.Price;
 						itemOffer = itemToTest;
 						categoryOfferIndex = i;
 						itemOfferIndex = j;
