@@ -5,7 +5,7 @@ public class AD_AdsAndroid : AD_AdsBase
 	// ////////////////////////////////////////////////////////////////////////////////
 	// CONST/STATIC
 	// ////////////////////////////////////////////////////////////////////////////////
-	private static AndroidJavaClass m_adsJavaClass;
+	private static AndroidJavaClass s_adsJavaClass;
 	
 	// ////////////////////////////////////////////////////////////////////////////////
 	// CONSTRUCTOR
@@ -19,10 +19,10 @@ public class AD_AdsAndroid : AD_AdsBase
 	{
 		// The Java class is held in a static field, so creating a second instance replaces the
 		// handle used by every instance.
-		m_adsJavaClass = new AndroidJavaClass("com.syneren.ads.AdsUnityActivity");
+		s_adsJavaClass = new AndroidJavaClass("com.syneren.ads.AdsUnityActivity");
 		// Both IDs are passed to the native side once here; the show and hide calls below assume
 		// this has already run.
-		m_adsJavaClass.CallStatic("initAds", p_amazonID, p_adMobID);
+		s_adsJavaClass.CallStatic("initAds", p_amazonID, p_adMobID);
 	}
 	
 	// ////////////////////////////////////////////////////////////////////////////////
@@ -30,16 +30,16 @@ public class AD_AdsAndroid : AD_AdsBase
 	// ////////////////////////////////////////////////////////////////////////////////
 	public override void ShowInterstitialAd()
 	{
-		m_adsJavaClass.CallStatic("showInterstitialAd");
+		s_adsJavaClass.CallStatic("showInterstitialAd");
 	}
 
 	public override void ShowBannerAdTopRight()
 	{
-		m_adsJavaClass.CallStatic("showBannerAdTopRight");
+		s_adsJavaClass.CallStatic("showBannerAdTopRight");
 	}
 	
 	public override void HideBannerAds()
 	{
-		m_adsJavaClass.CallStatic("hideBannerAds");
+		s_adsJavaClass.CallStatic("hideBannerAds");
 	}
 }

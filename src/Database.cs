@@ -101,7 +101,7 @@ public class Database
 		_LAST
 	}
 
-	static private Database m_instance = null;
+	static private Database s_instance = null;
 
 	/// <summary>
 	/// via OnSave.Invoke(isGlobalOnly);
@@ -121,16 +121,16 @@ public class Database
 	/// </summary>
 	static public Database Instance {
 		get {
-			if (m_instance == null) {
-				m_instance = new Database();
+			if (s_instance == null) {
+				s_instance = new Database();
 
-				float version = m_instance.GetFloat(Variable.VERSION, -1.0f);
+				float version = s_instance.GetFloat(Variable.VERSION, -1.0f);
 				if (version == -1.0f || version < VERSION) {
 					Database.Instance.Reset();	
 					Database.Instance.SetFloat(Variable.VERSION, VERSION); 
 				}
 			}
-			return m_instance;
+			return s_instance;
 		}
 	}
 

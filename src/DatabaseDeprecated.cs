@@ -124,7 +124,7 @@ public class DatabaseDeprecated
 	private const float VERSION = 10f;
 	private const string REMOTE_PREFIX = "1_";
 	
-	private static DatabaseDeprecated m_instance;
+	private static DatabaseDeprecated s_instance;
 	
 	private static bool s_isLocal = true;
 	public static bool IsLocalProfile
@@ -143,13 +143,13 @@ public class DatabaseDeprecated
 	{
 		get
 		{
-			if (m_instance == null)
+			if (s_instance == null)
 			{
-				m_instance = new DatabaseDeprecated();
+				s_instance = new DatabaseDeprecated();
 				
 				// -1 marks a missing key; a fresh install or an older layout both trigger a full
 				// reset.
-				float ver = m_instance.GetFloat(Variable.VERSION, -1f);
+				float ver = s_instance.GetFloat(Variable.VERSION, -1f);
 				if (ver == -1f || ver < VERSION) 
 				{
 					// Reset goes through Instance, which is already assigned above, so this does
@@ -158,7 +158,7 @@ public class DatabaseDeprecated
 					Instance.SetFloat(Variable.VERSION, VERSION);
 				}
 			}
-			return m_instance;
+			return s_instance;
 		}
 	}
 	

@@ -12,23 +12,23 @@ public class GUIMissionDatabase
 	/// Created lazily on first access to Instance and then reused. The private constructor below
 	/// means no other instance can be made.
 	/// </summary>
-	private static GUIMissionDatabase m_instance = null;	
+	private static GUIMissionDatabase s_instance = null;	
 	private GUIMissionDatabase(){}	
 	public static GUIMissionDatabase Instance 
 	{
         get 
 		{
-            if(m_instance == null)
+            if(s_instance == null)
 			{
-                m_instance = new GUIMissionDatabase();
+                s_instance = new GUIMissionDatabase();
             }
-            return m_instance;
+            return s_instance;
          }
     }
 	
 	
 	// Callbacks
-	private static GUIMission_ReachTheFinish.Callback m_m0CB = delegate() {
+	private static GUIMission_ReachTheFinish.Callback s_m0CB = delegate() {
 		DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_CHARACTER_SET,true);
 		DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_0,true);
 	};	
@@ -36,7 +36,7 @@ public class GUIMissionDatabase
 	/// Besides saving the slot 1 flag, this sets the menu window to return to after the mission
 	/// (the skills window).
 	/// </summary>
-	private static GUIMission_ReachTheFinish.Callback m_m1CB = delegate() {
+	private static GUIMission_ReachTheFinish.Callback s_m1CB = delegate() {
 		DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_1,true);
 		GUIMainMenu.Instance.SetComeBackWindowType(GUIWindowType.SKILLS);	
 	};	
@@ -44,7 +44,7 @@ public class GUIMissionDatabase
 	/// Saves the slot 2 flag and sets the return window to the shop. This matches the "Items;Shop"
 	/// unlock note on the third mission.
 	/// </summary>
-	private static GUIMission_ReachTheFinish.Callback m_m2CB = delegate() {
+	private static GUIMission_ReachTheFinish.Callback s_m2CB = delegate() {
 		DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_2,true);
 		GUIMainMenu.Instance.SetComeBackWindowType(GUIWindowType.SHOP);	
 	};	
@@ -53,10 +53,10 @@ public class GUIMissionDatabase
 	/// what GetMissionVar gives for that slot, or GetMissionStates will not report the mission as
 	/// done.
 	/// </summary>
-	private static GUIMission_ReachTheFinish.Callback m_m3CB = delegate() {
+	private static GUIMission_ReachTheFinish.Callback s_m3CB = delegate() {
 		DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_3,true);
 	};	
-    private static GUIMission_ReachTheFinish.Callback m_m6CB = delegate()
+    private static GUIMission_ReachTheFinish.Callback s_m6CB = delegate()
     {
         DatabaseDeprecated.Instance.SetBool(DatabaseDeprecated.Variable.IS_MISSION_DONE_6,true);
     };
@@ -72,7 +72,7 @@ public class GUIMissionDatabase
 		GUIMission_ReachTheFinish[] rMissions = new GUIMission_ReachTheFinish[DatabaseHelper.MISSION_COUNT];
         int idx = 0;
         // 1st
-        rMissions[idx] = new GUIMission_ReachTheFinish("Flacht", m_m0CB, "First Try",                                            "get used to the controls\nreach the finish line", NEW_FREE_LVL, string.Empty);
+        rMissions[idx] = new GUIMission_ReachTheFinish("Flacht", s_m0CB, "First Try",                                            "get used to the controls\nreach the finish line", NEW_FREE_LVL, string.Empty);
         rMissions[idx].XPReward = 175;
 		rMissions[idx].SetSpecificStartPosition(new Vector3(10.4f,49.566f,87.5f));
         // This turns the player 91 degrees about the vertical axis from the default facing.
@@ -86,12 +86,12 @@ public class GUIMissionDatabase
 		// type. The trick type is forced explicitly here.
 		rMissions[idx].OverrideLvlType = GUILevelCreator.GUIType.TRICK;
 	    // 2nd
-        rMissions[++idx] = new GUIMission_MaxTime("Lausanne",     m_m1CB, "Swiss Race",                                       "reach the finish in 60sec", NEW_FREE_LVL,"Skill & Style", 60);
+        rMissions[++idx] = new GUIMission_MaxTime("Lausanne",     s_m1CB, "Swiss Race",                                       "reach the finish in 60sec", NEW_FREE_LVL,"Skill & Style", 60);
         rMissions[idx].ControlsToShow = GUIMyControls.MOVEMENT_ANIM;
         rMissions[idx].XPReward = 225;
         rMissions[idx].OverrideLvlType = GUILevelCreator.GUIType.RACE;
         // 3rd
-        rMissions[++idx] = new GUIMission_MinScore("Flacht",      m_m2CB, "Freestyle",                                          "get 2500 points\nreach the finish line", string.Empty,"Items;Shop", 2500);
+        rMissions[++idx] = new GUIMission_MinScore("Flacht",      s_m2CB, "Freestyle",                                          "get 2500 points\nreach the finish line", string.Empty,"Items;Shop", 2500);
 		// The ghost's score argument equals the mission's 2500-point target, so the demo run shows
 		// a score that meets the goal.
 		string shortHelp = "jump on ramp";
@@ -105,7 +105,7 @@ public class GUIMissionDatabase
         rMissions[idx].XPReward = 250;
         rMissions[idx].OverrideLvlType = GUILevelCreator.GUIType.TRICK;
         // 4th
-        rMissions[++idx] = new GUIMission_MinScore("Bowling",     m_m3CB, "Bowling Lessons",                                  "knock over at least 4 pins", NEW_FREE_LVL, string.Empty, 4);
+        rMissions[++idx] = new GUIMission_MinScore("Bowling",     s_m3CB, "Bowling Lessons",                                  "knock over at least 4 pins", NEW_FREE_LVL, string.Empty, 4);
         rMissions[idx].XPReward = 275;            
         // 5th
         rMissions[++idx] = InitDefaultRaceMission("San Francisco", "Epic Road", 120, 300, DatabaseHelper.GetMissionVar(idx), "Global Ranking Unlocked\nThis level unlocked for free play!", string.Empty); 
@@ -122,7 +122,7 @@ public class GUIMissionDatabase
 		rMissions[idx].SetSpecificStartRotation(Quaternion.identity);
 		rMissions[idx].ControlsToShow = GUIMyControls.SLIDE_TRICK_ANIM;
         // 7th
-        rMissions[++idx] = new GUIMission_MinScore("Darts",      m_m6CB, "Let's dart",                                          "make at least 10 points", NEW_FREE_LVL, string.Empty, 10);
+        rMissions[++idx] = new GUIMission_MinScore("Darts",      s_m6CB, "Let's dart",                                          "make at least 10 points", NEW_FREE_LVL, string.Empty, 10);
         rMissions[idx].XPReward = 350;
 		// 8th
         rMissions[++idx] = InitDefaultTrickMission("San Francisco" , "Grab it"  , 12000, 375, DatabaseHelper.GetMissionVar(idx), NEW_FREE_LVL, string.Empty); 
