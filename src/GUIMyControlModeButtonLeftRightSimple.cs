@@ -24,10 +24,10 @@ public class GUIMyControlModeButtonLeftRightSimple : GUIMyControlModeButtonLeftR
 
         // The check button takes the right check's size, starts at the slider's left edge and sits
         // 2 px above the slider's bottom.
-        Rect r = new Rect(m_rightCheck.rect);
-        r.xMin = m_slider.rect.xMin;
-        r.y = m_slider.rect.yMax-2;
-        m_isSimple = new GUIMyCheckButton(r, "simple layout", p_onSimpleClick);
+        Rect simpleCheckRect = new Rect(m_rightCheck.rect);
+        simpleCheckRect.xMin = m_slider.rect.xMin;
+        simpleCheckRect.y = m_slider.rect.yMax-2;
+        m_isSimple = new GUIMyCheckButton(simpleCheckRect, "simple layout", p_onSimpleClick);
         m_isSimple.IsChecked = p_isSimple;
 
         // Called again after m_isSimple exists; the base constructor's call happens while it is

@@ -37,10 +37,10 @@ public class GUIMyFacebookButton : GUIMyElement
     {
         if (p_isAlreadyClicked)
         {
-            Rect r_c = new Rect(m_textRect);
-            r_c.xMin = m_textRect.xMax - r_c.height;
-            r_c.width = r_c.height;
-            m_clickedIcon = new GUIMyIcon(r_c, GUIConst.Textures.MF_ICON_CHECK, false);
+            Rect checkRect = new Rect(m_textRect);
+            checkRect.xMin = m_textRect.xMax - checkRect.height;
+            checkRect.width = checkRect.height;
+            m_clickedIcon = new GUIMyIcon(checkRect, GUIConst.Textures.MF_ICON_CHECK, false);
         }
         else
         {

@@ -22,12 +22,12 @@ public class GUIMyFacebookInfo : GUIMyElement
         // otherwise, and DrawActive checks for that.
         if (!p_isAlreadyShared)
         {
-            Rect r_s = new Rect(m_btnRect);
+            Rect starRect = new Rect(m_btnRect);
             // The star is half the button height and sits square at the button's right edge.
-            r_s.height *= 0.5f;
-            r_s.xMin = m_btnRect.xMax - r_s.height;
-            r_s.width = r_s.height;
-            m_starIcon = new GUIMyIcon(r_s, GUIConst.Textures.MF_ICON_STAR, true);
+            starRect.height *= 0.5f;
+            starRect.xMin = m_btnRect.xMax - starRect.height;
+            starRect.width = starRect.height;
+            m_starIcon = new GUIMyIcon(starRect, GUIConst.Textures.MF_ICON_STAR, true);
         }
 
     }

@@ -19,42 +19,42 @@ public class GUIMyFacebookLogin : GUIMyElement
         m_fbBox = new GUIMyBox(p_rect, string.Empty, "MusicInfo");
 
         // The logo is a square inset 20 px, its side being the panel height minus 40.
-        Rect r = new Rect(p_rect);
-        r.height -= 40;
-        r.x += 20;
-        r.y += 20;
-        r.width = r.height;
-        m_fbLogo = new GUIMyBox(r, string.Empty, "FacebookLogo");
+        Rect logoRect = new Rect(p_rect);
+        logoRect.height -= 40;
+        logoRect.x += 20;
+        logoRect.y += 20;
+        logoRect.width = logoRect.height;
+        m_fbLogo = new GUIMyBox(logoRect, string.Empty, "FacebookLogo");
 
-        Rect r_2 = new Rect(r);
-        r_2.y -= 10;
-        r_2.height += 20;
-        r_2.xMin = r_2.xMax + 20;
+        Rect textRect = new Rect(logoRect);
+        textRect.y -= 10;
+        textRect.height += 20;
+        textRect.xMin = textRect.xMax + 20;
         // The text box sits 20 px right of the logo and stops a text-box height plus 20 px before
         // the panel's right edge; the button gets that space.
-        r_2.xMax = p_rect.xMax - r_2.height - 20;
-        m_fbText = new GUIMyBox(r_2, p_descr, "FacebookInfoBox");
+        textRect.xMax = p_rect.xMax - textRect.height - 20;
+        m_fbText = new GUIMyBox(textRect, p_descr, "FacebookInfoBox");
 
-        Rect r_3 = new Rect(r_2);
-        r_3.xMin = r_3.xMax + 10;
-        r_3.xMax = p_rect.xMax - 10;
-        m_fbBtn = new GUIMyButton(r_3, p_btnText, p_onClick);
+        Rect btnRect = new Rect(textRect);
+        btnRect.xMin = btnRect.xMax + 10;
+        btnRect.xMax = p_rect.xMax - 10;
+        m_fbBtn = new GUIMyButton(btnRect, p_btnText, p_onClick);
 
         // The invisible button spans from the panel's left edge to the login button and shares its
         // handler, so a click anywhere on the panel logs in.
-        Rect r2 = new Rect(p_rect);
-        r2.xMax = r_3.xMin;
-        m_fbBtnInv = new GUIMyButton(r2, string.Empty, p_onClick, true, "Invisible");
+        Rect invisibleBtnRect = new Rect(p_rect);
+        invisibleBtnRect.xMax = btnRect.xMin;
+        m_fbBtnInv = new GUIMyButton(invisibleBtnRect, string.Empty, p_onClick, true, "Invisible");
 
-        Rect r_s = new Rect(r_3);
+        Rect starRect = new Rect(btnRect);
         // The star's side is 38.5% of the button height; it is shifted 10 px right and 10 px up so
         // it overhangs the button's top-right corner.
-        r_s.height *= 0.385f;
-        r_s.xMin = r_3.xMax - r_s.height;
-        r_s.width = r_s.height;
-        r_s.x += 10;
-        r_s.y -= 10;
-        m_starIcon = new GUIMyIcon(r_s, GUIConst.Textures.MF_ICON_STAR, true);
+        starRect.height *= 0.385f;
+        starRect.xMin = btnRect.xMax - starRect.height;
+        starRect.width = starRect.height;
+        starRect.x += 10;
+        starRect.y -= 10;
+        m_starIcon = new GUIMyIcon(starRect, GUIConst.Textures.MF_ICON_STAR, true);
     }
 
 
